@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class AchievementManager : Singleton<AchievementManager>
+{
+    public AchievementManager()
+    {
+    }
+}

@@ -1,0 +1,368 @@
+using System.Collections.Generic;
+using LitJson;
+using PureMVC.Patterns;
+using U2;
+using UnityEngine;
+
+public class AdventureEventManager : Singleton<AdventureEventManager>
+{
+	private List<AdventureEventModel> adventureEventModelList;
+
+	private static List<DecorationModel> _decorationModels;
+
+	private EventLeaderboard eventLeaderboard;
+
+	private int myRankShowPos;
+
+	private int top50ShowPos;
+
+	private List<EventRewardConfigModel> currentRewardList;
+
+	private bool hadNewEvent;
+
+	private AdventureEventModel currentActiveEventModel;
+
+	private string userID;
+
+	private float lastPostTime;
+
+	private const float POST_INTERVAL = 30f;
+
+	private string activeEventID = string.Empty;
+
+	private int EVENT_MAX_LENGTH = 2;
+
+	public AdventureEventManager()
+	{
+		if (adventureEventModelList != null)
+		{
+			return;
+		}
+		string adventureEventModelList = Singleton<CommonNativaDataManager>.Instance.AdventureEventModelList;
+		if (!string.IsNullOrEmpty(adventureEventModelList))
+		{
+			this.adventureEventModelList = JsonMapper.ToObject<List<AdventureEventModel>>(adventureEventModelList);
+			UpdateActiveEventData();
+		}
+		else
+		{
+			this.adventureEventModelList = new List<AdventureEventModel>();
+		}
+		userID = Singleton<UserDataManager>.Instance.GetUserId();
+		_decorationModels = Singleton<ModelManager>.Instance.GetDecorationModel;
+	}
+
+	public List<AdventureEventModel> AdventureEventModelList
+	{
+		get
+		{
+			return adventureEventModelList;
+		}
+	}
+
+	public List<EventRewardConfigModel> CurrentRewardList
+	{
+		get
+		{
+			return currentRewardList;
+		}
+	}
+
+	public string CurrentEventIconSprite
+	{
+		get
+		{
+			if (currentActiveEventModel != null)
+			{
+				foreach (DecorationModel item in _decorationModels)
+				{
+					if (item.event_name == currentActiveEventModel.name)
+					{
+						return item.event_icon;
+					}
+				}
+			}
+			return string.Empty;
+		}
+	}
+
+	public int CurrentEventId
+	{
+		get
+		{
+			if (currentActiveEventModel != null)
+			{
+				foreach (DecorationModel item in _decorationModels)
+				{
+					if (item.event_name == currentActiveEventModel.name)
+					{
+						return item.id;
+					}
+				}
+			}
+			return 1;
+		}
+	}
+
+	public DecorationModel CurrentEventDecorationModel
+	{
+		get
+		{
+			if (currentActiveEventModel != null)
+			{
+				foreach (DecorationModel item in _decorationModels)
+				{
+					if (item.event_name == currentActiveEventModel.name)
+					{
+						return item;
+					}
+				}
+			}
+			return null;
+		}
+	}
+
+	public DecorationModel GetDecorationModelByName(string eventName)
+	{
+		foreach (DecorationModel item in _decorationModels)
+		{
+			if (item.event_name == eventName)
+			{
+				return item;
+			}
+		}
+		return null;
+	}
+
+	public bool HadNewEvent
+	{
+		get
+		{
+			return Singleton<CommonNativaDataManager>.Instance.HadNewEvent;
+		}
+		set
+		{
+			hadNewEvent = value;
+			Singleton<CommonNativaDataManager>.Instance.HadNewEvent = value;
+		}
+	}
+
+	public bool BeginEventActiv => currentActiveEventModel != null && currentActiveEventModel.BeginEventActiv;
+
+	public bool FinishEventActiv => currentActiveEventModel != null && currentActiveEventModel.FinishEventActiv;
+
+	public void SetLevelSprite(string eventNames, ref UISprite sprite, string spriteName)
+	{
+		DecorationModel decorationModelByName = GetDecorationModelByName(eventNames);
+		if (decorationModelByName != null)
+		{
+			sprite.spriteName = $"Level_{decorationModelByName.id}/{spriteName}";
+		}
+	}
+
+	private void UpdateActiveEventData()
+	{
+		foreach (AdventureEventModel adventureEventModel in adventureEventModelList)
+		{
+			if (adventureEventModel.BeginEventActiv)
+			{
+				activeEventID = adventureEventModel.ID;
+				Singleton<CommonNativaDataManager>.Instance.CurrentEventID = activeEventID;
+				currentRewardList = adventureEventModel.RewardConfigs;
+				currentActiveEventModel = adventureEventModel;
+				break;
+			}
+		}
+	}
+
+	public void QueryEvent()
+	{
+		Debug.Log("TBCEvent : QueryEvent");
+		Singleton<NetworkManager>.Instance.AllEvents(userID, UpdateEventList, UpdateEventFail);
+		QueryLeaderboard();
+	}
+
+	private void UpdateEventFail(ErrorState state, string failMsg)
+	{
+		Debug.Log("TBCEvent : " + failMsg);
+	}
+
+	private void UpdateEventList(string testStr)
+	{
+		Debug.Log("TBCEvent : " + testStr);
+		List<EventInfoModel> list = NetworkPaser.ParseEventInfoList(testStr);
+		if (list == null || list.Count == 0)
+		{
+			return;
+		}
+		foreach (EventInfoModel item in list)
+		{
+			bool flag = true;
+			foreach (AdventureEventModel adventureEventModel in adventureEventModelList)
+			{
+				if (adventureEventModel.ID == item.event_id)
+				{
+					adventureEventModel.RewardConfigs = item.RewardConfigs;
+					flag = false;
+					adventureEventModel.RewardConfigs = item.RewardConfigs;
+					break;
+				}
+				if (item.start_timestamp < adventureEventModel.GetStartEventTime())
+				{
+					flag = false;
+				}
+			}
+			if (flag)
+			{
+				AdventureEventModel item2 = new AdventureEventModel(item);
+				adventureEventModelList.Insert(0, item2);
+				HadNewEvent = true;
+				Singleton<CommonNativaDataManager>.Instance.HadShowNewEvent = false;
+			}
+		}
+		if (adventureEventModelList.Count > EVENT_MAX_LENGTH)
+		{
+			for (int num = adventureEventModelList.Count - 1; num >= EVENT_MAX_LENGTH; num--)
+			{
+				adventureEventModelList.RemoveAt(num);
+			}
+		}
+		if (hadNewEvent)
+		{
+			UpdateActiveEventData();
+		}
+		Singleton<CommonNativaDataManager>.Instance.AdventureEventModelList = JsonMapper.ToJson(adventureEventModelList);
+	}
+
+	public void QueryLeaderboard()
+	{
+		if (!string.IsNullOrEmpty(activeEventID))
+		{
+			Singleton<NetworkManager>.Instance.Leaderboard(userID, activeEventID, UpdateLeaderboard, null);
+		}
+	}
+
+	public void UpdateLeaderboard(string callbackStr)
+	{
+		eventLeaderboard = NetworkPaser.ParseEventLeaderboard(callbackStr);
+		foreach (EventLeaderboardItem top in eventLeaderboard.top_list)
+		{
+			if (top.user_id.Equals(userID))
+			{
+				top50ShowPos = eventLeaderboard.top_list.IndexOf(top);
+				break;
+			}
+		}
+		foreach (EventLeaderboardItem item in eventLeaderboard.nearby_list)
+		{
+			if (item.user_id.Equals(userID))
+			{
+				myRankShowPos = eventLeaderboard.nearby_list.IndexOf(item);
+				Singleton<CommonNativaDataManager>.Instance.EventRank = item.rank;
+				break;
+			}
+		}
+	}
+
+	public List<EventLeaderboardItem> TopList
+	{
+		get
+		{
+			if (eventLeaderboard == null)
+			{
+				return null;
+			}
+			return eventLeaderboard.top_list;
+		}
+	}
+
+	public List<EventLeaderboardItem> NearbyList
+	{
+		get
+		{
+			if (eventLeaderboard == null)
+			{
+				return null;
+			}
+			return eventLeaderboard.nearby_list;
+		}
+	}
+
+	public int MyRankShowPos => myRankShowPos;
+
+	public int Top50ShowPos => top50ShowPos;
+
+	public void PostMoneyToServer(bool postDrectly)
+	{
+		if (LevelManager.Instance.IsLevelEvent() && (postDrectly || Time.time - lastPostTime >= 30f || lastPostTime == 0f))
+		{
+			lastPostTime = Time.time;
+			BigNumber totalMoney = Singleton<UserDataManager>.Instance.GetTotalMoney();
+			Singleton<NetworkManager>.Instance.PostEventData(userID, activeEventID, (float)totalMoney.number, totalMoney.per, null, null);
+			Singleton<CommonNativaDataManager>.Instance.SaveEventMaxPer(activeEventID, totalMoney.per);
+			FacebookLogger.EventScoreReachLimit(activeEventID);
+		}
+	}
+
+	public void QueryUserReward()
+	{
+		string currentEventID = Singleton<CommonNativaDataManager>.Instance.CurrentEventID;
+		if (string.IsNullOrEmpty(currentEventID))
+		{
+			return;
+		}
+		foreach (AdventureEventModel adventureEventModel in adventureEventModelList)
+		{
+			if (adventureEventModel.ID.Equals(currentEventID) && adventureEventModel.FinishEventActiv)
+			{
+				Singleton<NetworkManager>.Instance.ClaimEventReward(userID, Singleton<CommonNativaDataManager>.Instance.CurrentEventID, QueryRewardSuccess, QueryRewardFail);
+			}
+		}
+	}
+
+	private void QueryRewardSuccess(string callbackStr)
+	{
+		Debugger.LogError(callbackStr);
+		List<EventRewardModel> list = NetworkPaser.ParseEventReward(callbackStr);
+		Singleton<NetworkManager>.Instance.Leaderboard(userID, activeEventID, UpdateLeaderboard, null);
+		foreach (EventRewardModel item in list)
+		{
+			switch (item.RewardType)
+			{
+			case "diamond":
+				Singleton<UserDataManager>.Instance.AddUserDiamond("event_reward", item.RewardNumber);
+				break;
+			case "badge":
+			{
+				List<string> list2 = new List<string>();
+				if (!string.IsNullOrEmpty(Singleton<CommonNativaDataManager>.Instance.UserBadgeList))
+				{
+					list2 = JsonMapper.ToObject<List<string>>(Singleton<CommonNativaDataManager>.Instance.UserBadgeList);
+				}
+				list2.Add(item.RewardDetail);
+				Singleton<CommonNativaDataManager>.Instance.UserBadgeList = JsonMapper.ToJson(list2);
+				break;
+			}
+			case "fashion_dress":
+			{
+				List<string> list3 = new List<string>();
+				if (!string.IsNullOrEmpty(Singleton<CommonNativaDataManager>.Instance.UserClothList))
+				{
+					list3 = JsonMapper.ToObject<List<string>>(Singleton<CommonNativaDataManager>.Instance.UserClothList);
+				}
+				list3.Add(item.RewardDetail);
+				Singleton<CommonNativaDataManager>.Instance.UserClothList = JsonMapper.ToJson(list3);
+				break;
+			}
+			}
+		}
+		GameUIUtils.OnShowWindow(WindowID.WindowID_UserReward);
+		Facade.Instance.SendNotification("user_reward_model", list);
+		Singleton<CommonNativaDataManager>.Instance.CurrentEventID = string.Empty;
+	}
+
+	private void QueryRewardFail(ErrorState state, string callbackStr)
+	{
+		Debugger.LogError(callbackStr);
+	}
+}

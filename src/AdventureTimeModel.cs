@@ -1,0 +1,8 @@
+public class AdventureTimeModel
+{
+    public long startTime;
+
+    public bool isTimerActive;
+
+    public bool isAfricaActive;
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class AngelGuideState
+{
+	public bool isGuideShowed;
+	public bool isAngelAddToUser;
+	public bool isMainAngelGuideShow;
+	public bool hasShowBeginAngelGuide;
+}

@@ -1,0 +1,4 @@
+public class BattleResultContent: ServerDataBaseContent
+{
+	public BattleResultData data;
+}

@@ -1,0 +1,5 @@
+public class FirstChargeRewardRecvData : Serialize
+{
+    public int skinId;
+    public int diamond;
+}

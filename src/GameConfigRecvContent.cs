@@ -1,0 +1,6 @@
+using LitJson;
+
+public class GameConfigRecvContent : ServerDataBaseContent
+{
+    public GameConfigRecvData data;
+}

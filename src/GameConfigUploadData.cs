@@ -1,0 +1,7 @@
+using LitJson;
+
+public class GameConfigUploadData : Serialize
+{
+    public int userId;
+    public int version;
+}

@@ -1,0 +1,4 @@
+public class InvitationNotice :ServerDataBaseContent
+{
+    public InvitationNoticeList data;
+}

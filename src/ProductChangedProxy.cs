@@ -1,0 +1,37 @@
+using PureMVC.Patterns;
+
+public class ProductChangedProxy : Proxy
+{
+	public new const string NAME = "ProductChangedProxy";
+
+	public ProductChangedProxy() : base(NAME)
+	{
+	}
+
+	private void ProductAdd(int index, int addNum)
+	{
+		UserProductModel[] tmpList = Singleton<UserDataManager>.Instance.UserData.mainList;
+		tmpList [index].AddProductNumber (addNum);
+		Singleton<UserDataManager>.Instance.UpdateMainData (tmpList);
+		SendNotification ("cmd_product_changed", index);
+	}
+
+	public void ProductAddByAngel(UpgradeAngelViewModel angelViewModel){
+		int index = angelViewModel.bussinessID - 1;
+		ProductAdd (index, angelViewModel.profit);
+	}
+
+	public void ProductAddByMoney(int index, int buyRate, BigNumber tmpNumber){
+		int profit = 0;
+		if (buyRate == -1) {
+			profit = tmpNumber.Tmp;
+		} else {
+			profit = buyRate;
+		}
+		ProductAdd (index, profit);
+	}
+
+	~ProductChangedProxy()
+	{
+	}
+}

@@ -1,0 +1,5 @@
+public class ServerUserArenaData : Serialize
+{
+	public int highFirstUnlock;
+	public ServerUserArenaItemData[] list;
+}

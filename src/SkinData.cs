@@ -1,0 +1,5 @@
+public class SkinData : Serialize
+{
+	public int id;
+	public int unlock;
+}

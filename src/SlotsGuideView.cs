@@ -1,0 +1,40 @@
+using System.Collections.Generic;
+using UnityEngine;
+using PureMVC.Interfaces;
+using PureMVC.Patterns;
+
+public class SlotsGuideView : WindowMediator
+{
+	public new const string NAME = "SlotsGuideView";
+
+	private Dictionary<string, GameObject> allObjects;
+	private GuideID currentID;
+
+	public SlotsGuideView () : base (NAME)
+	{
+	}
+
+	public override void OnRegister ()
+	{
+		WindowBridgeView view = ShowCommonGuideWindow (WindowID.WindowID_SlotsGuide, NAME);
+		ViewComponent = view.gameObject;
+		allObjects = GameUIUtils.CollectAllGameObjects (view.gameObject);
+
+		currentID = GuideManager.Instance.CurrentGuideID;
+
+		InitControl ();
+	}
+
+	private void InitControl ()
+	{
+		GameObject _Frame = allObjects ["DailyBonus_Button"];
+		UIEventListener.Get (_Frame).onClick = CloseGuide;
+	}
+
+	private void CloseGuide (GameObject obj)
+	{
+		SoundManager.Instance.playButtonClip ();
+		GuideManager.Instance.CloseGuideView (WindowID.WindowID_SlotsGuide);
+		GameUIUtils.OnShowWindow (WindowID.WindowID_Slots);
+	}
+}

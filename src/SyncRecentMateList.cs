@@ -1,0 +1,4 @@
+public class SyncRecentMateList : ServerDataBaseContent
+{
+    public RecentMateListData data;
+}

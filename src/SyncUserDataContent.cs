@@ -1,0 +1,4 @@
+public class SyncUserDataContent : ServerDataBaseContent
+{
+	public RecvUserDataContent data;
+}

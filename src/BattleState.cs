@@ -3,7 +3,6 @@
  * nothing.
  */
 using UnityEngine;
-using DG.Tweening;
 internal class BattleState : IGameState
 {
     public EGameState GetGameState()

@@ -3,8 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using PureMVC.Interfaces;
 using PureMVC.Patterns;
-using MovementEffects;
-using DG.Tweening;
 
 public class CashParticleMediator : WindowMediator
 {

@@ -1,5 +1,4 @@
 using System.Linq;
-using AudioSystem;
 
 public class CommonNativaDataManager : Singleton<CommonNativaDataManager>
 {

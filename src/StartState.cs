@@ -3,7 +3,6 @@
  * and each Update call rebroadcasts its elapsed time.
  */
 using UnityEngine;
-using DG.Tweening;
 internal class StartState : IGameState
 {
     public StartState()

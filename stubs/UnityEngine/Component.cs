@@ -65,6 +65,7 @@ namespace UnityEngine
 
     public class Behaviour : Component
     {
+        [SerializeField]
         private bool mEnabled = true;
 
         public bool enabled

@@ -14,6 +14,8 @@ namespace UnityEngine
     {
         public static float FrameTime = 0.05f;
         public static readonly List<Exception> Errors = new List<Exception>();
+        // Engine work done once a frame (scene loading); an entry that returns false is dropped.
+        internal static readonly List<Func<bool>> EveryFrame = new List<Func<bool>>();
 
         private static readonly List<GameObject> sObjects = new List<GameObject>();
         private static readonly List<MonoBehaviour> sBehaviours = new List<MonoBehaviour>();
@@ -50,7 +52,7 @@ namespace UnityEngine
             lock (sLock)
             {
                 sPosted.Enqueue(action);
-                if (endsWork) sPendingWork--;
+                if (endsWork && sPendingWork > 0) sPendingWork--;
                 Monitor.PulseAll(sLock);
             }
         }
@@ -59,6 +61,10 @@ namespace UnityEngine
         {
             Time.Advance(FrameTime);
             RunPosted();
+            foreach (Func<bool> work in EveryFrame.ToArray())
+            {
+                if (!work()) EveryFrame.Remove(work);
+            }
             foreach (MonoBehaviour mb in Live())
             {
                 if (!mb.mStarted)
@@ -107,6 +113,7 @@ namespace UnityEngine
             sBehaviours.Clear();
             sCoroutines.Clear();
             sToDestroy.Clear();
+            EveryFrame.Clear();
             Errors.Clear();
             Time.Reset();
         }

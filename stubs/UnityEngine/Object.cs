@@ -137,6 +137,8 @@ namespace UnityEngine
         {
             var copy = new GameObject(source.name, false);
             copy.mActiveSelf = source.mActiveSelf;
+            copy.tag = source.tag;
+            copy.layer = source.layer;
             Transform t = copy.transform;
             t.localPosition = source.transform.localPosition;
             t.localScale = source.transform.localScale;
@@ -146,7 +148,16 @@ namespace UnityEngine
             foreach (Component c in source.Components)
             {
                 if (c is Transform) continue;
-                Component n = copy.AttachNew(c.GetType());
+                Component n = null;
+                foreach (Component have in copy.Components)
+                {
+                    if (have.GetType() == c.GetType() && !map.ContainsValue(have))
+                    {
+                        n = have;
+                        break;
+                    }
+                }
+                if (n == null) n = copy.AttachNew(c.GetType());
                 map[c] = n;
             }
             foreach (Transform child in source.transform)

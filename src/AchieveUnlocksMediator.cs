@@ -78,7 +78,7 @@ Singleton<ResourceHelper>.Instance.SetSpriteByLevel(ref People_sprite, "Unlocks_
          get
          {
              return new List<string>() { 
-                 Command.CMD_POST_ACHIEVE_UNLOCKS
+                 NotifyConst.CMD_POST_ACHIEVE_UNLOCKS
              };
          }
 
@@ -88,7 +88,7 @@ Singleton<ResourceHelper>.Instance.SetSpriteByLevel(ref People_sprite, "Unlocks_
      {
          switch (notification.Name)
          {
-             case Command.CMD_POST_ACHIEVE_UNLOCKS:
+             case NotifyConst.CMD_POST_ACHIEVE_UNLOCKS:
                  int index = (int)notification.Body;
                  UISprite productIcon = allObjects["product_icon"].GetComponent<UISprite>();
                  UserProductModel[] mProductList = Singleton<UserDataManager>.Instance.UserData.mainList;

@@ -91,13 +91,13 @@ public class AdLoadingMediator : WindowMediator
         {
             return new List<string>
             {
-                Constant.CommandConstant.CMD_AD_LOADING_FROM_OFFLINE,
+                NotifyConst.CMD_AD_LOADING_FROM_OFFLINE,
                 "cmd_auto_fresh",
                 "cmd_claim_ad_loading",
-                Constant.CommandConstant.CMD_AD_LOADING_FROM_AD_WATCH,
-                Constant.CommandConstant.CMD_AD_LOADING_FROM_BOTTOM_PROP,
-                Constant.CommandConstant.CMD_AD_LOADING_FROM_FREE_SLOTS,
-                Constant.CommandConstant.CMD_AD_LOADING_FROM_SPEED_UP
+                NotifyConst.CMD_AD_LOADING_FROM_ADWATCH,
+                NotifyConst.CMD_AD_LOADING_FROM_BOTTOM_PROP,
+                NotifyConst.CMD_AD_LOADING_FROM_FREE_SLOTS,
+                NotifyConst.CMD_AD_LOADING_FROM_SPEED_UP
             };
         }
     }
@@ -109,7 +109,7 @@ public class AdLoadingMediator : WindowMediator
             case "cmd_auto_fresh":
                 this.updateRewardTime();
                 break;
-            case Constant.CommandConstant.CMD_AD_LOADING_FROM_OFFLINE:
+            case NotifyConst.CMD_AD_LOADING_FROM_OFFLINE:
                 BigNumber obj = (BigNumber)notification.Body;
                 offlineProduct = new BigNumber();
                 offlineProduct.set(obj);
@@ -120,16 +120,16 @@ public class AdLoadingMediator : WindowMediator
                 angelFromEarnMoreAngel.set((BigNumber)notification.Body);
                 currentLoadingFrom = LoadAwakeFrom.ClaimAngel;
                 break;
-            case Constant.CommandConstant.CMD_AD_LOADING_FROM_AD_WATCH:
+            case NotifyConst.CMD_AD_LOADING_FROM_ADWATCH:
                 currentLoadingFrom = LoadAwakeFrom.AdWatch;
                 break;
-            case Constant.CommandConstant.CMD_AD_LOADING_FROM_BOTTOM_PROP:
+            case NotifyConst.CMD_AD_LOADING_FROM_BOTTOM_PROP:
                 currentLoadingFrom = LoadAwakeFrom.BottomProp;
                 break;
-            case Constant.CommandConstant.CMD_AD_LOADING_FROM_FREE_SLOTS:
+            case NotifyConst.CMD_AD_LOADING_FROM_FREE_SLOTS:
                 currentLoadingFrom = LoadAwakeFrom.FreeSlots;
                 break;
-            case Constant.CommandConstant.CMD_AD_LOADING_FROM_SPEED_UP:
+            case NotifyConst.CMD_AD_LOADING_FROM_SPEED_UP:
                 currentLoadingFrom = LoadAwakeFrom.SpeedUp;
                 break;
         }
@@ -203,7 +203,7 @@ public class AdLoadingMediator : WindowMediator
                 {
                     Singleton<EventLogger>.Instance.LogEventTotal("ad_offline_rate", "action", "offline_ad_later");
                     GameUIUtils.OnShowWindow(WindowID.WindowID_AdBuyFiveEarnings);
-                    Facade.Instance.SendNotification(Constant.CommandConstant.CMD_OFFLINE_MONEY, offlineProduct);
+                    Facade.Instance.SendNotification(NotifyConst.CMD_OFFLINE_MONEY, offlineProduct);
                     Singleton<UserDataManager>.Instance.AddUserMoney(offlineProduct);
                     Facade.Instance.SendNotification("cmd_money_changed");
 
@@ -223,7 +223,7 @@ public class AdLoadingMediator : WindowMediator
 
                 }
                 GameUIUtils.OnShowWindow(WindowID.WindowID_AngelLevelUp);
-                Facade.Instance.SendNotification(Constant.CommandConstant.CMD_AFTER_CLAIM);
+                Facade.Instance.SendNotification(NotifyConst.CMD_AFTER_CLAIM);
                 break;
             case LoadAwakeFrom.AdWatch:
                 if (pResult == AdResult.AD_SUCCESS)

@@ -96,11 +96,11 @@ public class AdWatchMediator : WindowMediator
 
         if (Singleton<RewardAdsManager>.Instance.IsCanShow())
         {
-            Singleton<EventLogger>.Instance.LogEventTotal(Constant.AnaliyticsConstant.AD_VIDEO_EVENT, Constant.AnaliyticsConstant.ACTION, "Display_with_Ad");
+            Singleton<EventLogger>.Instance.LogEventTotal(EventConst.AD_VIDEO_EVENT, EventConst.ACTION, "Display_with_Ad");
         }
         else
         {
-            Singleton<EventLogger>.Instance.LogEventTotal(Constant.AnaliyticsConstant.AD_VIDEO_EVENT, Constant.AnaliyticsConstant.ACTION, "Display_No_Ad");
+            Singleton<EventLogger>.Instance.LogEventTotal(EventConst.AD_VIDEO_EVENT, EventConst.ACTION, "Display_No_Ad");
         }
     }
 
@@ -168,7 +168,7 @@ public class AdWatchMediator : WindowMediator
         {
             return new List<string>{
 		        "cmd_auto_fresh",
-                Constant.CommandConstant.CMD_AD_VIEW_SHOW_GUIDE
+                NotifyConst.CMD_AD_VIEW_SHOW_GUIDE
             };
         }
     }
@@ -180,7 +180,7 @@ public class AdWatchMediator : WindowMediator
             case "cmd_auto_fresh":
                 UpdateRewardTime();
                 break;
-            case Constant.CommandConstant.CMD_AD_VIEW_SHOW_GUIDE:
+            case NotifyConst.CMD_AD_VIEW_SHOW_GUIDE:
                 watchGuide = allObjects["watchAd_guide"];
                 watchGuide.SetActive(true);
                 break;
@@ -216,8 +216,8 @@ public class AdWatchMediator : WindowMediator
             watchGuide.SetActive(false);
         }
 
-        Singleton<EventLogger>.Instance.LogEventByMap("show_videoboost_maps", Constant.AnaliyticsConstant.ACTION, "watch");
-        Singleton<EventLogger>.Instance.LogEventTotal("show_videoboost_total", Constant.AnaliyticsConstant.ACTION, "watch");
+        Singleton<EventLogger>.Instance.LogEventByMap("show_videoboost_maps", EventConst.ACTION, "watch");
+        Singleton<EventLogger>.Instance.LogEventTotal("show_videoboost_total", EventConst.ACTION, "watch");
 
         Singleton<EventLogger>.Instance.LogEventTotal("user_video_request", "from", "double");
         if (Singleton<RewardAdsManager>.Instance.IsCanShow())
@@ -227,7 +227,7 @@ public class AdWatchMediator : WindowMediator
         else
         {
             GameUIUtils.OnShowWindow(WindowID.WindowID_AdLoading);
-            Facade.Instance.SendNotification(Constant.CommandConstant.CMD_AD_LOADING_FROM_AD_WATCH);
+            Facade.Instance.SendNotification(NotifyConst.CMD_AD_LOADING_FROM_ADWATCH);
         }
         if (Singleton<CommonNativaDataManager>.Instance.hadClickAdButtonBeforeGuide == false)
         {
@@ -248,7 +248,7 @@ public class AdWatchMediator : WindowMediator
             logEventModel.Day = System.DateTime.Now.DayOfYear;
             logEventModel.Times = 1;
         }
-        Singleton<EventLogger>.Instance.LogEventTotal("watch_double_24h", Constant.AnaliyticsConstant.ACTION, logEventModel.Times.ToString());
+        Singleton<EventLogger>.Instance.LogEventTotal("watch_double_24h", EventConst.ACTION, logEventModel.Times.ToString());
         Singleton<UserDataManager>.Instance.AdWatchLog = logEventModel;
     }
 

@@ -34,7 +34,7 @@ public class AdventureEventManager : Singleton<AdventureEventManager>
 
 	public AdventureEventManager()
 	{
-		if (adventureEventModelList != null)
+		if (this.adventureEventModelList != null)
 		{
 			return;
 		}

@@ -105,7 +105,7 @@ public class AngelLevelUpMediator : WindowMediator
 		GameUIUtils.OnCloseWindow(WindowID.WindowID_AngelLevelUp);
 				
 		if (!Singleton<UserDataManager>.Instance.GetAngelGuideState().isMainAngelGuideShow) {
-			Singleton<GuideManager>.Instance.ShowGuideView (GuideManager.GuideViewType.toAngelAdd);
+			Singleton<GuideManager>.Instance.ShowGuideView ((int)GuideID.MainLayerSecondAngelGuide);
 		}
 	}
 }

@@ -417,7 +417,7 @@ public class BigNumber {
 		return GetStringByDanwei (GetStringByInterger (startUnits),startUnits, isNeedDanwei);
 	}
 
-    public string ToIntegerString(int startUnits, bool isNeedDanwei)
+    public string ToIntegerString(int startUnits = 0, bool isNeedDanwei = true)
     {
         return GetStringByDanwei(GetStringByTotalInterger(startUnits), startUnits, isNeedDanwei);
     }
@@ -429,7 +429,7 @@ public class BigNumber {
 	/// <summary>
 	/// 非阿拉伯返回单位，返回数据小数点后两位，比如10,000.00。主要用在排行榜中相当于金币显示
 	/// </summary>
-	public string ToStringNormal(bool isNeedDollars) {
+	public string ToStringNormal(bool isNeedDollars = true) {
         if (isNeedDollars)
         {
             return LevelManager.Instance.GetCurrentMoneySymbol() + GetStringByDanwei(GetStringByDemical(0), 0, true);

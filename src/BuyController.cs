@@ -72,7 +72,7 @@ public class BuyController : Singleton<BuyController>
     public void saveAdRate(AdBonusViewModel model)
     {
         Singleton<NativeDataManager>.Instance.UserAdRate = (model.currentRate + model.totalRate);
-        Facade.Instance.SendNotification(Constant.CommandConstant.CMD_RATE_CHANGED);
+        Facade.Instance.SendNotification(NotifyConst.CMD_RATE_CHANGED);
     }
 
     private AdBonusModel changeModel(AdBonusViewModel model)

@@ -59,7 +59,7 @@ public class BuyFirstProduct : WindowMediator {
 		if (Singleton<GuideManager>.Instance.CurrentGuideID == GuideID.BuyFirstProduct) {
 			Singleton<EventLogger>.Instance.LogEventTotal ("guide_on_begin", string.Empty, "expand_wheat_1");
 			Singleton<GuideManager> .Instance.CloseGuideView (WindowID.WindowID_BuyFirstProduct);
-			Singleton<GuideManager> .Instance.ShowGuideView (GuideID.HireManager);
+			Singleton<GuideManager> .Instance.ShowGuideView ((int)GuideID.HireManager);
 		}
 		if (Singleton<GuideManager>.Instance.CurrentGuideID == GuideID.BuyFirstProductAgain) {
 			Singleton<EventLogger>.Instance.LogEventTotal ("guide_on_begin", string.Empty, "expand_wheat_2");

@@ -73,6 +73,6 @@ public class BuyManager : WindowMediator {
 	System.Collections.IEnumerator ShowGuide(){
 		yield return new WaitForSeconds (0.5f);
 		Singleton<GuideManager>.Instance.CloseGuideView (WindowID.WindowID_BuyManager);
-		Singleton<GuideManager>.Instance.ShowGuideView (GuideID.BuySecondProduct);
+		Singleton<GuideManager>.Instance.ShowGuideView ((int)GuideID.BuySecondProduct);
 	}
 }

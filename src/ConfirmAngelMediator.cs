@@ -46,8 +46,8 @@ public class ConfirmAngelMediator : WindowMediator {
         get
         {
             return new List<string>() { 
-                GlobalConst.CMD_BUY_ANGEL_MANAGER,
-                GlobalConst.CMD_BUY_ANGEL_UPGRADE,
+                NotifyConst.CMD_BUY_ANGEL_MANAGER,
+                NotifyConst.CMD_BUY_ANGEL_UPGRADE,
             };
         }
     }
@@ -56,11 +56,11 @@ public class ConfirmAngelMediator : WindowMediator {
     {
         switch (notification.Name)
         {
-            case GlobalConst.CMD_BUY_ANGEL_MANAGER:
+            case NotifyConst.CMD_BUY_ANGEL_MANAGER:
                 currentIndex = (int)notification.Body;
                 currentType = AngelBuyFrom.Manager;
                 break;
-            case GlobalConst.CMD_BUY_ANGEL_UPGRADE:
+            case NotifyConst.CMD_BUY_ANGEL_UPGRADE:
                 currentIndex = (int)notification.Body;
                 currentType = AngelBuyFrom.Upgrade;
                 break;
@@ -73,11 +73,11 @@ public class ConfirmAngelMediator : WindowMediator {
         {
             case AngelBuyFrom.Manager:
                 Singleton<SoundManager>.Instance.playShopClip();
-                Facade.Instance.SendNotification(GlobalConst.CMD_CONFIRM_TO_BUY_MANAGER, currentIndex);
+                Facade.Instance.SendNotification(NotifyConst.CMD_CONFIRM_TO_BUY_MANAGER, currentIndex);
                 break;
             case AngelBuyFrom.Upgrade:
                 Singleton<SoundManager>.Instance.playShopClip();
-                Facade.Instance.SendNotification(GlobalConst.CMD_CONFIRM_TO_BUY_MANAGER, currentIndex);
+                Facade.Instance.SendNotification(NotifyConst.CMD_CONFIRM_TO_BUY_MANAGER, currentIndex);
                 break;
 
         }

@@ -4,6 +4,7 @@ using PureMVC.Patterns;
 
 public class ConvertUtil
 {
+    public const char CHAR_RELATE_SPLIT = '_';
     public static long Str2Long(string str)
     {
         return Convert.ToInt64(Convert.ToDecimal(str));

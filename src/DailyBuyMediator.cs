@@ -50,7 +50,7 @@ public class DailyBuyMediator : WindowMediator
         get
         {
             List<string> MsgList = new List<string>() { 
-                GlobalConst.CMD_AUTO_FRESH,
+                NotifyConst.CMD_AUTO_FRESH,
             };
 
             return MsgList;
@@ -61,7 +61,7 @@ public class DailyBuyMediator : WindowMediator
     {
         switch (notification.Name)
         {
-            case GlobalConst.CMD_AUTO_FRESH:
+            case NotifyConst.CMD_AUTO_FRESH:
                 if (dailyBuyUILoader != null)
                 {
                     dailyBuyUILoader.RefreshTimeUI();
@@ -104,7 +104,7 @@ public class DailyBuyMediator : WindowMediator
             {
                 GameUIUtils.OnShowWindow(WindowID.WindowID_PropsAnim);
             }
-            Facade.Instance.SendNotification(GlobalConst.CMD_SHOW_PROPS_ANIMATION, buyPropsHelper.WearPropsList);
+            Facade.Instance.SendNotification(NotifyConst.CMD_SHOW_PROPS_ANINAMTION, buyPropsHelper.WearPropsList);
         }
 
         dailyBuyProxy.ChangeCurrentTypeToNormal();

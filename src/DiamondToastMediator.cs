@@ -36,7 +36,7 @@ public class DiamondToastMediator : WindowMediator {
 	public override IEnumerable<string> ListNotificationInterests {
 		get {
 			var notifis = new List<string>();
-			notifis.Add (Constants.CHANGE_TOAST_TEXT);
+			notifis.Add (NotifyConst.CMD_CHANGE_TOAST_TEXT);
 			return notifis;
 		}
 	}
@@ -44,7 +44,7 @@ public class DiamondToastMediator : WindowMediator {
 	public override void HandleNotification (INotification notification)
 	{
 		switch (notification.Name) {
-		case Constants.CHANGE_TOAST_TEXT:
+		case NotifyConst.CMD_CHANGE_TOAST_TEXT:
 			SetText ((string)notification.Body);
 			break;
 		}

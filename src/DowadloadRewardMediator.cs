@@ -52,7 +52,7 @@ public class DowadloadRewardMediator : WindowMediator
 
     void CloseWindows()
     {
-        Facade.Instance.SendNotification(Constant.CommandConstant.CMD_HIDE_FREE_BONUS_BTN);
+        Facade.Instance.SendNotification(NotifyConst.CMD_HIDE_FREEBONUS_BTN);
         Singleton<UserDataManager>.Instance.SaveFreeBonusTime(TimeUtils.GetCurrentUTSeconds());
         GameUIUtils.OnCloseWindow(WindowID.WindowID_DownloadReward);
     }

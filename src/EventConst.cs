@@ -82,6 +82,7 @@ public class EventConst
 	public const string GUIDE_ON_BEGIN = "guide_on_begin";
 
 	public const string AD_VIDEO_EVENT = "ad_video_event";
+	public const string ACTION = "action";
 	public const string CLAIM_MONEY_PROGRESS = "claim_progress";
 	public const string DAILYBUY_STYLE_LOAD = "dailybuy_uistyle_load";
 	public const string DAILYBUY_STYLE_BUY = "dailybuy_uistyle_click";

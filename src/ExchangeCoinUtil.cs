@@ -21,7 +21,7 @@ public class ExchangeCoinUtil
         return new BigNumber(number, per);
     }
 
-    public static void ChangeGoldCoins(int coinsNum, bool isUseMoney)
+    public static void ChangeGoldCoins(int coinsNum, bool isUseMoney = false)
     {
         if (coinsNum > 0 && isUseMoney) {
             Singleton<NativeDataManager>.Instance.ExChangeCoinTimes++;

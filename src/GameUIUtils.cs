@@ -50,7 +50,7 @@ public class GameUIUtils
     /// <param name="id">窗口ID.</param>
     public static void OnShowWindow(WindowID id)
     {
-        string windowClass = UIResourceDefine.windowKeyClass[(int)id];
+        string windowClass = UIResourceDefine.windowKeyClass[id];
         Type type = Type.GetType(windowClass);
         WindowMediator mediator = (WindowMediator)Activator.CreateInstance(type);
         Facade.Instance.RegisterMediator(mediator);
@@ -63,11 +63,11 @@ public class GameUIUtils
     /// </summary>
     public static void OnCloseWindow(WindowID id)
     {
-        if (!UIResourceDefine.windowKeyClass.ContainsKey((int)id)) {
+        if (!UIResourceDefine.windowKeyClass.ContainsKey(id)) {
             return;
         }
 		
-        string windowClass = UIResourceDefine.windowKeyClass[(int)id];
+        string windowClass = UIResourceDefine.windowKeyClass[id];
 
         if (UICenterMasterManager.Instance.IsShow(id)) {
             CloseWindow(id);
@@ -124,7 +124,7 @@ public class GameUIUtils
     /// </summary>
     public static void OnHideWindow(WindowID id)
     {        
-        string windowClass = UIResourceDefine.windowKeyClass[(int)id];
+        string windowClass = UIResourceDefine.windowKeyClass[id];
 			
         UICenterMasterManager.Instance.HideWindow(id, null);
                 

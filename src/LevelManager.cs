@@ -23,6 +23,14 @@ public class LevelManager : MonoBehaviour {
 	    static public int level_event=102;
     }
 
+    // The three level ids in their first order, from which InitView sets LevelId for either kind of install.
+    public class LeveListVarify
+    {
+        static public int level_1_1 = 3;
+        static public int level_2_2 = 1;
+        static public int level_3_3 = 2;
+    }
+
 	public static LevelManager Instance
 	{
 		get

@@ -218,7 +218,7 @@ public class LoginBottomView : MonoBehaviour
         if (!Singleton<GuideManager>.Instance.ShowedGuideList.Contains(13))
         {
             Singleton<GuideManager>.Instance.ShowGuideView(13);
-            PureMVC.Patterns.Facade.Instance.SendNotification(Command.CMD_SHOW_ADVENTURE_GUIDE);
+            PureMVC.Patterns.Facade.Instance.SendNotification(NotifyConst.CMD_SHOW_ADVENTURE_GUIDE);
         }
     }
 

@@ -18,13 +18,13 @@ public class LoginHelper
     public void AddUserMoney(BigNumber money)
     {
         Singleton<UserDataManager>.Instance.AddUserMoney(money);
-        PureMVC.Patterns.Facade.Instance.SendNotification(Command.CMD_MONEY_CHANGED);
+        PureMVC.Patterns.Facade.Instance.SendNotification(NotifyConst.CMD_MONEY_CHANGED);
     }
 
     public void MinusUserMoney(BigNumber money)
     {
         Singleton<UserDataManager>.Instance.MinusUserMoney(money);
-        PureMVC.Patterns.Facade.Instance.SendNotification(Command.CMD_MONEY_CHANGED);
+        PureMVC.Patterns.Facade.Instance.SendNotification(NotifyConst.CMD_MONEY_CHANGED);
     }
 
     public void CheckGuide(int index, UserProductModel currentProductModel)
@@ -51,7 +51,7 @@ public class LoginHelper
         {
             Singleton<NativeDataManager>.Instance.AchievementUnlockIndex = index;
             GameUIUtils.OnShowWindow(WindowID.WindowID_AchieveUnlocks);
-            PureMVC.Patterns.Facade.Instance.SendNotification(Command.CMD_POST_ACHIEVE_UNLOCKS,index);
+            PureMVC.Patterns.Facade.Instance.SendNotification(NotifyConst.CMD_POST_ACHIEVE_UNLOCKS,index);
         }
     }
 

@@ -20,7 +20,7 @@ public class MyRankItem : MonoBehaviour
         UILabel PlayerName = allObjects["PlayerName"].GetComponent<UILabel>();
         PlayerName.text = eventLeaderboardItem.user_name;
         UILabel AngelNum = allObjects["AngelNum"].GetComponent<UILabel>();
-        AngelNum.text = eventLeaderboardItem.score.ToIntegerString(0) + "\n" + eventLeaderboardItem.score.GetDanWei();
+        AngelNum.text = eventLeaderboardItem.score.ToIntegerString(0, false) + "\n" + eventLeaderboardItem.score.GetDanWei();
 
 
         if (Singleton<UserDataManager>.Instance.GetUserId().Equals(eventLeaderboardItem.user_id))

@@ -481,7 +481,7 @@ public class NetworkManager : Singleton<NetworkManager>
                     throw new Exception("IapSuccessCallback should not be null,diamond should add to user");
 
                 iapSuccessCallback(response.DataAsText, productID, diamondNum);
-                AppsFlyerLogger.TrackingInAppEvents("buydiamond", (double)product.metadata.localizedPrice, product.metadata.isoCurrencyCode.ToString(),(double)diamondNum);
+                AppsFlyerLogger.TrackingInAppEvents("buydiamond", (double)product.metadata.localizedPrice, product.metadata.isoCurrencyCode.ToString(),diamondNum);
                 FacebookLogger.LogPurchase(productID, (double)product.metadata.localizedPrice, product.metadata.isoCurrencyCode.ToString(), (double)diamondNum);
                 EventLogger.Instance.buyDiamond((double)product.metadata.localizedPrice, diamondNum);
                 Debug.Log("ymym buy " + product.metadata.isoCurrencyCode.ToString() + " " + (double)product.metadata.localizedPrice + "  " + diamondNum);

@@ -4,7 +4,7 @@ using LitJson;
 
 public class ShopUtil {
 
-	public static void ShowShopMediator(ShopConst.ShopOpenSource openSource, bool isNotEnoughDiamond)
+	public static void ShowShopMediator(ShopConst.ShopOpenSource openSource, bool isNotEnoughDiamond = false)
 	{
 		if(isNotEnoughDiamond)
 		{

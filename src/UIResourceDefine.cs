@@ -1,12 +1,12 @@
 /*
- * Maps each WindowID integer to a class name string, and also holds two path fragments. The map is
+ * Maps each WindowID to a class name string, and also holds two path fragments. The map is
  * built by one collection initializer when the type is first used. That initializer calls Add, so
  * a repeated WindowID key would throw ArgumentException, surfacing as TypeInitializationException
  * on every later access. The names are plain strings, not checked against real types, and they
- * follow no single pattern: WindowID_Settings maps to "SettingView" and WindowID_Buysuccess to
+ * follow no single pattern: WindowID_Setting maps to "SettingView" and WindowID_ShopBuySuccess to
  * "ShopBuySuccess". The field is public, static and not readonly, so all callers share one
- * dictionary that any code can alter, and indexing with an id not listed throws
- * KeyNotFoundException.
+ * dictionary that any code can alter. Each window has one WindowID, the one it is opened with, and
+ * every WindowID is a key here, so indexing throws KeyNotFoundException only for a key taken out.
  */
 using System.Collections.Generic;
 /// <summary>
@@ -17,7 +17,7 @@ public class UIResourceDefine
     /// <summary>
     /// 窗口索引和类的map
     /// </summary>
-    public static Dictionary<int, string> windowKeyClass = new Dictionary<int, string>()
+    public static Dictionary<WindowID, string> windowKeyClass = new Dictionary<WindowID, string>()
     {
             { WindowID.WindowID_Login             , "LoginMediator"                  }
             , { WindowID.WindowID_Menu              , "MenuMediator"                   }
@@ -26,52 +26,52 @@ public class UIResourceDefine
             , { WindowID.WindowID_Upgrade           , "UpgradeMediator"                }
             , { WindowID.WindowID_Manager           , "ManagerMediator"                }
             , { WindowID.WindowID_Shop              , "ShopMediator"                   }
-            , { WindowID.WindowID_Buysuccess        , "ShopBuySuccess"                 }
-            , { WindowID.WindowID_Settings          , "SettingView"                    }
-            , { WindowID.WindowID_AdWatch           , "AdWatchMediator"                }
+            , { WindowID.WindowID_ShopBuySuccess    , "ShopBuySuccess"                 }
+            , { WindowID.WindowID_Setting           , "SettingView"                    }
+            , { WindowID.WindowID_WatchAd           , "AdWatchMediator"                }
             , { WindowID.WindowID_Welcome           , "WelcomeMediator"                }
-            , { WindowID.WindowID_Earned            , "EarnedMoneyMediator"            }
-            , { WindowID.WindowID_Rateus            , "RateUsMediator"                 }
+            , { WindowID.WindowID_EarnedMoney       , "EarnedMoneyMediator"            }
+            , { WindowID.WindowID_RateUs            , "RateUsMediator"                 }
             , { WindowID.WindowID_Feedback          , "FeedbackMediator"               }
             , { WindowID.WindowID_AdLoading         , "AdLoadingMediator"              }
-            , { WindowID.WindowID_AdBuyProduct      , "BuyAdMediator"                  }
+            , { WindowID.WindowID_BuyAd             , "BuyAdMediator"                  }
             , { WindowID.WindowID_AchieveUnlocks    , "AchieveUnlocksMediator"         }
             , { WindowID.WindowID_FreeBonus         , "FreeBonusMediator"              }
-            , { WindowID.WindowID_AdBuyEarnings     , "AdBuyFiveEarningsMediator"      }
-            , { WindowID.WindowID_ClaimAngel        , "ClaimAngleMediator"             }
-            , { WindowID.WindowID_ClaimMoreAngel    , "EarnMoreAngelMediator"          }
-            , { WindowID.WindowID_ClaimDiamond      , "ClaimWithDiamondMediator"       }
+            , { WindowID.WindowID_AdBuyFiveEarnings , "AdBuyFiveEarningsMediator"      }
+            , { WindowID.WindowID_AnglePanel        , "ClaimAngleMediator"             }
+            , { WindowID.WindowID_EarnMoreAngel     , "EarnMoreAngelMediator"          }
+            , { WindowID.WindowID_ClaimWithDiamond  , "ClaimWithDiamondMediator"       }
             , { WindowID.WindowID_Slots             , "SlotsMediator"                  }
             , { WindowID.WindowID_ConfirmAngel      , "ConfirmAngelMediator"           }
-            , { WindowID.WindowID_Propconfirm       , "BottomPropsConfirmMediator"     }
-            , { WindowID.WindowID_AdNoticeOffer     , "DailyBuyMediator"               }
-            , { WindowID.WindowID_AdVenture         , "AdVentureMediator"              }
+            , { WindowID.WindowID_BottomConfirm     , "BottomPropsConfirmMediator"     }
+            , { WindowID.WindowID_Daily_Buy         , "DailyBuyMediator"               }
+            , { WindowID.WindowID_Adventure         , "AdVentureMediator"              }
             , { WindowID.WindowID_Achievement       , "AchievementMediator"            }
             , { WindowID.WindowID_Multiplier        , "MultiplierMediator"             }
-            , { WindowID.WindowID_Download          , "DowadloadRewardMediator"        }
-            , { WindowID.WindowID_LevelUpAnim       , "AngelLevelUpMediator"           }
-            , { WindowID.WindowID_AnimProps         , "PropsAnimMediator"              }
-            , { WindowID.WindowID_FirstProduct      , "FirstProductClick"              }
+            , { WindowID.WindowID_DownloadReward    , "DowadloadRewardMediator"        }
+            , { WindowID.WindowID_AngelLevelUp      , "AngelLevelUpMediator"           }
+            , { WindowID.WindowID_PropsAnim         , "PropsAnimMediator"              }
+            , { WindowID.WindowID_FirstProductClick , "FirstProductClick"              }
             , { WindowID.WindowID_BuyFirstProduct   , "BuyFirstProduct"                }
             , { WindowID.WindowID_BuyManager        , "BuyManager"                     }
             , { WindowID.WindowID_BuySecondProduct  , "BuySecondProduct"               }
-            , { WindowID.WindowID_BuyRateClick      , "ChangeBuyRate"                  }
-            , { WindowID.WindowID_WatchAd           , "WatchAd"                        }
+            , { WindowID.WindowID_ChangeBuyRate     , "ChangeBuyRate"                  }
+            , { WindowID.WindowID_WatchADGuide      , "WatchAd"                        }
             , { WindowID.WindowID_AchievementGuide  , "AchievementGuide"               }
-            , { WindowID.WindowID_AngleGuide        , "MainLayerAngelGuide"            }
+            , { WindowID.WindowID_MainLayerAngelGuide , "MainLayerAngelGuide"          }
             , { WindowID.WindowID_AdventureGuide    , "AdventureGuide"                 }
-            , { WindowID.WindowID_BuyByGoldCoins    , "ExchangeGoldCoinMediator"       }
+            , { WindowID.WindowID_ExchangeGoldCoin  , "ExchangeGoldCoinMediator"       }
             , { WindowID.WindowID_NeedGoldCoins     , "NeedGoldCoinsMediator"          }
-            , { WindowID.WindowID_GoldGuide         , "GoldGuideMediator"              }
+            , { WindowID.WindowID_MainLayerGoldGuide , "GoldGuideMediator"             }
             , { WindowID.WindowID_FreeGold          , "FreeGoldMediator"               }
             , { WindowID.WindowID_SpeedUp           , "SpeedUpMediator"                }
             , { WindowID.WindowID_AfterGold         , "AfterGoldMediator"              }
-            , { WindowID.WindowID_PopCash           , "CashExpressMediator"            }
-            , { WindowID.WindowID_PopCashGuide      , "CashExpressGuide"               }
+            , { WindowID.WindowID_CashExpress       , "CashExpressMediator"            }
+            , { WindowID.WindowID_CashExpressGuide  , "CashExpressGuide"               }
             , { WindowID.WindowID_CashParticle      , "CashParticleMediator"           }
-            , { WindowID.WindowID_BuyManagerFail    , "IOSTestDailyOfferMediator"      }
+            , { WindowID.WindowID_TestDailyOffer    , "IOSTestDailyOfferMediator"      }
             , { WindowID.WindowID_DiamondToast      , "DiamondToastMediator"           }
-            , { WindowID.WindowID_DiamondToFly      , "DiamondAnimMediator"            }
+            , { WindowID.WindowID_DiamondAnim       , "DiamondAnimMediator"            }
             , { WindowID.WindowID_SlotsGuide        , "SlotsGuideView"                 }
             , { WindowID.WindowID_FacebookLogin     , "FacebookLoginMediator"          }
             , { WindowID.WindowID_ChangeName        , "ChangeNameMediator"             }

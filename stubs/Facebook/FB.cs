@@ -8,6 +8,7 @@
 // Callbacks run on the engine's main thread (Engine.Post).
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Text.Encodings.Web;
 using System.Text.Json;
 using UnityEngine;
@@ -78,6 +79,21 @@ namespace Facebook.Unity
         {
             Log("LogOut");
             AccessToken.CurrentAccessToken = null;
+        }
+
+        public static void LogAppEvent(string logEvent, float? valueToSum = null, Dictionary<string, object> parameters = null)
+        {
+            Log("app event " + logEvent
+                + (valueToSum.HasValue ? " value " + valueToSum.Value.ToString(CultureInfo.InvariantCulture) : "")
+                + " " + ToJson(parameters ?? new Dictionary<string, object>())
+                + (sInitialized ? "" : " (FB.Init has not completed)"));
+        }
+
+        public static void LogPurchase(float logPurchase, string currency = null, Dictionary<string, object> parameters = null)
+        {
+            Log("purchase " + logPurchase.ToString(CultureInfo.InvariantCulture) + " " + (currency ?? "USD")
+                + " " + ToJson(parameters ?? new Dictionary<string, object>())
+                + (sInitialized ? "" : " (FB.Init has not completed)"));
         }
 
         public static void API(string query, HttpMethod method, FacebookDelegate<IGraphResult> callback)

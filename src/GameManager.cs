@@ -1,0 +1,138 @@
+/*
+ * The game's root object, kept across scene loads. It sets up the PureMVC core (AppFacade), runs the
+ * top-level state machine (start, login, loading, battle) and ticks the current state every frame,
+ * and its object serves the rest of the code as a coroutine host, the ad SDKs' listener object and
+ * the holder of the two audio sources (children bgmusic and buttonMusic). It lives in the main scene:
+ * its Start, once that scene is up, starts what nothing else starts (the music as last set, the saved
+ * feature switches, the ads) and enters GS_Start. Later level switches go through LevelManager, which
+ * switches to GS_Loading and back to GS_Start. Going to the background saves the play time and the
+ * exit time the offline earnings count from; coming back checks them.
+ */
+using System.Collections.Generic;
+using UnityEngine;
+
+public class GameManager : MonoBehaviour
+{
+    private static GameManager _Instance;
+
+    private Dictionary<EGameState, IGameState> mGameStates;
+    private IGameState mCurrentState;
+
+    public static GameManager Instance
+    {
+        get
+        {
+            return _Instance;
+        }
+    }
+
+    private void Awake()
+    {
+        // A scene loaded again brings its own copy; the first one stays.
+        if (_Instance != null)
+        {
+            Destroy(gameObject);
+            return;
+        }
+        _Instance = this;
+        DontDestroyOnLoad(gameObject);
+
+        // Creating the facade makes it Facade.Instance and registers its commands and proxies.
+        new AppFacade();
+
+        mGameStates = new Dictionary<EGameState, IGameState>();
+        AddGameState(new StartState());
+        AddGameState(new LoginState());
+        AddGameState(new LoadingState());
+        AddGameState(new BattleState());
+    }
+
+    private void Start()
+    {
+        if (_Instance != this)
+        {
+            return;
+        }
+        // Plays or mutes the background music as the player last set it.
+        Singleton<SoundManager>.Instance.BgmStatus();
+        // The feature switches last saved from the remote config.
+        Singleton<SwitchersManager>.Instance.Init();
+        Singleton<RewardAdsManager>.Instance.Init();
+        Singleton<InterstitialAdsManager>.Instance.Init();
+
+        SwitchGameState(EGameState.GS_Start);
+    }
+
+    private void AddGameState(IGameState gameState)
+    {
+        mGameStates[gameState.GetGameState()] = gameState;
+    }
+
+    /// <summary>
+    /// Leaves the current state (Exit) and enters the given one (Enter).
+    /// </summary>
+    public void SwitchGameState(EGameState eGameState)
+    {
+        IGameState nextState;
+        if (!mGameStates.TryGetValue(eGameState, out nextState))
+        {
+            Debug.LogError("GameManager: no game state " + eGameState);
+            return;
+        }
+        if (mCurrentState != null)
+        {
+            mCurrentState.Exit();
+        }
+        mCurrentState = nextState;
+        mCurrentState.Enter();
+    }
+
+    private void Update()
+    {
+        if (mCurrentState != null)
+        {
+            mCurrentState.Update(Time.deltaTime);
+        }
+    }
+
+    private void FixedUpdate()
+    {
+        if (mCurrentState != null)
+        {
+            mCurrentState.FixedUpdate(Time.fixedDeltaTime);
+        }
+    }
+
+    /// <summary>
+    /// The phone sends the game to the background (true) or brings it back (false).
+    /// </summary>
+    private void OnApplicationPause(bool pause)
+    {
+        if (pause)
+        {
+            Singleton<UserDataManager>.Instance.OnApplicationPause();
+            // The offline earnings on the next start count from here.
+            Singleton<UserDataManager>.Instance.SaveUserExitTime();
+            Singleton<DownloadRewardManager>.Instance.ApplicationPause();
+        }
+        else
+        {
+            Singleton<UserDataManager>.Instance.OnApplicationFocus();
+            Singleton<DownloadRewardManager>.Instance.ApplicationResume();
+            if (mCurrentState != null && mCurrentState.GetGameState() == EGameState.GS_Start)
+            {
+                OfflineUtil.IsShouldShowWelcomePanel();
+            }
+        }
+    }
+
+    /// <summary>
+    /// AppLovin sends its events to this object (AppLovinAds.RegisterGameobject); the ad managers hand
+    /// them to their ads.
+    /// </summary>
+    private void onAppLovinEventReceived(string ev)
+    {
+        Singleton<RewardAdsManager>.Instance.SendMsg(ev);
+        Singleton<InterstitialAdsManager>.Instance.SendMsg(ev);
+    }
+}

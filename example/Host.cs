@@ -5,10 +5,79 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Text;
+using System.Reflection;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 
 public class Host
 {
+    private static bool sMainSceneBuilt;
+
+    // Starts the game as a phone does: the boot scene with the loading view (InitView and its two
+    // widgets) and the attribution SDK's callback object. Once InitView lets the main scene in, Step
+    // builds what that scene holds.
+    public static void Start()
+    {
+        sMainSceneBuilt = false;
+        PlayerPrefs.Reload();
+        SceneManager.LoadScene("InitSences");
+
+        var callbacks = new GameObject("AppsFlyerTrackerCallbacks");
+        callbacks.AddComponent<AppsFlyerTrackerCallbacks>();
+
+        var initView = new GameObject("InitView");
+        var loadingImg = new GameObject("loadingImg").AddComponent<UISprite>();
+        loadingImg.transform.SetParent(initView.transform);
+        var loadingLabel = new GameObject("loadingLabel").AddComponent<UILabel>();
+        loadingLabel.transform.SetParent(initView.transform);
+        var view = initView.AddComponent<InitView>();
+        Wire(view, "loadingImg", loadingImg);
+        Wire(view, "loadingLabel", loadingLabel);
+    }
+
+    // One frame of the engine; the first time the main scene is active, its objects are created
+    // and the boot scene's are gone, as a scene load does.
+    public static void Step()
+    {
+        Engine.Step();
+        if (!sMainSceneBuilt && SceneManager.GetActiveScene().name == "MainSences")
+        {
+            sMainSceneBuilt = true;
+            BuildMainScene();
+        }
+    }
+
+    public static void RunFor(float seconds)
+    {
+        int frames = Math.Max(1, (int)Math.Ceiling(seconds / Engine.FrameTime - 0.0001));
+        for (int i = 0; i < frames; i++) Step();
+    }
+
+    // The main scene's objects: the NGUI root the windows open under, and GameManager (with its two
+    // audio sources, the level manager and the sign-in SDK's plug-in), which starts the game.
+    public static void BuildMainScene()
+    {
+        GameObject initView = GameObject.Find("InitView");
+        if (initView != null) UnityEngine.Object.Destroy(initView);
+
+        new GameObject("UI Root").AddComponent<UIPanel>();
+
+        var manager = new GameObject("GameManager");
+        manager.SetActive(false);
+        new GameObject("bgmusic").AddComponent<AudioSource>().transform.SetParent(manager.transform);
+        new GameObject("buttonMusic").AddComponent<AudioSource>().transform.SetParent(manager.transform);
+        manager.AddComponent<LevelManager>();
+        manager.AddComponent<FacebookPlugin>();
+        manager.AddComponent<GameManager>();
+        manager.SetActive(true);
+    }
+
+    // Sets a serialized field, as the scene file does in Unity.
+    private static void Wire(object component, string field, object value)
+    {
+        component.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).SetValue(component, value);
+    }
+
     // Finds the active object of that name, the most recently opened root first (the topmost window).
     public static GameObject FindActive(string name)
     {
@@ -47,7 +116,7 @@ public class Host
                     GameObject go = FindActive(name);
                     if (go == null) return "no active object named " + name;
                     NGUITap.Click(go);
-                    Engine.Step();
+                    Step();
                     return "clicked " + name;
                 }
             case "type":
@@ -56,7 +125,7 @@ public class Host
                     GameObject go = FindActive(parts[1]);
                     if (go == null) return "no active object named " + parts[1];
                     NGUITap.Type(go, parts[2]);
-                    Engine.Step();
+                    Step();
                     return "typed into " + parts[1];
                 }
             case "wait":
@@ -66,7 +135,7 @@ public class Host
                     {
                         return "usage: wait SECONDS";
                     }
-                    Engine.RunFor(seconds);
+                    RunFor(seconds);
                     return "waited " + seconds + "s";
                 }
             case "show":

@@ -6,7 +6,8 @@ public static class ExampleMain
 {
     public static void Main(string[] args)
     {
-        Engine.RunFrames(1);
+        Host.Start();
+        Host.RunFor(10);
         Console.WriteLine("ready: click NAME, type NAME TEXT, wait SECONDS, show, quit");
         string line;
         while ((line = Console.ReadLine()) != null)

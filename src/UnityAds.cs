@@ -33,7 +33,7 @@ public class UnityAds : AdBase
 
     public override void Init()
     {
-        Debug.Log("UnityAds Init: no Unity Ads SDK, nothing to load");
+        Debug.Log(GetName() + " Init: no SDK, nothing to load");
     }
 
     public override AdResultReason CanShow(string placesmentId)

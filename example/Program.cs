@@ -1,13 +1,17 @@
-// Starts the game's host and reads one command a line from standard input (see README).
+// Starts the game's host, runs it until the main screen is up and reads one command a line from
+// standard input (see README); quit ends the process as a phone ends the app.
 using System;
-using UnityEngine;
 
 public static class ExampleMain
 {
-    public static void Main(string[] args)
+    public static int Main(string[] args)
     {
         Host.Start();
-        Host.RunFor(10);
+        if (!Host.Boot())
+        {
+            Console.WriteLine("the main screen did not open");
+            return 1;
+        }
         Console.WriteLine("ready: click NAME, type NAME TEXT, wait SECONDS, show, quit");
         string line;
         while ((line = Console.ReadLine()) != null)
@@ -16,5 +20,6 @@ public static class ExampleMain
             if (output.Length > 0) Console.WriteLine(output);
             if (line.Trim() == "quit") break;
         }
+        return 0;
     }
 }

@@ -111,6 +111,8 @@ public class GameManager : MonoBehaviour
         if (pause)
         {
             Singleton<UserDataManager>.Instance.OnApplicationPause();
+            // The money earned since the main screen's last per-second save.
+            Singleton<UserDataManager>.Instance.SaveMoney();
             // The offline earnings on the next start count from here.
             Singleton<UserDataManager>.Instance.SaveUserExitTime();
             Singleton<DownloadRewardManager>.Instance.ApplicationPause();

@@ -178,6 +178,7 @@ public class AdventureEventManager : Singleton<AdventureEventManager>
 	public void QueryEvent()
 	{
 		Debug.Log("TBCEvent : QueryEvent");
+		userID = Singleton<UserDataManager>.Instance.GetUserId();
 		Singleton<NetworkManager>.Instance.AllEvents(userID, UpdateEventList, UpdateEventFail);
 		QueryLeaderboard();
 	}

@@ -4,10 +4,13 @@
  * and its object serves the rest of the code as a coroutine host, the ad SDKs' listener object and
  * the holder of the two audio sources (children bgmusic and buttonMusic). It lives in the main scene:
  * its Start, once that scene is up, starts what nothing else starts (the music as last set, the saved
- * feature switches, the ads) and enters GS_Start. Later level switches go through LevelManager, which
+ * feature switches, the ads) and enters GS_Start; then it has the game service sign the player up (or
+ * in again) and, once the user id it answers with is kept, starts what needs the game server: the name
+ * sync and the event feed. Later level switches go through LevelManager, which
  * switches to GS_Loading and back to GS_Start. Going to the background saves the play time and the
  * exit time the offline earnings count from; coming back checks them.
  */
+using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -47,11 +50,11 @@ public class GameManager : MonoBehaviour
         AddGameState(new BattleState());
     }
 
-    private void Start()
+    private IEnumerator Start()
     {
         if (_Instance != this)
         {
-            return;
+            yield break;
         }
         // Plays or mutes the background music as the player last set it.
         Singleton<SoundManager>.Instance.BgmStatus();
@@ -61,6 +64,17 @@ public class GameManager : MonoBehaviour
         Singleton<InterstitialAdsManager>.Instance.Init();
 
         SwitchGameState(EGameState.GS_Start);
+
+        // The game service answers with the user id (signup_callback, kept by LoginMediator); the
+        // game server's requests carry it.
+        Singleton<AndroidHelper>.Instance.init();
+        Singleton<AndroidHelper>.Instance.signUp();
+        while (string.IsNullOrEmpty(Singleton<UserDataManager>.Instance.GetUserId()))
+        {
+            yield return null;
+        }
+        Singleton<NetworkManager>.Instance.Init();
+        Singleton<AdventureEventManager>.Instance.QueryEvent();
     }
 
     private void AddGameState(IGameState gameState)

@@ -12,7 +12,7 @@ public class NetworkManager : Singleton<NetworkManager>
     private static OnSuccess ty;
     // Val
     #region privateVariable
-    private readonly string mServerAddress = "https://api.game-server.example";
+    private readonly string mServerAddress = Environment.GetEnvironmentVariable("GAME_SERVER_URL") ?? "https://api.game-server.example";
     private readonly string KEY_CLIENT_NAME = "Client-Name";
     private readonly string KEY_CLIENT_VERSION = "Client-Version";
     private FileReadWriteManager manager = new FileReadWriteManager();
@@ -202,6 +202,8 @@ public class NetworkManager : Singleton<NetworkManager>
                     break;
                 }
         }
+        if (failCallback != null)
+            failCallback(state, msg);
     }
 
     //默认的失败请求处理回调

@@ -58,8 +58,8 @@ namespace GiftFireHoseNetwork
         private void Awake()
 		{
 			GiftFireHoseAPIBaseInfo baseInfo = new GiftFireHoseAPIBaseInfo();
-			baseInfo.gift_fire_hose_domain_development = "http://bi.tracker.example";
-			baseInfo.gift_fire_hose_domain_production = "http://bi.tracker.example";
+			baseInfo.gift_fire_hose_domain_development = Environment.GetEnvironmentVariable("TRACKER_URL") ?? "http://bi.tracker.example";
+			baseInfo.gift_fire_hose_domain_production = Environment.GetEnvironmentVariable("TRACKER_URL") ?? "http://bi.tracker.example";
 			baseInfo.gift_fire_hose_ad_event_route = "/putRecord";
 			baseInfo.gift_fire_hose_ad_event_stream_name_development = "gift-app-monetization-data-analysis-dev";
 			baseInfo.gift_fire_hose_ad_event_stream_name_production= "gift-app-monetization-data-analysis";

@@ -1,6 +1,6 @@
 // Stand-in for the phone behind AndroidJavaClass/AndroidJavaObject: the few Java classes the game reaches,
 // answered by class and method name (not part of Unity). The game service plugin
-// (com.ixrivia.gameservice.service.tbc.UnityUtil) signs the player up: signUp answers with a new user id,
+// (the class AndroidHelper names) signs the player up: signUp answers with a new user id ("prod_..."),
 // loginWithExsitUser with the id it was given, in the next frame on the engine's main thread, as the PureMVC
 // notification "signup_callback" (body: the user id), the one the game listens for (LoginMediator). It
 // answers isGoogleServiceAvailable (true), getBeginTime (when this run started, in UTC seconds) and
@@ -93,7 +93,7 @@ namespace UnityEngine
             switch (method)
             {
                 case "signUp":
-                    SignedUp(Guid.NewGuid().ToString("N"));
+                    SignedUp("prod_" + Guid.NewGuid().ToString("N"));
                     return true;
                 case "loginWithExsitUser":
                     SignedUp(Arg(args, 0));

@@ -46,15 +46,14 @@ internal static class ServerStandIn
 [Collection("Game")]
 public class ServerTests
 {
-    // The user id the game service answers the first start with is kept; from the next start on, the
-    // game asks for the event feed as it starts and keeps the events it read (key_event_save_model).
+    // Once the game service has answered the first start with a user id, the game asks for the event
+    // feed and keeps the events it read (key_event_save_model).
     [Fact]
     public void EventFeedComesIntoTheGamesEventModels()
     {
         string dataDir = Path.Combine(Path.GetTempPath(), "game-server-" + Guid.NewGuid().ToString("N"));
         try
         {
-            RunExample(dataDir, "quit\n");
             RunExample(dataDir, "wait 1\nquit\n");
 
             JsonNode prefs = JsonNode.Parse(File.ReadAllText(Path.Combine(dataDir, "playerprefs.json")));

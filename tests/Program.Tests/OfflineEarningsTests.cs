@@ -1,5 +1,4 @@
 using System;
-using System.Diagnostics;
 using System.Globalization;
 using System.IO;
 using System.Linq;
@@ -28,14 +27,14 @@ public class OfflineEarningsTests
             var play = new StringBuilder();
             for (int i = 0; i < 401; i++) play.Append("click 0/icon_parent\nwait 1.1\n");
             play.Append("click 0/time_content\nclick 1/hire\nquit\n");
-            string first = RunExample(dataDir, play.ToString());
+            string first = ExampleProcess.Run(dataDir, play.ToString());
             Assert.Contains("clicked 1/hire", first);
 
             MoveExitTimeBack(dataDir, 120);
             CopyFolder(dataDir, adDir);
 
             // Collect: the welcome window shows the earnings; one tap adds them and closes it.
-            string collect = RunExample(dataDir, "wait 1\nshow\nclick Backwards_Button\nwait 1\nshow\nclick Backwards_Button\nquit\n");
+            string collect = ExampleProcess.Run(dataDir, "wait 1\nshow\nclick Backwards_Button\nwait 1\nshow\nclick Backwards_Button\nquit\n");
             Assert.Contains("[WindowID_Welcome] WelcomePanel", collect);
             Assert.Matches(@"offline_label: You were offline for 02:\d\d\.", collect);
             double earned = Amount(Between(collect, "  price: You earned ", "\n"));
@@ -45,7 +44,7 @@ public class OfflineEarningsTests
             Assert.Contains("no active object named Backwards_Button", collect);
 
             // Ad: the money doubles; x5 without 10 diamonds asks for the shop; keep x2 shows the sum.
-            string ad = RunExample(adDir, "wait 1\nshow\nclick watch_buttonBG\nwait 1\nshow\nclick buy_button\nwait 1\nshow\nclick backwards_button\nshow\nquit\n");
+            string ad = ExampleProcess.Run(adDir, "wait 1\nshow\nclick watch_buttonBG\nwait 1\nshow\nclick buy_button\nwait 1\nshow\nclick backwards_button\nshow\nquit\n");
             double offered = Amount(Between(ad, "  price: You earned ", "\n"));
             Assert.Equal(Amount(Between(ad, "  double: ", "\n")), 2 * offered);
             Assert.Contains("clicked watch_buttonBG", ad);
@@ -101,35 +100,5 @@ public class OfflineEarningsTests
     private static double[] MoneyShown(string output)
     {
         return output.Split('\n').Select(l => l.TrimEnd('\r')).Where(l => l.StartsWith("  money: ")).Select(l => Amount(l.Substring("  money: ".Length))).ToArray();
-    }
-
-    // Starts Example.dll (beside the tests) with the data folder, types the commands, returns what it printed.
-    private static string RunExample(string dataDir, string commands)
-    {
-        string dotnet = Environment.GetEnvironmentVariable("DOTNET_HOST_PATH");
-        var info = new ProcessStartInfo(string.IsNullOrEmpty(dotnet) || !File.Exists(dotnet) ? "dotnet" : dotnet)
-        {
-            RedirectStandardInput = true,
-            RedirectStandardOutput = true,
-            RedirectStandardError = true,
-            UseShellExecute = false,
-            WorkingDirectory = AppContext.BaseDirectory,
-        };
-        info.ArgumentList.Add(Path.Combine(AppContext.BaseDirectory, "Example.dll"));
-        info.Environment["GAME_DATA_DIR"] = dataDir;
-        using (Process process = Process.Start(info))
-        {
-            var error = process.StandardError.ReadToEndAsync();
-            process.StandardInput.Write(commands);
-            process.StandardInput.Close();
-            var output = process.StandardOutput.ReadToEndAsync();
-            if (!process.WaitForExit(120000))
-            {
-                process.Kill(true);
-                Assert.Fail("the example did not end");
-            }
-            Assert.True(process.ExitCode == 0, "exit code " + process.ExitCode + ":\n" + output.Result + error.Result);
-            return output.Result;
-        }
     }
 }

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -54,7 +53,7 @@ public class ServerTests
         string dataDir = Path.Combine(Path.GetTempPath(), "game-server-" + Guid.NewGuid().ToString("N"));
         try
         {
-            RunExample(dataDir, "wait 1\nquit\n");
+            ExampleProcess.Run(dataDir, "wait 1\nquit\n");
 
             JsonNode prefs = JsonNode.Parse(File.ReadAllText(Path.Combine(dataDir, "playerprefs.json")));
             var events = LitJson.JsonMapper.ToObject<List<AdventureEventModel>>((string)prefs["key_event_save_model"]["value"]);
@@ -106,27 +105,5 @@ public class ServerTests
         List<EventRewardModel> reward = NetworkPaser.ParseEventReward(Assert.Single(rewards));
         Assert.Equal(new[] { "diamond", "badge" }, reward.Select(r => r.RewardType));
         Assert.Equal(new[] { ErrorState.BONUS_ALREADY_GOT_ERROR }, failures);
-    }
-
-    // Runs Example.dll (beside the tests) on the data folder with the commands typed, as a player starts the game.
-    private static void RunExample(string dataDir, string commands)
-    {
-        var info = new ProcessStartInfo(Environment.GetEnvironmentVariable("DOTNET_HOST_PATH") ?? "dotnet")
-        {
-            RedirectStandardInput = true,
-            RedirectStandardOutput = true,
-            RedirectStandardError = true,
-            UseShellExecute = false,
-        };
-        info.ArgumentList.Add(Path.Combine(AppContext.BaseDirectory, "Example.dll"));
-        info.Environment["GAME_DATA_DIR"] = dataDir;
-        using (Process process = Process.Start(info))
-        {
-            var error = process.StandardError.ReadToEndAsync();
-            process.StandardInput.Write(commands);
-            process.StandardInput.Close();
-            string output = process.StandardOutput.ReadToEnd();
-            Assert.True(process.WaitForExit(120000) && process.ExitCode == 0, output + error.Result);
-        }
     }
 }

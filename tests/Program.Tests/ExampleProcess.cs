@@ -1,0 +1,38 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using Xunit;
+
+// The example as a child process: a real start of the game, with fresh state, on a data folder.
+internal static class ExampleProcess
+{
+    // Starts Example.dll (beside the tests) with the data folder, types the commands, returns what it printed.
+    public static string Run(string dataDir, string commands)
+    {
+        string dotnet = Environment.GetEnvironmentVariable("DOTNET_HOST_PATH");
+        var info = new ProcessStartInfo(string.IsNullOrEmpty(dotnet) || !File.Exists(dotnet) ? "dotnet" : dotnet)
+        {
+            RedirectStandardInput = true,
+            RedirectStandardOutput = true,
+            RedirectStandardError = true,
+            UseShellExecute = false,
+            WorkingDirectory = AppContext.BaseDirectory,
+        };
+        info.ArgumentList.Add(Path.Combine(AppContext.BaseDirectory, "Example.dll"));
+        info.Environment["GAME_DATA_DIR"] = dataDir;
+        using (Process process = Process.Start(info))
+        {
+            var error = process.StandardError.ReadToEndAsync();
+            process.StandardInput.Write(commands);
+            process.StandardInput.Close();
+            var output = process.StandardOutput.ReadToEndAsync();
+            if (!process.WaitForExit(120000))
+            {
+                process.Kill(true);
+                Assert.Fail("the example did not end");
+            }
+            Assert.True(process.ExitCode == 0, "exit code " + process.ExitCode + ":\n" + output.Result + error.Result);
+            return output.Result;
+        }
+    }
+}

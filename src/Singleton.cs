@@ -5,14 +5,9 @@
  * Singleton<UserDataManager>.Instance and UserDataManager.Instance, and also use it for classes that
  * don't derive from it.
  */
-using System;
-using System.Reflection;
-using System.Runtime.ExceptionServices;
-
 public class Singleton<T> where T : class, new()
 {
     private static T _Instance;
-    private static bool _Creating;
 
     public static T Instance
     {
@@ -20,26 +15,7 @@ public class Singleton<T> where T : class, new()
         {
             if (_Instance == null)
             {
-                // A constructor that reads its own Instance would otherwise recurse until the stack
-                // overflows, which ends the process without a word.
-                if (_Creating)
-                {
-                    throw new InvalidOperationException("Singleton<" + typeof(T).Name + ">.Instance was read while its constructor runs");
-                }
-                _Creating = true;
-                try
-                {
-                    _Instance = new T();
-                }
-                catch (TargetInvocationException e)
-                {
-                    // new T() wraps what the constructor throws; pass on the constructor's own exception.
-                    ExceptionDispatchInfo.Capture(e.InnerException).Throw();
-                }
-                finally
-                {
-                    _Creating = false;
-                }
+                _Instance = new T();
             }
             return _Instance;
         }

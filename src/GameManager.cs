@@ -1,10 +1,12 @@
 /*
- * The game's root object, kept across scene loads. It sets up the PureMVC core (AppFacade), runs the
- * top-level state machine (start, login, loading, battle) and ticks the current state every frame,
- * and its object serves the rest of the code as a coroutine host, the ad SDKs' listener object and
- * the holder of the two audio sources (children bgmusic and buttonMusic). It lives in the main scene:
+ * The game's root object, kept across scene loads. It reads the remote config (a data file), sets up
+ * the PureMVC core (AppFacade), runs the top-level state machine (start, login, loading, battle) and
+ * ticks the current state every frame, and its object serves the rest of the code as a coroutine
+ * host, the ad SDKs' listener object and the holder of the two audio sources (children bgmusic and
+ * buttonMusic). It lives in the main scene:
  * its Start, once that scene is up, starts what nothing else starts (the music as last set, the saved
- * feature switches, the ads) and enters GS_Start; then it has the game service sign the player up (or
+ * feature switches, the ads, the store's catalogue, the count of starts), enters GS_Start and starts
+ * the special offer's daily check; then it has the game service sign the player up (or
  * in again) and, once the user id it answers with is kept, starts what needs the game server: the name
  * sync and the event feed. Later level switches go through LevelManager, which
  * switches to GS_Loading and back to GS_Start. Going to the background saves the play time and the
@@ -40,6 +42,9 @@ public class GameManager : MonoBehaviour
         _Instance = this;
         DontDestroyOnLoad(gameObject);
 
+        // The remote config ships as a data file; the proxies the facade makes read it.
+        Singleton<UserDataManager>.Instance.mRemoteConfig = LitJson.JsonMapper.ToObject<RemoteConfig>((Resources.Load("data/remote_config") as TextAsset).text);
+
         // Creating the facade makes it Facade.Instance and registers its commands and proxies.
         new AppFacade();
 
@@ -62,8 +67,12 @@ public class GameManager : MonoBehaviour
         Singleton<SwitchersManager>.Instance.Init();
         Singleton<RewardAdsManager>.Instance.Init();
         Singleton<InterstitialAdsManager>.Instance.Init();
+        // Made now, the platform helper sets up the store's catalogue (PurchaseManager.InitIap).
+        _ = PlatfromHelper.Instance;
+        Singleton<UserDataManager>.Instance.UserOpenGameTimes += 1;
 
         SwitchGameState(EGameState.GS_Start);
+        new SpecialOfferController().CheckShow();
 
         // The game service answers with the user id (signup_callback, kept by LoginMediator); the
         // game server's requests carry it.

@@ -1,8 +1,9 @@
 /// <summary>
 /// The game's remote configuration as read with LitJson (JsonMapper.ToObject&lt;RemoteConfig&gt;):
-/// every field is named as its JSON key. UserDataManager.mRemoteConfig holds it; while it is null,
-/// or a part of it is missing, the callers use their local data instead (the CSV free bonus and
-/// slots tables, no store products, no switches).
+/// every field is named as its JSON key. It ships as the data file data/remote_config.json, which
+/// GameManager.Awake reads into UserDataManager.mRemoteConfig before the facade is made; where a part
+/// is missing from it, the callers use their local data instead (the CSV free bonus and slots tables,
+/// no switches).
 /// </summary>
 public class RemoteConfig
 {

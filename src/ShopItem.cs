@@ -29,7 +29,7 @@ public class ShopItem : MonoBehaviour {
 		_SlotsBgAtlas = ResourceUtils.GetAtlas ("SlotsBGAtlas", true);
 		_ShopAtlas = ResourceUtils.GetAtlas ("ShopAtlas", true);
 		_BottomConfirmAtlas = ResourceUtils.GetAtlas ("BottomConfirmAtlas", true);
-		buyPropsHelper = new BuyPropsHelper ();
+		buyPropsHelper = (Facade.Instance.RetrieveMediator (ShopMediator.NAME) as ShopMediator).buyPropsHelper;
 		ShopProxy shopProxy = Facade.Instance.RetrieveProxy (ShopProxy.NAME) as ShopProxy;
 		sunglassesPrice = shopProxy.SunglassPrice;
 		sunglassesId = shopProxy.SungalssId;

@@ -32,7 +32,7 @@ public class ShopMediator : WindowMediator
 	public static openSourceChangedEventHandler openSourceChanged;
     private ShopConst.ShopOpenSource mOpenSource ;
 
-    private BuyPropsHelper buyPropsHelper;
+    public BuyPropsHelper buyPropsHelper;
 	
 	public ShopMediator() : base(NAME)
 	{

@@ -1,6 +1,4 @@
 using System;
-using System.IO;
-using PureMVC.Patterns;
 using Xunit;
 
 // The ad boost window on the shared game. It is opened the way the bottom bar's ad_sprite opens it
@@ -18,8 +16,8 @@ public class AdBoostTests
     }
 
     // An ad (the stand-in completes it) adds 4 hours of boost up to the cap, which the window and the
-    // bottom bar show. Too few diamonds for the next level: the boost button asks for the shop (which has
-    // no prefab yet) and changes neither the diamonds nor the level.
+    // bottom bar show. Too few diamonds for the next level: the boost button takes the not-enough path (the
+    // shop, or the daily offer) and changes neither the diamonds nor the level.
     [Fact]
     public void AnAdAddsFourHoursAndTooFewDiamondsAskForTheShop()
     {
@@ -47,19 +45,12 @@ public class AdBoostTests
         if (user.GetUserDiamond() >= price) user.MinusUserDiamond("test", user.GetUserDiamond() - price + 1);
         int diamonds = user.GetUserDiamond();
         int rate = Singleton<NativeDataManager>.Instance.UserAdRate;
-        TextWriter console = Console.Out;
-        var log = new StringWriter();
-        Console.SetOut(log);
-        try
-        {
-            Assert.Equal("clicked add_boost_button", Host.Run("click add_boost_button"));
-        }
-        finally
-        {
-            Console.SetOut(console);
-        }
-        Assert.Contains("no window prefab at Resources/Prefabs/UI/Common/ShopPanel for WindowID_Shop", log.ToString());
-        Facade.Instance.RemoveMediator(ShopMediator.NAME);
+        Assert.Equal("clicked add_boost_button", Host.Run("click add_boost_button"));
+        Host.RunFor(1f);
+        Assert.True(UICenterMasterManager.Instance.IsShow(WindowID.WindowID_Shop) || UICenterMasterManager.Instance.IsShow(WindowID.WindowID_Daily_Buy));
+        GameUIUtils.OnCloseWindow(WindowID.WindowID_Daily_Buy);
+        GameUIUtils.OnCloseWindow(WindowID.WindowID_Shop);
+        GameUIUtils.OnCloseWindow(WindowID.WindowID_Daily_Buy);
         Assert.Equal(diamonds, user.GetUserDiamond());
         Assert.Equal(rate, Singleton<NativeDataManager>.Instance.UserAdRate);
 

@@ -39,14 +39,12 @@ public class AdsAndPurchaseTests
     [Fact]
     public void UnpaidPurchaseReportsCancelAndGrantsNothing()
     {
-        Singleton<UserDataManager>.Instance.mRemoteConfig = LitJson.JsonMapper.ToObject<RemoteConfig>(
-            "{\"mProducts\":[{\"product_id\":\"diamond_pack_1\",\"price\":\"$0.99\",\"reward_diamonds\":100}]}");
         int diamonds = Singleton<UserDataManager>.Instance.GetUserDiamond();
         var results = new List<PlatfromHelper.PurchaseResult>();
 
         PlatfromHelper helper = PlatfromHelper.Instance;
         Host.RunFor(1);
-        helper.PurchaseItem("diamond_pack_1", 100, new PlatfromHelper.sendResult((result, id) => results.Add(result)));
+        helper.PurchaseItem("com.obvabex.tbc.diamond100", 100, new PlatfromHelper.sendResult((result, id) => results.Add(result)));
         Host.RunFor(1);
 
         Assert.Equal(new[] { PlatfromHelper.PurchaseResult.cancel }, results);

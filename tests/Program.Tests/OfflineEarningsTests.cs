@@ -15,7 +15,7 @@ public class OfflineEarningsTests
     // quitting (playerprefs.json) is moved two minutes back, as if two minutes had passed. Then, on one
     // copy of the folder, the welcome window's Backwards_Button collects the earnings once; on another,
     // watch_buttonBG shows an ad (the stand-in completes it) and doubles them, the x5 offer's buy_button
-    // with 5 diamonds (fewer than 10) asks for the shop instead and changes nothing, and its
+    // with 5 diamonds (fewer than 10) opens the shop (or the daily offer) instead and changes nothing, and its
     // backwards_button keeps the double, which the earned window shows.
     [Fact]
     public void EarningsWhileAwayAreCollectedOnceOrDoubledByAnAd()
@@ -43,7 +43,7 @@ public class OfflineEarningsTests
             Assert.InRange(money[1] - money[0] - earned, 0, 3);
             Assert.Contains("no active object named Backwards_Button", collect);
 
-            // Ad: the money doubles; x5 without 10 diamonds asks for the shop; keep x2 shows the sum.
+            // Ad: the money doubles; x5 without 10 diamonds opens the shop; keep x2 shows the sum.
             string ad = ExampleProcess.Run(adDir, "wait 1\nshow\nclick watch_buttonBG\nwait 1\nshow\nclick buy_button\nwait 1\nshow\nclick backwards_button\nshow\nquit\n");
             double offered = Amount(Between(ad, "  price: You earned ", "\n"));
             Assert.Equal(Amount(Between(ad, "  double: ", "\n")), 2 * offered);
@@ -51,7 +51,7 @@ public class OfflineEarningsTests
             Assert.Contains("[WindowID_AdBuyFiveEarnings] WelcomeBuyEarningsPanel", ad);
             money = MoneyShown(ad);
             Assert.InRange(money[1] - money[0] - 2 * offered, 0, 3);
-            Assert.Contains("no window prefab at Resources/Prefabs/UI/Common/ShopPanel for WindowID_Shop", ad);
+            Assert.Matches(@"clicked buy_button\n[\s\S]*?waited 1s\n\[WindowID_(Shop\] ShopPanel|Daily_Buy\] Daily_Buy)\n", ad);
             Assert.InRange(money[2] - money[1], 0, 3);
             Assert.Equal(2, ad.Split('\n').Count(l => l.StartsWith("[WindowID_AdBuyFiveEarnings]")));
             Assert.Single(ad.Split('\n').Where(l => l.StartsWith("  diamond_count: ")).Distinct());

@@ -4,8 +4,9 @@
  * ticks the current state every frame, and its object serves the rest of the code as a coroutine
  * host, the ad SDKs' listener object and the holder of the two audio sources (children bgmusic and
  * buttonMusic). It lives in the main scene:
- * its Start, once that scene is up, starts what nothing else starts (the music as last set, the saved
- * feature switches, the ads, the store's catalogue, the count of starts), enters GS_Start and starts
+ * its Start, once that scene is up, starts what nothing else starts (the music as last set, the
+ * analytics loggers, the first start's time, the feature switches, the ads, the store's catalogue,
+ * the count of starts), enters GS_Start and starts
  * the special offer's daily check; then it has the game service sign the player up (or
  * in again) and, once the user id it answers with is kept, starts what needs the game server: the name
  * sync and the event feed. Later level switches go through LevelManager, which
@@ -63,7 +64,19 @@ public class GameManager : MonoBehaviour
         }
         // Plays or mutes the background music as the player last set it.
         Singleton<SoundManager>.Instance.BgmStatus();
-        // The feature switches last saved from the remote config.
+        // The analytics back-ends (Umeng, Google Analytics, Facebook) that every logged event goes to.
+        Singleton<EventLogger>.Instance.Init("YOUR_UMENG_APP_KEY");
+        // The first start keeps its time: the days since install count from it (ads-only mode, offers).
+        if (Singleton<UserDataManager>.Instance.getFirstInstallTime() == 0)
+        {
+            Singleton<UserDataManager>.Instance.setFirstInstallTime(TimeUtils.GetCurrentUTSeconds());
+        }
+        // The feature switches: those the remote config brings are saved; SwitchersManager reads the saved ones.
+        RemoteConfig remoteConfig = Singleton<UserDataManager>.Instance.mRemoteConfig;
+        if (remoteConfig != null && !string.IsNullOrEmpty(remoteConfig.SwitchFunctionConfigStr))
+        {
+            Singleton<CommonNativaDataManager>.Instance.SwitchFunctionConfig = remoteConfig.SwitchFunctionConfigStr;
+        }
         Singleton<SwitchersManager>.Instance.Init();
         Singleton<RewardAdsManager>.Instance.Init();
         Singleton<InterstitialAdsManager>.Instance.Init();

@@ -64,6 +64,11 @@ public class RemoteConfig
     /// </summary>
     public string ShowDailyBuyLimitationStr;
 
+    /// <summary>
+    /// JSON text of the feature switches (SwitchersManager.FunctionOption), saved as switch_function_config
+    /// </summary>
+    public string SwitchFunctionConfigStr;
+
     public Switchers switchers;
 
     public User user;

@@ -15,7 +15,7 @@ public class OfflineEarningsTests
     // quitting (playerprefs.json) is moved two minutes back, as if two minutes had passed. Then, on one
     // copy of the folder, the welcome window's Backwards_Button collects the earnings once; on another,
     // watch_buttonBG shows an ad (the stand-in completes it) and doubles them, the x5 offer's buy_button
-    // with 5 diamonds (fewer than 10) opens the shop (or the daily offer) instead and changes nothing, and its
+    // with 5 diamonds (fewer than 10) opens the not-enough toast and the shop (or the daily offer) instead and changes nothing, and its
     // backwards_button keeps the double, which the earned window shows.
     [Fact]
     public void EarningsWhileAwayAreCollectedOnceOrDoubledByAnAd()
@@ -51,7 +51,7 @@ public class OfflineEarningsTests
             Assert.Contains("[WindowID_AdBuyFiveEarnings] WelcomeBuyEarningsPanel", ad);
             money = MoneyShown(ad);
             Assert.InRange(money[1] - money[0] - 2 * offered, 0, 3);
-            Assert.Matches(@"clicked buy_button\n[\s\S]*?waited 1s\n\[WindowID_(Shop\] ShopPanel|Daily_Buy\] Daily_Buy)\n", ad);
+            Assert.Matches(@"clicked buy_button\n[\s\S]*?waited 1s\n\[WindowID_DiamondToast\] DiamondToast\n\[WindowID_(Shop\] ShopPanel|Daily_Buy\] Daily_Buy)\n", ad);
             Assert.InRange(money[2] - money[1], 0, 3);
             Assert.Equal(2, ad.Split('\n').Count(l => l.StartsWith("[WindowID_AdBuyFiveEarnings]")));
             Assert.Single(ad.Split('\n').Where(l => l.StartsWith("  diamond_count: ")).Distinct());

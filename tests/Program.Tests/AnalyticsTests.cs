@@ -1,0 +1,58 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Text.Json.Nodes;
+using LitJson;
+using StandIns;
+using Xunit;
+
+// The tracker and the feature switches, in the example as a child process on a fresh data folder.
+public class AnalyticsTests
+{
+    // The first start signs up; the second configures the tracker with the user id and, on its minute's
+    // flush, the first-launch and channel records reach the server's stand-in. The speed-up side button
+    // (shown on level 1 once the ad guide was) follows the switches: on by the local defaults for a new
+    // player, off once the saved switch config turns speed_up off.
+    [Fact]
+    public void TrackerRecordsReachTheServerAndSwitchesDecideTheSideButtons()
+    {
+        string dataDir = Path.Combine(Path.GetTempPath(), "game-analytics-" + Guid.NewGuid().ToString("N"));
+        try
+        {
+            ExampleProcess.Run(dataDir, "quit\n");
+            SetPref(dataDir, "key_showed_guide", "[9]");
+            string second = ExampleProcess.Run(dataDir, "wait 61\nshow\nquit\n");
+            Assert.Contains("  SpeedUp_Button: Speed up\n", second);
+            string userId = (string)Prefs(dataDir)["user_id"]["value"];
+            GameServerData data = ServerStandIn.Server.Data;
+            lock (data)
+            {
+                string[] events = data.TrackerRecords.Select(r => r["record"]).Where(r => (string)r["user_id"] == userId)
+                    .Select(r => (string)r["event_name"]).ToArray();
+                Assert.Equal(new[] { "first_launch", "channel_confirm" }, events);
+            }
+
+            SetPref(dataDir, "switch_function_config", "{\"speed_up\":false}");
+            string third = ExampleProcess.Run(dataDir, "wait 2\nshow\nquit\n");
+            Assert.Contains("[WindowID_Login] main_layer", third);
+            Assert.DoesNotContain("SpeedUp_Button", third);
+        }
+        finally
+        {
+            if (Directory.Exists(dataDir)) Directory.Delete(dataDir, true);
+        }
+    }
+
+    private static JsonData Prefs(string dataDir)
+    {
+        return JsonMapper.ToObject(File.ReadAllText(Path.Combine(dataDir, "playerprefs.json")));
+    }
+
+    private static void SetPref(string dataDir, string key, string value)
+    {
+        JsonData prefs = Prefs(dataDir);
+        prefs[key] = JsonMapper.ToObject("{\"type\":\"string\"}");
+        prefs[key]["value"] = value;
+        File.WriteAllText(Path.Combine(dataDir, "playerprefs.json"), prefs.ToJson());
+    }
+}

@@ -51,7 +51,7 @@ public class OfflineEarningsTests
             Assert.Contains("[WindowID_AdBuyFiveEarnings] WelcomeBuyEarningsPanel", ad);
             money = MoneyShown(ad);
             Assert.InRange(money[1] - money[0] - 2 * offered, 0, 3);
-            Assert.Matches(@"clicked buy_button\n[\s\S]*?waited 1s\n\[WindowID_DiamondToast\] DiamondToast\n\[WindowID_(Shop\] ShopPanel|Daily_Buy\] Daily_Buy)\n", ad);
+            Assert.Matches(@"clicked buy_button\n[\s\S]*?waited 1s\n\[WindowID_DiamondToast\] DiamondToast\n  label: Not enough diamonds!\n\[WindowID_(Shop\] ShopPanel|Daily_Buy\] Daily_Buy)\n", ad);
             Assert.InRange(money[2] - money[1], 0, 3);
             Assert.Equal(2, ad.Split('\n').Count(l => l.StartsWith("[WindowID_AdBuyFiveEarnings]")));
             Assert.Single(ad.Split('\n').Where(l => l.StartsWith("  diamond_count: ")).Distinct());

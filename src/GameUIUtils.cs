@@ -137,6 +137,10 @@ public class GameUIUtils
     public static void ClearAllWindow()
     {
         UICenterMasterManager.Instance.ClearAllWindow();
+        foreach (string windowClass in UIResourceDefine.windowKeyClass.Values)
+        {
+            Facade.Instance.RemoveMediator(windowClass);
+        }
     }
 
     public static void ClearAllWindow(UIWindowType type)

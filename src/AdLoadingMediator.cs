@@ -74,6 +74,7 @@ public class AdLoadingMediator : WindowMediator
             case LoadAwakeFrom.ClaimAngel:
                 GameUIUtils.OnCloseWindow(WindowID.WindowID_AdLoading);
                 GameUIUtils.OnShowWindow(WindowID.WindowID_AngelLevelUp);
+                Facade.Instance.SendNotification(NotifyConst.CMD_AFTER_CLAIM);
                 break;
             case LoadAwakeFrom.Offline:
             case LoadAwakeFrom.AdWatch:

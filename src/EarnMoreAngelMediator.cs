@@ -92,7 +92,7 @@ public class EarnMoreAngelMediator : WindowMediator
 		switch (notification.Name)
 		{
 			case "cmd_claim_with_angel":
-				angel = (BigNumber)notification.Body;
+				angel.set((BigNumber)notification.Body);
 				break;
 		}
 	}

@@ -318,7 +318,7 @@ public class SlotsMediator : WindowMediator
                 }
                 else
                 {
-                    GameUIUtils.OnCloseWindow(WindowID.WindowID_Slots);
+                    CloseWindow(obj);
                 }
                 break;
             case SlotsType.GoldType:

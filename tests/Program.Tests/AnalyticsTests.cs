@@ -11,8 +11,8 @@ public class AnalyticsTests
 {
     // The first start signs up; the second configures the tracker with the user id and, on its minute's
     // flush, the first-launch and channel records reach the server's stand-in. The speed-up side button
-    // (shown on level 1 once the ad guide was) follows the switches: on by the local defaults for a new
-    // player, off once the saved switch config turns speed_up off.
+    // (shown on level 1 once the ad guide was) follows the switches: on by the local defaults, which the
+    // remote config's switches don't name.
     [Fact]
     public void TrackerRecordsReachTheServerAndSwitchesDecideTheSideButtons()
     {
@@ -32,10 +32,13 @@ public class AnalyticsTests
                 Assert.Equal(new[] { "first_launch", "channel_confirm" }, events);
             }
 
+            // The remote config's switches (data/remote_config.json) replace a saved config: the ad
+            // props it turns on show, and speed_up, which it leaves out, keeps its default.
             SetPref(dataDir, "switch_function_config", "{\"speed_up\":false}");
             string third = ExampleProcess.Run(dataDir, "wait 2\nshow\nquit\n");
             Assert.Contains("[WindowID_Login] main_layer", third);
-            Assert.DoesNotContain("SpeedUp_Button", third);
+            Assert.Contains("  SpeedUp_Button: Speed up\n", third);
+            Assert.Contains("  0/prop_title: ", third);
         }
         finally
         {

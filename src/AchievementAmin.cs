@@ -135,6 +135,9 @@ public class AchievementAmin
 		if (!mPlaying) {
 			hidenAmin ();
 		}
+		if (obj != null) {
+			GameUIUtils.OnShowWindow (WindowID.WindowID_Achievement);
+		}
 	}
 
 	/// <summary>

@@ -1,0 +1,70 @@
+using PureMVC.Patterns;
+using Xunit;
+
+// The menu and the windows it opens, and the achievement window, tapped on the shared game.
+[Collection("Game")]
+public class MenuTests
+{
+    private readonly GameFixture mGame;
+
+    public MenuTests(GameFixture game)
+    {
+        mGame = game;
+    }
+
+    // The menu lists its entries with the manager red dot as the game reckons it; Unlocks lists each
+    // business's next milestone and a row opens its gallery; the mask closes the menu. (Options and
+    // Feedback: SettingsTests, in a game of their own, as they start the platform helper.)
+    [Fact]
+    public void MenuItemsOpenTheirWindows()
+    {
+        Assert.True(mGame.Booted);
+        Assert.Equal("clicked menu", Host.Run("click menu"));
+        string screen = Host.Show();
+        Assert.Contains("[WindowID_Menu] MenuPanel", screen);
+        Assert.Contains("  3/name: Unlocks", screen);
+        Assert.Equal(new RedDotController().IsManagerHadNew(), Host.FindActive("0").transform.Find("red_dot").gameObject.activeSelf);
+
+        Assert.Equal("clicked 3/name", Host.Run("click 3/name"));
+        Assert.False(UICenterMasterManager.Instance.IsShow(WindowID.WindowID_Menu));
+        screen = Host.Show();
+        Assert.Contains("[WindowID_Unlocks] unLocksPanel", screen);
+        Assert.Contains("  1/name_label: Wheat", screen);
+        Assert.Equal("clicked 2/name_label", Host.Run("click 2/name_label"));
+        screen = Host.Show();
+        Assert.Contains("[WindowID_UnlockGallery] unlocksgalleryPanel", screen);
+        Assert.Matches(@"  name: \d+ Corn Farm", screen);
+        Assert.Matches(@"  \d+/number: 25\n", screen.Replace("\r", ""));
+        Assert.Equal("clicked close", Host.Run("click close"));
+        Assert.Equal("clicked close", Host.Run("click close"));
+        Assert.False(UICenterMasterManager.Instance.IsShow(WindowID.WindowID_Unlocks));
+
+        Host.Run("click menu");
+        Assert.Equal("clicked mask", Host.Run("click mask"));
+        Assert.False(UICenterMasterManager.Instance.IsShow(WindowID.WindowID_Menu));
+    }
+
+    // The achievement banner opens the achievement window; a reached goal's reward is added once: the
+    // row moves on to the next goal, whose button stays disabled until that one is reached too (a billion earned).
+    [Fact]
+    public void ClaimingAnAchievementAddsItsRewardOnce()
+    {
+        Assert.True(mGame.Booted);
+        UserDataManager data = Singleton<UserDataManager>.Instance;
+        data.AddUserMoney(new BigNumber(2, 1));
+        Facade.Instance.SendNotification("cmd_money_changed");
+        Assert.Equal("clicked Achievement", Host.Run("click Achievement"));
+        Assert.True(UICenterMasterManager.Instance.IsShow(WindowID.WindowID_Achievement));
+        int score = data.GetAchievementScore();
+        Assert.Contains("  achievement_number_label: " + score, Host.Show());
+        Assert.Equal("clicked revenue/reward_count", Host.Run("click revenue/reward_count"));
+        Assert.Equal(score + 5, data.GetAchievementScore());
+        Assert.Contains("  revenue/achievement_item_title: Billionaire", Host.Show());
+        if (data.GetTotalMoney().ToRealNumber() < 1e9) Assert.Equal("revenue/reward_count is disabled", Host.Run("click revenue/reward_count"));
+        Assert.Equal(score + 5, data.GetAchievementScore());
+        Assert.Equal("clicked backwards", Host.Run("click backwards"));
+        Assert.False(UICenterMasterManager.Instance.IsShow(WindowID.WindowID_Achievement));
+        data.MinusUserMoney(new BigNumber(2, 1));
+        Facade.Instance.SendNotification("cmd_money_changed");
+    }
+}

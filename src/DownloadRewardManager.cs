@@ -126,7 +126,7 @@ public class DownloadRewardManager : Singleton<DownloadRewardManager>
 
 	public void HidePopup()
 	{
-		Facade.Instance.SendNotification("");
+		Facade.Instance.SendNotification("cmd_close_popup_icon");
 	}
 
 	public void ShowAD()

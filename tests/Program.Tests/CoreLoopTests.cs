@@ -163,7 +163,13 @@ public class CoreLoopTests
         }
         Assert.True(row.Number >= milestone.need_number, "milestone " + milestone.need_number + " not reached");
         Assert.True(row.mUserSaveData.unlock_index > reached);
-        if (milestone.speed > 1) Assert.Equal(speed * milestone.speed, boosted.Speed);
+        // One MAX buy may pass more than one milestone; each that speeds the same business multiplies.
+        int factor = 1;
+        for (int m = reached + 1; m <= row.mUserSaveData.unlock_index; m++)
+        {
+            if (milestones[m].effectBussinessId == milestone.effectBussinessId && milestones[m].speed > 1) factor *= milestones[m].speed;
+        }
+        Assert.Equal(speed * factor, boosted.Speed);
         SetBuyRate(login, 1);
     }
 

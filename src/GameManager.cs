@@ -71,11 +71,16 @@ public class GameManager : MonoBehaviour
         {
             Singleton<UserDataManager>.Instance.setFirstInstallTime(TimeUtils.GetCurrentUTSeconds());
         }
-        // The feature switches: those the remote config brings are saved; SwitchersManager reads the saved ones.
+        // The feature switches and the free bonus list: what the remote config brings is saved, and
+        // SwitchersManager and FreeBonusProxy read the saved ones.
         RemoteConfig remoteConfig = Singleton<UserDataManager>.Instance.mRemoteConfig;
         if (remoteConfig != null && !string.IsNullOrEmpty(remoteConfig.SwitchFunctionConfigStr))
         {
             Singleton<CommonNativaDataManager>.Instance.SwitchFunctionConfig = remoteConfig.SwitchFunctionConfigStr;
+        }
+        if (remoteConfig != null && !string.IsNullOrEmpty(remoteConfig.FreeBonusNewStr))
+        {
+            Singleton<CommonNativaDataManager>.Instance.FreeBonusNew = remoteConfig.FreeBonusNewStr;
         }
         Singleton<SwitchersManager>.Instance.Init();
         Singleton<RewardAdsManager>.Instance.Init();

@@ -69,6 +69,11 @@ public class RemoteConfig
     /// </summary>
     public string SwitchFunctionConfigStr;
 
+    /// <summary>
+    /// JSON text of the multiple free bonus list (FreeBonusProxy.FreeBonusNew[]), saved as free_bonus_new
+    /// </summary>
+    public string FreeBonusNewStr;
+
     public Switchers switchers;
 
     public User user;

@@ -1,10 +1,9 @@
 using PureMVC.Patterns;
 using Xunit;
 
-// The free bonus on the shared game. Its bonus list (saved as "free_bonus_new") and its intervals (the
-// remote config's FreeBonusConfigStr) come from the server, which sends neither here: the test puts one
-// diamond bonus and the intervals in place and makes the proxy anew, as the sign-up callback does, then
-// takes them back. The side button shows only from the eighth business on, so the window is opened the
+// The free bonus on the shared game. Its bonus list (saved as "free_bonus_new" from the remote config)
+// draws a bonus by weight: the test puts a list of one diamond bonus in place and makes the proxy anew,
+// as the sign-up callback does, then puts the list back. The side button shows only from the eighth business on, so the window is opened the
 // way that button opens it.
 [Collection("Game")]
 public class FreeBonusTests
@@ -23,11 +22,10 @@ public class FreeBonusTests
     {
         Assert.True(mGame.Booted);
         UserDataManager user = Singleton<UserDataManager>.Instance;
-        RemoteConfig config = user.mRemoteConfig;
+        string list = Singleton<CommonNativaDataManager>.Instance.FreeBonusNew;
         try
         {
             Singleton<CommonNativaDataManager>.Instance.FreeBonusNew = "[{\"id\":1,\"name\":\"diamond\",\"weight\":1,\"number\":5,\"time_hour\":0}]";
-            user.mRemoteConfig = new RemoteConfig { FreeBonusConfigStr = "{\"update_interval_minute\":0,\"show_interval_hour\":1,\"mutiple_max_get_reward_times\":10}" };
             Facade.Instance.RegisterProxy(new FreeBonusProxy());
             GameUIUtils.OnShowWindow(WindowID.WindowID_FreeBonus);
             Host.Step();
@@ -44,8 +42,7 @@ public class FreeBonusTests
         }
         finally
         {
-            Singleton<CommonNativaDataManager>.Instance.FreeBonusNew = string.Empty;
-            user.mRemoteConfig = config;
+            Singleton<CommonNativaDataManager>.Instance.FreeBonusNew = list;
             Facade.Instance.RegisterProxy(new FreeBonusProxy());
         }
     }

@@ -71,8 +71,8 @@ public class GameManager : MonoBehaviour
         {
             Singleton<UserDataManager>.Instance.setFirstInstallTime(TimeUtils.GetCurrentUTSeconds());
         }
-        // The feature switches and the free bonus list: what the remote config brings is saved, and
-        // SwitchersManager and FreeBonusProxy read the saved ones.
+        // The feature switches, the free bonus list and the special offer: what the remote config brings
+        // is saved, and SwitchersManager, FreeBonusProxy and SpecialOfferController read the saved ones.
         RemoteConfig remoteConfig = Singleton<UserDataManager>.Instance.mRemoteConfig;
         if (remoteConfig != null && !string.IsNullOrEmpty(remoteConfig.SwitchFunctionConfigStr))
         {
@@ -81,6 +81,10 @@ public class GameManager : MonoBehaviour
         if (remoteConfig != null && !string.IsNullOrEmpty(remoteConfig.FreeBonusNewStr))
         {
             Singleton<CommonNativaDataManager>.Instance.FreeBonusNew = remoteConfig.FreeBonusNewStr;
+        }
+        if (remoteConfig != null && !string.IsNullOrEmpty(remoteConfig.SpecialOfferStr))
+        {
+            Singleton<CommonNativaDataManager>.Instance.SpecialOffer = remoteConfig.SpecialOfferStr;
         }
         Singleton<SwitchersManager>.Instance.Init();
         Singleton<RewardAdsManager>.Instance.Init();

@@ -74,6 +74,11 @@ public class RemoteConfig
     /// </summary>
     public string FreeBonusNewStr;
 
+    /// <summary>
+    /// JSON text of the special offer's settings (SpecialOfferModel), saved as special_offer
+    /// </summary>
+    public string SpecialOfferStr;
+
     public Switchers switchers;
 
     public User user;

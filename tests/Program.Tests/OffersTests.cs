@@ -7,9 +7,9 @@ using Xunit;
 // example as a child process), and the daily offer's test variant on the shared game.
 public class OffersTests
 {
-    // The daily offer's button shows from the second start on. The special offer is off unless its saved
-    // settings (special_offer, which the remote side would write) turn it on; the test writes them, and
-    // marks the new player's guides as seen, since the offer waits until no pop-up is open. Second start:
+    // The daily offer's button shows from the second start on. The special offer (as the remote config sets
+    // it) opens on the fifth day after install and every third day after: the test moves the install five
+    // days back, and marks the new player's guides as seen, since the offer waits until no pop-up is open. Second start:
     // the special offer opens, its button goes to billing (unpaid), the mask closes it once the text is
     // typed; the shop closed without a purchase opens the daily offer; so does DailyBuy_Button, and its
     // buy button goes to billing (unpaid), granting nothing. Third start, the same day: no special offer.
@@ -22,12 +22,12 @@ public class OffersTests
             string first = ExampleProcess.Run(dataDir, "wait 1\nshow\nquit\n");
             Assert.DoesNotContain("  DailyBuy_Button: ", first);
 
-            ShopTests.SetPref(dataDir, "special_offer", "string", "{\"enable\":true,\"startdays\":0,\"diffdays\":1,\"showtime\":2,\"diamond\":150,\"product_id\":\"com.galtevel.tbc.diamond150\"}");
+            ShopTests.SetPref(dataDir, "key_first_install_time", "string", (DateTimeOffset.UtcNow.ToUnixTimeSeconds() - 5 * 24 * 3600).ToString());
             ShopTests.SetPref(dataDir, "key_showed_guide", "string", "[0,4,6,7,8,9,10,11,12,13,14,15,16]");
-            string second = ExampleProcess.Run(dataDir, "wait 3\nshow\nclick button\nwait 1\nclick mask\nwait 30\nshow\nclick mask\n"
+            string second = ExampleProcess.Run(dataDir, "wait 4\nshow\nclick button\nwait 1\nclick mask\nwait 30\nshow\nclick mask\n"
                 + "click diamond_display\nclick Backwards_Button\nshow\nclick Backwards_Button\nclick DailyBuy_Button\nclick buy_package_button\nwait 1\nshow\nquit\n");
             string[] shows = second.Split("waited").Skip(1).ToArray();
-            Assert.StartsWith(" 3s\n[WindowID_SpecialOffer] SpecialOfferPanel\n  text: Hey", shows[0]);
+            Assert.StartsWith(" 4s\n[WindowID_SpecialOffer] SpecialOfferPanel\n  text: Hey", shows[0]);
             Assert.Contains("purchase of com.galtevel.tbc.diamond150 failed: PaymentDeclined", second);
             Assert.Contains("[WindowID_SpecialOffer]", shows[2]);
             Assert.Contains("clicked Backwards_Button\n[WindowID_Daily_Buy] Daily_Buy\n", shows[2]);

@@ -34,7 +34,7 @@ public class GuideTests
             foreach (string logger in new[] { "[Umeng] event guide_on_begin label 'hire_manager'",
                 "[GoogleAnalytics] event guide_on_begin / action / hire_manager value 0", "[Facebook] app event guide_on_begin {\"action\":\"hire_manager\"}" })
             {
-                Assert.Single(first.Split('\n').Where(l => l == logger));
+                Assert.Single(first.Split('\n'), l => l == logger);
             }
             Assert.Equal("[0,4,6,7]", (string)Prefs(dataDir)["key_showed_guide"]["value"]);
 

@@ -1,8 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Text.Json.Nodes;
-using LitJson;
 using StandIns;
 using Xunit;
 
@@ -20,10 +18,10 @@ public class AnalyticsTests
         try
         {
             ExampleProcess.Run(dataDir, "quit\n");
-            SetPref(dataDir, "key_showed_guide", "[9]");
+            ExampleProcess.SetPref(dataDir, "key_showed_guide", "string", "[9]");
             string second = ExampleProcess.Run(dataDir, "wait 61\nshow\nquit\n");
             Assert.Contains("  SpeedUp_Button: Speed up\n", second);
-            string userId = (string)Prefs(dataDir)["user_id"]["value"];
+            string userId = (string)ExampleProcess.Prefs(dataDir)["user_id"]["value"];
             GameServerData data = ServerStandIn.Server.Data;
             lock (data)
             {
@@ -34,7 +32,7 @@ public class AnalyticsTests
 
             // The remote config's switches (data/remote_config.json) replace a saved config: the ad
             // props it turns on show, and speed_up, which it leaves out, keeps its default.
-            SetPref(dataDir, "switch_function_config", "{\"speed_up\":false}");
+            ExampleProcess.SetPref(dataDir, "switch_function_config", "string", "{\"speed_up\":false}");
             string third = ExampleProcess.Run(dataDir, "wait 2\nshow\nquit\n");
             Assert.Contains("[WindowID_Login] main_layer", third);
             Assert.Contains("  SpeedUp_Button: Speed up\n", third);
@@ -44,18 +42,5 @@ public class AnalyticsTests
         {
             if (Directory.Exists(dataDir)) Directory.Delete(dataDir, true);
         }
-    }
-
-    private static JsonData Prefs(string dataDir)
-    {
-        return JsonMapper.ToObject(File.ReadAllText(Path.Combine(dataDir, "playerprefs.json")));
-    }
-
-    private static void SetPref(string dataDir, string key, string value)
-    {
-        JsonData prefs = Prefs(dataDir);
-        prefs[key] = JsonMapper.ToObject("{\"type\":\"string\"}");
-        prefs[key]["value"] = value;
-        File.WriteAllText(Path.Combine(dataDir, "playerprefs.json"), prefs.ToJson());
     }
 }

@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using LitJson;
 using Xunit;
 
 // The example as a child process: a real start of the game, with fresh state, on a data folder.
@@ -34,5 +35,21 @@ internal static class ExampleProcess
             Assert.True(process.ExitCode == 0, "exit code " + process.ExitCode + ":\n" + output.Result + error.Result);
             return output.Result;
         }
+    }
+
+    // The saved values (PlayerPrefs) in the data folder's playerprefs.json.
+    public static JsonData Prefs(string dataDir)
+    {
+        return JsonMapper.ToObject(File.ReadAllText(Path.Combine(dataDir, "playerprefs.json")));
+    }
+
+    // Writes one saved value into the data folder's playerprefs.json.
+    public static void SetPref(string dataDir, string key, string type, JsonData value)
+    {
+        JsonData prefs = Prefs(dataDir);
+        prefs[key] = new JsonData();
+        prefs[key]["type"] = type;
+        prefs[key]["value"] = value;
+        File.WriteAllText(Path.Combine(dataDir, "playerprefs.json"), prefs.ToJson());
     }
 }

@@ -36,9 +36,9 @@ public class GuideTests
             {
                 Assert.Single(first.Split('\n'), l => l == logger);
             }
-            Assert.Equal("[0,4,6,7]", (string)Prefs(dataDir)["key_showed_guide"]["value"]);
+            Assert.Equal("[0,4,6,7]", (string)ExampleProcess.Prefs(dataDir)["key_showed_guide"]["value"]);
 
-            JsonData prefs = Prefs(dataDir);
+            JsonData prefs = ExampleProcess.Prefs(dataDir);
             string moneyKey = prefs.Keys.Single(k => k.EndsWith("user_money"));
             prefs[moneyKey]["value"] = "{\"number\":100000.0,\"per\":0,\"Tmp\":1}";
             File.WriteAllText(Path.Combine(dataDir, "playerprefs.json"), prefs.ToJson());
@@ -49,16 +49,11 @@ public class GuideTests
             Assert.Contains("[WindowID_ChangeBuyRate] ChangeBuyRate\n  frame: Change buy rate", screens[1]);
             Assert.Contains("0/icon_number: 51\n", screens[2]);
             Assert.Contains("  buy_number: x10\n", screens[3]);
-            Assert.Equal("[0,4,6,7,8]", (string)Prefs(dataDir)["key_showed_guide"]["value"]);
+            Assert.Equal("[0,4,6,7,8]", (string)ExampleProcess.Prefs(dataDir)["key_showed_guide"]["value"]);
         }
         finally
         {
             if (Directory.Exists(dataDir)) Directory.Delete(dataDir, true);
         }
-    }
-
-    private static JsonData Prefs(string dataDir)
-    {
-        return JsonMapper.ToObject(File.ReadAllText(Path.Combine(dataDir, "playerprefs.json")));
     }
 }

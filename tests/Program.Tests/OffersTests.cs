@@ -22,8 +22,8 @@ public class OffersTests
             string first = ExampleProcess.Run(dataDir, "wait 1\nshow\nquit\n");
             Assert.DoesNotContain("  DailyBuy_Button: ", first);
 
-            ShopTests.SetPref(dataDir, "key_first_install_time", "string", (DateTimeOffset.UtcNow.ToUnixTimeSeconds() - 5 * 24 * 3600).ToString());
-            ShopTests.SetPref(dataDir, "key_showed_guide", "string", "[0,4,6,7,8,9,10,11,12,13,14,15,16]");
+            ExampleProcess.SetPref(dataDir, "key_first_install_time", "string", (DateTimeOffset.UtcNow.ToUnixTimeSeconds() - 5 * 24 * 3600).ToString());
+            ExampleProcess.SetPref(dataDir, "key_showed_guide", "string", "[0,4,6,7,8,9,10,11,12,13,14,15,16]");
             string second = ExampleProcess.Run(dataDir, "wait 4\nshow\nclick button\nwait 1\nclick mask\nwait 30\nshow\nclick mask\n"
                 + "click diamond_display\nclick Backwards_Button\nshow\nclick Backwards_Button\nclick DailyBuy_Button\nclick buy_package_button\nwait 1\nshow\nquit\n");
             string[] shows = second.Split("waited").Skip(1).ToArray();

@@ -66,15 +66,13 @@ public class OfflineEarningsTests
     }
 
     // The exit time is saved as seconds (a string) under the level's key ("3_last_exit_time").
-    private static void MoveExitTimeBack(string dataDir, long seconds)
+    internal static void MoveExitTimeBack(string dataDir, long seconds)
     {
-        string file = Path.Combine(dataDir, "playerprefs.json");
-        JsonData prefs = JsonMapper.ToObject(File.ReadAllText(file));
+        JsonData prefs = ExampleProcess.Prefs(dataDir);
         string key = prefs.Keys.Single(k => k.EndsWith("last_exit_time"));
         long saved = long.Parse((string)prefs[key]["value"], CultureInfo.InvariantCulture);
         Assert.True(saved > 0);
-        prefs[key]["value"] = (saved - seconds).ToString(CultureInfo.InvariantCulture);
-        File.WriteAllText(file, prefs.ToJson());
+        ExampleProcess.SetPref(dataDir, key, (string)prefs[key]["type"], (saved - seconds).ToString(CultureInfo.InvariantCulture));
     }
 
     private static void CopyFolder(string from, string to)

@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using LitJson;
 using Xunit;
 
 // The shop and the income multiplier, played as a player does: the example as a child process on one
@@ -31,7 +30,7 @@ public class ShopTests
             Assert.True(notEnough.Contains("  0/Title_Label: 100 Diamonds") || notEnough.Contains("[WindowID_Daily_Buy] Daily_Buy"), notEnough);
             Assert.All(first.Split('\n').Where(l => l.StartsWith("  diamond_count: ")), l => Assert.Equal("  diamond_count: 5", l));
 
-            SetPref(dataDir, "user_diamod_r1", "int", 1000);
+            ExampleProcess.SetPref(dataDir, "user_diamod_r1", "int", 1000);
             string second = ExampleProcess.Run(dataDir, "show\nclick income_boost\nshow\nclick button_1\nwait 1\nshow\nclick Yes_Button\nclick backwards\n"
                 + "click diamond_display\nclick Tab_Props\nclick 6/Buy_Button\nwait 1\nshow\nclick Yes_Button\nclick Backwards_Button\nwait 0.5\nshow\nquit\n");
             Assert.Contains("  top_label: Apply permonent x3(x5,x10) profit boost to this continent.", second);
@@ -46,17 +45,6 @@ public class ShopTests
         {
             if (Directory.Exists(dataDir)) Directory.Delete(dataDir, true);
         }
-    }
-
-    // Writes one saved value (PlayerPrefs) into the data folder's playerprefs.json.
-    internal static void SetPref(string dataDir, string key, string type, JsonData value)
-    {
-        string file = Path.Combine(dataDir, "playerprefs.json");
-        JsonData prefs = JsonMapper.ToObject(File.ReadAllText(file));
-        prefs[key] = new JsonData();
-        prefs[key]["type"] = type;
-        prefs[key]["value"] = value;
-        File.WriteAllText(file, prefs.ToJson());
     }
 
     private static string[] Shown(string output, string label)

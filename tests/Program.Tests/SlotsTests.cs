@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Text;
-using System.Text.Json.Nodes;
 using Xunit;
 
 // The slots and the interstitials, on the shared game. The slots are opened the way DailyBonus_Button
@@ -95,12 +94,8 @@ public class SlotsTests
             var play = new StringBuilder();
             for (int i = 0; i < 401; i++) play.Append("click 0/icon_parent\nwait 1.1\n");
             Assert.Contains("clicked 1/hire", ExampleProcess.Run(dataDir, play + "click 0/time_content\nclick 1/hire\nquit\n"));
-            string file = Path.Combine(dataDir, "playerprefs.json");
-            JsonNode prefs = JsonNode.Parse(File.ReadAllText(file));
-            long exit = long.Parse((string)prefs["3_last_exit_time"]["value"]);
-            prefs["3_last_exit_time"]["value"] = (exit - 120).ToString();
-            File.WriteAllText(file, prefs.ToJsonString());
-            string user = (string)prefs["user_id"]["value"];
+            OfflineEarningsTests.MoveExitTimeBack(dataDir, 120);
+            string user = (string)ExampleProcess.Prefs(dataDir)["user_id"]["value"];
 
             string run = ExampleProcess.Run(dataDir, "wait 1\nshow\nclick Backwards_Button\nwait 65\nquit\n");
             Assert.Contains("[WindowID_Welcome] WelcomePanel", run);

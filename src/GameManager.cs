@@ -74,15 +74,15 @@ public class GameManager : MonoBehaviour
         // The feature switches, the free bonus list and the special offer: what the remote config brings
         // is saved, and SwitchersManager, FreeBonusProxy and SpecialOfferController read the saved ones.
         RemoteConfig remoteConfig = Singleton<UserDataManager>.Instance.mRemoteConfig;
-        if (remoteConfig != null && !string.IsNullOrEmpty(remoteConfig.SwitchFunctionConfigStr))
+        if (!string.IsNullOrEmpty(remoteConfig.SwitchFunctionConfigStr))
         {
             Singleton<CommonNativaDataManager>.Instance.SwitchFunctionConfig = remoteConfig.SwitchFunctionConfigStr;
         }
-        if (remoteConfig != null && !string.IsNullOrEmpty(remoteConfig.FreeBonusNewStr))
+        if (!string.IsNullOrEmpty(remoteConfig.FreeBonusNewStr))
         {
             Singleton<CommonNativaDataManager>.Instance.FreeBonusNew = remoteConfig.FreeBonusNewStr;
         }
-        if (remoteConfig != null && !string.IsNullOrEmpty(remoteConfig.SpecialOfferStr))
+        if (!string.IsNullOrEmpty(remoteConfig.SpecialOfferStr))
         {
             Singleton<CommonNativaDataManager>.Instance.SpecialOffer = remoteConfig.SpecialOfferStr;
         }

@@ -18,13 +18,7 @@ public class AdsAndPurchaseTests
         AdStandIn.NoFill = true;
         try
         {
-            for (int i = 0; i < 10 && RewardAdsManager.Instance.IsCanShow(); i++)
-            {
-                RewardAdsManager.Instance.ShowAd((result, name, placement) => { });
-                Host.RunFor(2);
-            }
-            Host.RunFor(2);
-            Assert.False(RewardAdsManager.Instance.IsCanShow());
+            UseUpLoadedAds();
             results.Clear();
             RewardAdsManager.Instance.ShowAd((result, name, placement) => results.Add(result));
             Host.RunFor(1);
@@ -49,5 +43,17 @@ public class AdsAndPurchaseTests
 
         Assert.Equal(new[] { PlatfromHelper.PurchaseResult.cancel }, results);
         Assert.Equal(diamonds, Singleton<UserDataManager>.Instance.GetUserDiamond());
+    }
+
+    // With the ad stand-in at no fill, shows the ads already loaded until none is left to show.
+    internal static void UseUpLoadedAds()
+    {
+        for (int i = 0; i < 10 && RewardAdsManager.Instance.IsCanShow(); i++)
+        {
+            RewardAdsManager.Instance.ShowAd((result, name, placement) => { });
+            Host.RunFor(2);
+        }
+        Host.RunFor(2);
+        Assert.False(RewardAdsManager.Instance.IsCanShow());
     }
 }

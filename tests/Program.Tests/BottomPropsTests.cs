@@ -27,13 +27,7 @@ public class BottomPropsTests
         AdStandIn.NoFill = true;
         try
         {
-            for (int i = 0; i < 10 && RewardAdsManager.Instance.IsCanShow(); i++)
-            {
-                RewardAdsManager.Instance.ShowAd((result, name, placement) => { });
-                Host.RunFor(2);
-            }
-            Host.RunFor(2);
-            Assert.False(RewardAdsManager.Instance.IsCanShow());
+            AdsAndPurchaseTests.UseUpLoadedAds();
             Assert.Equal("clicked 1/prop_button", Host.Run("click 1/prop_button"));
             Host.RunFor(1.1f);
             string screen = Host.Show();

@@ -105,7 +105,7 @@ public class MenuViewItem : MonoBehaviour
                 GameUIUtils.OnShowWindow(WindowID.WindowID_Setting);
                 break;
             case 6:
-                GameUIUtils.OnShowWindow(WindowID.WindowID_Feedback);
+                PlatfromHelper.Instance.feedback();
                 break;
 
 

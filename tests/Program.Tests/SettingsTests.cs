@@ -2,12 +2,11 @@ using System;
 using System.IO;
 using Xunit;
 
-// The settings and feedback windows, opened from the menu in a game of their own.
+// The settings window and the feedback form, opened from the menu in a game of their own.
 public class SettingsTests
 {
     // Settings shows the user id, version and device; ButtonSound and Backgroud turn the button sounds
-    // and the music off, and after a restart the window shows both off. Feedback's window leads to the
-    // feedback form.
+    // and the music off, and after a restart the window shows both off. Feedback opens the feedback form.
     [Fact]
     public void SoundTogglesAreKeptAcrossARestart()
     {
@@ -15,13 +14,12 @@ public class SettingsTests
         try
         {
             string first = ExampleProcess.Run(dataDir, "click menu\nclick 5/name\nshow\nclick ButtonSound\nclick Backgroud\n"
-                + "click Backwards_Button\nclick menu\nclick 6/name\nshow\nclick feedback_button\nquit\n");
+                + "click Backwards_Button\nclick menu\nclick 6/name\nquit\n");
             Assert.Contains("[WindowID_Setting] SettingPannel", first);
             Assert.Matches(@"  user_id_label: prod_\w+\n  version_label: 1\.0\.0\n  device_label: \S", first.Replace("\r", ""));
             Assert.Contains("  Open: on\n", first.Replace("\r", ""));
             Assert.Contains("clicked Backgroud", first);
-            Assert.Contains("[WindowID_Feedback] RateUsPanel_3", first);
-            Assert.Contains("feedback()\nclicked feedback_button", first.Replace("\r", ""));
+            Assert.Contains("feedback()\nclicked 6/name", first.Replace("\r", ""));
 
             string second = ExampleProcess.Run(dataDir, "click menu\nclick 5/name\nshow\nquit\n");
             string screen = second.Replace("\r", "");

@@ -143,4 +143,45 @@ public class ManagerUpgradeTests
         Assert.Equal("clicked close", Host.Run("click close"));
         Assert.False(UICenterMasterManager.Instance.IsShow(WindowID.WindowID_Upgrade));
     }
+
+    // The upgrade window's Diamonds tab lists the props with their diamond price. With one diamond too
+    // few, Skip 1 day says so and offers the shop (or its daily deal); with enough, it takes its price and
+    // shows the success window.
+    [Fact]
+    public void TheDiamondTabBuysAPropForDiamonds()
+    {
+        Assert.True(mGame.Booted);
+        UserDataManager user = Singleton<UserDataManager>.Instance;
+        int diamonds = user.GetUserDiamond();
+        var props = (Facade.Instance.RetrieveProxy("ShopProxy") as ShopProxy).PropViewList;
+        int skip = props.FindIndex(p => p.type == 2);
+        int price = props[skip].price;
+        Host.Run("click menu");
+        Host.Run("click 1/name");
+        Assert.Equal("clicked diamond_button", Host.Run("click diamond_button"));
+        Assert.Matches(new Regex("  " + skip + "/props_name: Skip 1 day\n.*\n  " + skip + "/diamond: cost & " + price + "\n"), Host.Show().Replace("\r", ""));
+        try
+        {
+            user.AddUserDiamond("test", price);
+            user.MinusUserDiamond("test", user.GetUserDiamond() - price + 1);
+            Assert.Equal("clicked " + skip + "/is_locked", Host.Run("click " + skip + "/is_locked"));
+            Assert.Equal(price - 1, user.GetUserDiamond());
+            Assert.Contains("[WindowID_DiamondToast] DiamondToast\n  label: Not enough diamonds!", Host.Show());
+            Assert.True(UICenterMasterManager.Instance.IsShow(WindowID.WindowID_Shop) || UICenterMasterManager.Instance.IsShow(WindowID.WindowID_Daily_Buy));
+
+            user.AddUserDiamond("test", 1);
+            Assert.Equal("clicked " + skip + "/is_locked", Host.Run("click " + skip + "/is_locked"));
+            Assert.Equal(0, user.GetUserDiamond());
+            Assert.Contains("[WindowID_ShopBuySuccess] BuyPanel_1", Host.Show());
+        }
+        finally
+        {
+            foreach (WindowID id in new[] { WindowID.WindowID_ShopBuySuccess, WindowID.WindowID_DiamondToast, WindowID.WindowID_Shop, WindowID.WindowID_Daily_Buy, WindowID.WindowID_Upgrade })
+            {
+                if (UICenterMasterManager.Instance.IsShow(id)) GameUIUtils.OnCloseWindow(id);
+            }
+            if (user.GetUserDiamond() < diamonds) user.AddUserDiamond("test", diamonds - user.GetUserDiamond());
+            else user.MinusUserDiamond("test", user.GetUserDiamond() - diamonds);
+        }
+    }
 }

@@ -8,6 +8,7 @@
  */
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 public class UICenterMasterManager : Singleton<UICenterMasterManager>
@@ -23,12 +24,13 @@ public class UICenterMasterManager : Singleton<UICenterMasterManager>
     private Dictionary<WindowID, UIWindowBase> mAllWindows = new Dictionary<WindowID, UIWindowBase>();
 
     /// <summary>
-    /// The ids of the shown windows, in the order they were shown: the last is the topmost.
+    /// The ids of the shown windows, in the order they were shown.
     /// </summary>
     private List<WindowID> mShownWindows = new List<WindowID>();
 
     /// <summary>
-    /// The shown windows, in the order they were shown (the last is the topmost).
+    /// The shown windows, normal ones under fixed ones under pop-ups, each kind in the order they were
+    /// shown (the last is the topmost).
     /// </summary>
     public List<UIWindowBase> ShownWindows
     {
@@ -40,7 +42,7 @@ public class UICenterMasterManager : Singleton<UICenterMasterManager>
             {
                 windows.Add(mAllWindows[id]);
             }
-            return windows;
+            return windows.OrderBy(w => w.windowData.windowType).ToList();
         }
     }
 
@@ -78,7 +80,7 @@ public class UICenterMasterManager : Singleton<UICenterMasterManager>
     }
 
     /// <summary>
-    /// Shows a window made ready by ReadyToShowBaseWindow: switches it on, on top of the others.
+    /// Shows a window made ready by ReadyToShowBaseWindow: switches it on, on top of the others of its kind.
     /// </summary>
     public void RealShowWindow(UIWindowBase baseWindow, WindowID id, BaseWindowContextData contextData)
     {

@@ -30,9 +30,10 @@ public class AngelTests
     // angel_display shows 200 angels waiting beside the 600 claimed. Keeping progress with 5 diamonds
     // (fewer than 20) says so, offers the shop (or its daily deal) and changes nothing. Resetting adds
     // the 200: money and businesses start over; the ad of the more-angels window adds a fifth (40) more,
-    // the level-up window shows the bonus rise (x13 to x18, 2% an angel). With no ad, the ad-loading
-    // window says sorry and its button goes on to the level-up window and the rebuilt main screen
-    // (Wheat makes $17, not $13). With no angels waiting, claim does nothing.
+    // the level-up window, above the rebuilt main screen, shows the bonus rise (x13 to x18, 2% an
+    // angel). With no ad, the ad-loading window says sorry and its button goes on to the level-up
+    // window and the rebuilt main screen (Wheat makes $17, not $13). With no angels waiting, claim does
+    // nothing.
     [Fact]
     public void ResetAddsTheAngelsAndAnAdAFifthMore()
     {
@@ -68,7 +69,7 @@ public class AngelTests
 
             string reset = ExampleProcess.Run(dir, "wait 1\nclick angel_display\nclick claim_button\nclick yes_button\nwait 1\nshow\nclick yes_button\nwait 2\nshow\nclick mask\nwait 1.5\nclick angel_display\nshow\nclick claim_button\nshow\nquit\n");
             Assert.Contains("[WindowID_EarnMoreAngel] AngelsEarnMorePanel", reset);
-            Assert.Contains("[WindowID_AngelLevelUp] AngelLevelUp\n  PastNum: x13\n  CurrentNum: x18\n", reset);
+            Assert.Contains("waited 2s\n[WindowID_AngelLevelUp] AngelLevelUp\n  PastNum: x13\n  CurrentNum: x18\n", reset);
             string after = reset.Substring(reset.IndexOf("clicked mask"));
             Assert.Contains("  money: $0.00\n", after);
             Assert.Contains("  current_angle_num: 840\n", after);

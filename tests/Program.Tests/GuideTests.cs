@@ -13,6 +13,7 @@ public class GuideTests
     // manager guide hires Wheat's manager, the second-business guide unlocks Corn Farm once $50 are
     // earned. Each guide's event reaches the three analytics loggers. After a restart (with money given
     // in the save) no guide comes back; Wheat's 51st unit brings the buy-rate guide, whose tap sets x10.
+    // The menu's Unlocks brings the achievement guide over the unlocks window; its tap opens the gallery.
     [Fact]
     public void NewPlayerIsLedThroughTheFirstGuidesAndTheyStayShown()
     {
@@ -43,13 +44,17 @@ public class GuideTests
             prefs[moneyKey]["value"] = "{\"number\":100000.0,\"per\":0,\"Tmp\":1}";
             File.WriteAllText(Path.Combine(dataDir, "playerprefs.json"), prefs.ToJson());
             string second = ExampleProcess.Run(dataDir, "wait 1\nshow\n" + string.Concat(Enumerable.Repeat("click 0/buttom_content\n", 49))
-                + "show\nclick frame\nwait 0.5\nshow\nquit\n");
+                + "show\nclick frame\nwait 0.5\nshow\nclick menu\nclick 3/name\nshow\nclick frame\nwait 1\nshow\nquit\n");
             screens = second.Split("\n[WindowID_Login]");
             Assert.DoesNotContain("[WindowID_", screens[0]);
             Assert.Contains("[WindowID_ChangeBuyRate] ChangeBuyRate\n  frame: Change buy rate", screens[1]);
             Assert.Contains("0/icon_number: 51\n", screens[2]);
             Assert.Contains("  buy_number: x10\n", screens[3]);
-            Assert.Equal("[0,4,6,7,8]", (string)ExampleProcess.Prefs(dataDir)["key_showed_guide"]["value"]);
+            Assert.Contains("clicked 3/name\n[WindowID_AchievementGuide] Achievement\n  frame: Next unlock\n  unlocks_text: 25\n"
+                + "  name_label: all\n  profit_label: x2\n[WindowID_Unlocks] unLocksPanel\n", screens[3]);
+            Assert.Contains("waited 1s\n[WindowID_UnlockGallery] unlocksgalleryPanel\n  name: 25 Everything\n", screens[4]);
+            Assert.DoesNotContain("[WindowID_AchievementGuide]", screens[4]);
+            Assert.Equal("[0,4,6,7,8,10]", (string)ExampleProcess.Prefs(dataDir)["key_showed_guide"]["value"]);
         }
         finally
         {

@@ -401,7 +401,10 @@ public class UserDataManager : Singleton<UserDataManager> {
         FacebookLogger.SpendDiamond(reason, diamond);
         ChangeUserDiamond(reason, -diamond);
     }
-    public void MinusUserDiamond(string reason, long diamond) { MinusUserDiamond(reason, (int)diamond); }
+
+    public void MinusUserDiamond(string reason, long diamond) {
+        MinusUserDiamond(reason, (int)diamond);
+    }
 
     private const int minDiamond = -1000;
     /// <summary>

@@ -3,9 +3,9 @@
  * Request sends the body as JSON (LitJson) over BestHTTP to the current domain followed by the
  * operation's route, with the operation's method. A 2xx answer is read into TOutput and handed to the
  * success callback (an empty answer gives default(TOutput)); anything else reaches the error
- * callback as a NetworkError: the transport states as in NetworkManager, an HTTP error status as
- * Unknown with that status as code, and an answer that can't be read as Unknown with its status as
- * code. Both callbacks run later, on the main thread inside the frame loop, never during Request.
+ * callback as a NetworkError, which the tracker logs before it queues the batch again: a request
+ * that got no answer as Error with the request's state, an HTTP error status or an answer that can't
+ * be read as Unknown with its status as code. Both callbacks run later, on the main thread inside the frame loop, never during Request.
  */
 using System;
 using System.Text;
@@ -97,25 +97,9 @@ namespace GiftFireHoseNetwork.Utils
                         error.code = response.StatusCode;
                         error.message = response.Message + " " + response.DataAsText;
                         break;
-                    case HTTPRequestStates.Error:
-                        error.state = ErrorState.Error;
-                        error.message = "Request Finished with Error! " + (request.Exception != null ? request.Exception.Message : "No Exception");
-                        break;
-                    case HTTPRequestStates.Aborted:
-                        error.state = ErrorState.Aborted;
-                        error.message = "Request Aborted!";
-                        break;
-                    case HTTPRequestStates.ConnectionTimedOut:
-                        error.state = ErrorState.ConnectionTimedOut;
-                        error.message = "Connection Timed Out!";
-                        break;
-                    case HTTPRequestStates.TimedOut:
-                        error.state = ErrorState.TimedOut;
-                        error.message = "Processing the request Timed Out!";
-                        break;
                     default:
-                        error.state = ErrorState.Unknown;
-                        error.message = "Unknown Error";
+                        error.state = ErrorState.Error;
+                        error.message = request.State + " " + (request.Exception != null ? request.Exception.Message : "No Exception");
                         break;
                 }
                 if (onError != null)

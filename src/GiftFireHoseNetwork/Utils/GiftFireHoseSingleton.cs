@@ -1,23 +1,10 @@
 /*
- * Plain lazy singleton for the tracker's helper classes, which are not components: the instance is
- * created on first use.
+ * The tracker's helper classes name their singleton base in this namespace; it is the game's
+ * Singleton<T>.
  */
 namespace GiftFireHoseNetwork.Utils
 {
-    public class GiftFireHoseSingleton<T> where T : class, new()
+    public class GiftFireHoseSingleton<T> : Singleton<T> where T : class, new()
     {
-        private static T sInstance;
-
-        public static T Instance
-        {
-            get
-            {
-                if (sInstance == null)
-                {
-                    sInstance = new T();
-                }
-                return sInstance;
-            }
-        }
     }
 }

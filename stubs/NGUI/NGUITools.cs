@@ -75,8 +75,5 @@ public static class NGUIText
     {
         Automatic,
         Left,
-        Center,
-        Right,
-        Justified,
     }
 }

@@ -81,11 +81,6 @@ namespace UnityEngine
                 }
             }
         }
-
-        public bool isActiveAndEnabled
-        {
-            get { return mEnabled && mGameObject != null && mGameObject.activeInHierarchy; }
-        }
     }
 
     public class MonoBehaviour : Behaviour
@@ -101,11 +96,6 @@ namespace UnityEngine
         public void StopCoroutine(Coroutine routine)
         {
             Engine.StopCoroutine(routine);
-        }
-
-        public void StopAllCoroutines()
-        {
-            Engine.StopCoroutines(this);
         }
 
         public void Invoke(string methodName, float time)
@@ -198,11 +188,6 @@ namespace UnityEngine
             return mChildren[index];
         }
 
-        public int GetSiblingIndex()
-        {
-            return mParent == null ? 0 : mParent.mChildren.IndexOf(this);
-        }
-
         public void SetSiblingIndex(int index)
         {
             if (mParent == null) return;
@@ -233,20 +218,6 @@ namespace UnityEngine
                 current = next;
             }
             return current;
-        }
-
-        public Transform FindChild(string path)
-        {
-            return Find(path);
-        }
-
-        public bool IsChildOf(Transform other)
-        {
-            for (Transform t = this; t != null; t = t.mParent)
-            {
-                if (t == other) return true;
-            }
-            return false;
         }
 
         public IEnumerator GetEnumerator()

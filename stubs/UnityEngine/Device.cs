@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine's view of the phone: Screen (a 720x1280 portrait screen), SystemInfo
-// (the device's model) and Input (keys; none is down unless the host presses one, with KeyCode).
+// (the device's model) and Input (keys, KeyCode: the host has none, so none is ever down).
 namespace UnityEngine
 {
     public static class Screen
@@ -25,20 +25,9 @@ namespace UnityEngine
 
     public static class Input
     {
-        private static KeyCode sKey;
-        private static int sFrame = -1;
-
         public static bool GetKeyDown(KeyCode key)
         {
-            return sFrame == Time.frameCount && sKey == key;
-        }
-
-        // A setting of the stand-in, not Unity's: the key is down during the next frame the host runs
-        // (the back button of an Android phone is KeyCode.Escape).
-        public static void Press(KeyCode key)
-        {
-            sKey = key;
-            sFrame = Time.frameCount + 1;
+            return false;
         }
     }
 

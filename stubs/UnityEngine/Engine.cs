@@ -483,7 +483,6 @@ namespace UnityEngine
         public static float deltaTime { get; private set; }
         public static float unscaledDeltaTime { get; private set; }
         public static float unscaledTime { get; private set; }
-        public static float realtimeSinceStartup { get { return unscaledTime; } }
         public static float fixedDeltaTime { get { return Engine.FrameTime; } set { } }
         public static float timeScale { get; set; } = 1f;
         public static int frameCount { get; private set; }
@@ -514,11 +513,6 @@ namespace UnityEngine
             Console.WriteLine(message);
         }
 
-        public static void LogWarning(object message)
-        {
-            Console.WriteLine("[warning] " + message);
-        }
-
         public static void LogError(object message)
         {
             Console.WriteLine("[error] " + message);
@@ -527,11 +521,6 @@ namespace UnityEngine
         public static void LogException(Exception exception)
         {
             Console.WriteLine("[exception] " + exception);
-        }
-
-        public static void LogFormat(string format, params object[] args)
-        {
-            Console.WriteLine(format, args);
         }
     }
 }

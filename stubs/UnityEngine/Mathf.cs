@@ -20,19 +20,12 @@ namespace UnityEngine
         public static int FloorToInt(float f) { return (int)Math.Floor(f); }
         public static float Ceil(float f) { return (float)Math.Ceiling(f); }
         public static int CeilToInt(float f) { return (int)Math.Ceiling(f); }
-        public static int RoundToInt(float f) { return (int)Math.Round(f, MidpointRounding.ToEven); }
         public static float Pow(float f, float p) { return (float)Math.Pow(f, p); }
     }
 
     public static class Random
     {
         private static System.Random sRandom = new System.Random();
-
-        // A setting of the stand-in: tests seed it to make a draw repeatable.
-        public static void InitState(int seed)
-        {
-            sRandom = new System.Random(seed);
-        }
 
         public static float value
         {

@@ -99,12 +99,8 @@ namespace UnityEngine
         }
 
         public static Color white { get { return new Color(1, 1, 1, 1); } }
-        public static Color black { get { return new Color(0, 0, 0, 1); } }
         public static Color clear { get { return new Color(0, 0, 0, 0); } }
         public static Color gray { get { return new Color(0.5f, 0.5f, 0.5f, 1); } }
-        public static Color red { get { return new Color(1, 0, 0, 1); } }
-        public static Color green { get { return new Color(0, 1, 0, 1); } }
-        public static Color yellow { get { return new Color(1, 0.92f, 0.016f, 1); } }
 
         public static implicit operator Color(Color32 c)
         {

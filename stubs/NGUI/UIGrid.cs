@@ -1,34 +1,14 @@
-// Stand-in for NGUI's UIGrid and UITable: they lay out their active children, in sibling order or
-// sorted as their sorting field says, on Start, on Reposition, and in the next Update after
-// repositionNow is set. A grid puts them in cells of cellWidth by cellHeight, maxPerLine to a line (0:
-// one line); a table puts them in columns (0: one row), each cell as large as its largest child's
-// widgets plus padding on each side. Positions run right and down from the parent's origin.
+// Stand-in for NGUI's UIGrid and UITable: they lay out their active children, in sibling order, on
+// Start, on Reposition, and in the next Update after repositionNow is set. A grid puts them in one
+// line of 200 by 200 cells (NGUI's defaults, which no prefab changes); a table puts them in columns
+// (0: one row), each cell as large as its largest child's widgets plus padding on each side.
+// Positions run right and down from the parent's origin.
 using System.Collections.Generic;
-using System.Linq;
 using UnityEngine;
 
 public class UIGrid : MonoBehaviour
 {
-    public enum Arrangement
-    {
-        Horizontal,
-        Vertical,
-    }
-
-    public enum Sorting
-    {
-        None,
-        Alphabetic,
-        Horizontal,
-        Vertical,
-    }
-
-    public Arrangement arrangement = Arrangement.Horizontal;
-    public Sorting sorting = Sorting.None;
-    public int maxPerLine;
-    public float cellWidth = 200f;
-    public float cellHeight = 200f;
-    public bool hideInactive = true;
+    private const float CellSize = 200f;
 
     private bool mReposition;
 
@@ -41,7 +21,7 @@ public class UIGrid : MonoBehaviour
     // The children the grid lays out, in the order it lays them out.
     public List<Transform> GetChildList()
     {
-        return NGUILayout.Children(transform, hideInactive, (int)sorting);
+        return NGUILayout.Children(transform);
     }
 
     // Takes the child out of the layout (not out of the parent) and lays out the rest.
@@ -66,22 +46,13 @@ public class UIGrid : MonoBehaviour
     public void ResetPosition(List<Transform> list)
     {
         int x = 0;
-        int y = 0;
         foreach (Transform t in list)
         {
             if (t == null)
             {
                 continue;
             }
-            float z = t.localPosition.z;
-            t.localPosition = arrangement == Arrangement.Horizontal
-                ? new Vector3(cellWidth * x, -cellHeight * y, z)
-                : new Vector3(cellWidth * y, -cellHeight * x, z);
-            if (++x >= maxPerLine && maxPerLine > 0)
-            {
-                x = 0;
-                y++;
-            }
+            t.localPosition = new Vector3(CellSize * x++, 0f, t.localPosition.z);
         }
     }
 
@@ -101,25 +72,8 @@ public class UIGrid : MonoBehaviour
 
 public class UITable : MonoBehaviour
 {
-    public enum Direction
-    {
-        Down,
-        Up,
-    }
-
-    public enum Sorting
-    {
-        None,
-        Alphabetic,
-        Horizontal,
-        Vertical,
-    }
-
     public int columns;
-    public Direction direction = Direction.Down;
-    public Sorting sorting = Sorting.None;
     public Vector2 padding = Vector2.zero;
-    public bool hideInactive = true;
 
     private bool mReposition;
 
@@ -132,7 +86,7 @@ public class UITable : MonoBehaviour
     public void Reposition()
     {
         mReposition = false;
-        List<Transform> list = NGUILayout.Children(transform, hideInactive, (int)sorting);
+        List<Transform> list = NGUILayout.Children(transform);
         int count = list.Count;
         int perRow = columns > 0 ? columns : count;
         int rows = perRow > 0 ? (count + perRow - 1) / perRow : 0;
@@ -154,8 +108,7 @@ public class UITable : MonoBehaviour
             Transform t = list[i];
             NGUILayout.Bounds b = bounds[i];
             float px = x + padding.x - b.MinX;
-            float py = direction == Direction.Down ? -y - padding.y - b.MaxY : y + padding.y - b.MinY;
-            t.localPosition = new Vector3(px, py, t.localPosition.z);
+            t.localPosition = new Vector3(px, -y - padding.y - b.MaxY, t.localPosition.z);
         }
     }
 
@@ -184,24 +137,14 @@ internal static class NGUILayout
         public float MaxY;
     }
 
-    // sorting: 0 none, 1 by name, 2 left to right, 3 top to bottom (the order of both enums).
-    internal static List<Transform> Children(Transform parent, bool hideInactive, int sorting)
+    internal static List<Transform> Children(Transform parent)
     {
         var list = new List<Transform>();
         foreach (Transform t in parent)
         {
             if (t.gameObject == null) continue;
-            if (hideInactive && !t.gameObject.activeSelf) continue;
+            if (!t.gameObject.activeSelf) continue;
             list.Add(t);
-        }
-        switch (sorting)
-        {
-            case 1:
-                return list.OrderBy(t => t.name, System.StringComparer.Ordinal).ToList();
-            case 2:
-                return list.OrderBy(t => t.localPosition.x).ToList();
-            case 3:
-                return list.OrderByDescending(t => t.localPosition.y).ToList();
         }
         return list;
     }

@@ -6,20 +6,15 @@
 // called. Callbacks run on the engine's main thread.
 using System;
 using StandIns;
-using UnityEngine;
 
 namespace AudienceNetwork
 {
-    public class InterstitialAd
+    public class InterstitialAd : AudienceNetworkAd
     {
         private const string Network = "Audience Network interstitial";
 
-        private readonly string mPlacementId;
-        private readonly StandInAd mAd = new StandInAd(Network);
-
-        public InterstitialAd(string placementId)
+        public InterstitialAd(string placementId) : base(Network, placementId)
         {
-            mPlacementId = placementId;
         }
 
         public Action InterstitialAdDidLoad { get; set; }
@@ -31,11 +26,6 @@ namespace AudienceNetwork
         public Action InterstitialAdDidClick { get; set; }
 
         public Action InterstitialAdDidClose { get; set; }
-
-        public void Register(GameObject gameObject)
-        {
-            AdStandIn.Log(Network, "placement '" + mPlacementId + "' registered to " + (gameObject != null ? gameObject.name : "nothing"));
-        }
 
         public void LoadAd()
         {
@@ -52,11 +42,6 @@ namespace AudienceNetwork
                 AdStandIn.Log(Network, "closed");
                 InterstitialAdDidClose?.Invoke();
             });
-        }
-
-        public void Dispose()
-        {
-            mAd.Dispose();
         }
     }
 }

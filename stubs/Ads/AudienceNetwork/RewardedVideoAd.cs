@@ -10,16 +10,12 @@ using UnityEngine;
 
 namespace AudienceNetwork
 {
-    public class RewardedVideoAd
+    public class RewardedVideoAd : AudienceNetworkAd
     {
         private const string Network = "Audience Network rewarded video";
 
-        private readonly string mPlacementId;
-        private readonly StandInAd mAd = new StandInAd(Network);
-
-        public RewardedVideoAd(string placementId)
+        public RewardedVideoAd(string placementId) : base(Network, placementId)
         {
-            mPlacementId = placementId;
         }
 
         public Action RewardedVideoAdDidLoad { get; set; }
@@ -29,11 +25,6 @@ namespace AudienceNetwork
         public Action RewardedVideoAdDidFail { get; set; }
 
         public Action RewardedVideoAdDidClose { get; set; }
-
-        public void Register(GameObject gameObject)
-        {
-            AdStandIn.Log(Network, "placement '" + mPlacementId + "' registered to " + (gameObject != null ? gameObject.name : "nothing"));
-        }
 
         public void LoadAd()
         {
@@ -53,11 +44,6 @@ namespace AudienceNetwork
             {
                 Engine.Post(() => RewardedVideoAdDidFail?.Invoke());
             }
-        }
-
-        public void Dispose()
-        {
-            mAd.Dispose();
         }
     }
 }

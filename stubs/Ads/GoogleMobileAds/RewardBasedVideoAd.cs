@@ -8,15 +8,13 @@ using StandIns;
 
 namespace GoogleMobileAds.Api
 {
-    public class RewardBasedVideoAd
+    public class RewardBasedVideoAd : AdMobAd
     {
         private const string Network = "AdMob rewarded video";
 
         private static readonly RewardBasedVideoAd sInstance = new RewardBasedVideoAd();
 
-        private readonly StandInAd mAd = new StandInAd(Network);
-
-        private RewardBasedVideoAd()
+        private RewardBasedVideoAd() : base(Network)
         {
         }
 
@@ -25,38 +23,22 @@ namespace GoogleMobileAds.Api
             get { return sInstance; }
         }
 
-        public event EventHandler<EventArgs> OnAdLoaded;
-        public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
-        public event EventHandler<EventArgs> OnAdOpening;
         public event EventHandler<EventArgs> OnAdStarted;
         public event EventHandler<Reward> OnAdRewarded;
-        public event EventHandler<EventArgs> OnAdClosed;
-        public event EventHandler<EventArgs> OnAdLeavingApplication;
 
         public void LoadAd(AdRequest request, string adUnitId)
         {
-            mAd.Load(adUnitId,
-                () => OnAdLoaded?.Invoke(this, EventArgs.Empty),
-                error => OnAdFailedToLoad?.Invoke(this, new AdFailedToLoadEventArgs { Message = error }),
-                request?.ToString());
-        }
-
-        public bool IsLoaded()
-        {
-            return mAd.Loaded;
+            Load(request, adUnitId);
         }
 
         public void Show()
         {
-            mAd.Show(() =>
+            Show(() =>
             {
                 var reward = new Reward { Type = "reward", Amount = 1 };
-                OnAdOpening?.Invoke(this, EventArgs.Empty);
                 OnAdStarted?.Invoke(this, EventArgs.Empty);
                 AdStandIn.Log(Network, "rewarded: " + reward.Amount + " " + reward.Type);
                 OnAdRewarded?.Invoke(this, reward);
-                AdStandIn.Log(Network, "closed");
-                OnAdClosed?.Invoke(this, EventArgs.Empty);
             });
         }
     }

@@ -8,8 +8,8 @@
  * analytics loggers, the first start's time, the feature switches, the ads, the store's catalogue,
  * the count of starts), enters GS_Start and starts
  * the special offer's daily check; then it has the game service sign the player up (or
- * in again) and, once the user id it answers with is kept, starts what needs the game server: the name
- * sync and the event feed. Later level switches go through LevelManager, which
+ * in again) and, once the user id it answers with is kept, asks the game server for the event feed.
+ * Later level switches go through LevelManager, which
  * switches to GS_Loading and back to GS_Start. Going to the background saves the play time and the
  * exit time the offline earnings count from; coming back checks them.
  */
@@ -104,7 +104,6 @@ public class GameManager : MonoBehaviour
         {
             yield return null;
         }
-        Singleton<NetworkManager>.Instance.Init();
         Singleton<AdventureEventManager>.Instance.QueryEvent();
     }
 

@@ -95,7 +95,7 @@ public class EventTests
         Directory.Delete(dataDir, true);
     }
 
-    private const string Started = "{\"key_showed_guide\":{\"type\":\"string\",\"value\":\"[0,1,2,3,4,5,6,7,13]\"},\"3_claim_times\":{\"type\":\"int\",\"value\":1}}";
+    internal const string Started = "{\"key_showed_guide\":{\"type\":\"string\",\"value\":\"[0,1,2,3,4,5,6,7,13]\"},\"3_claim_times\":{\"type\":\"int\",\"value\":1}}";
 }
 
 // Harmless mistake, on the shared game: a claim of a reward already got (the stand-in's finished Space

@@ -81,7 +81,8 @@ public class ServerTests
         network.Leaderboard("player-ann", "music_1", Singleton<AdventureEventManager>.Instance.UpdateLeaderboard);
         Host.RunFor(0.1f);
 
-        List<EventLeaderboardItem> top = Singleton<AdventureEventManager>.Instance.TopList;
+        // The top two: a child process that plays the event (SignInTests) scores far less on the same server.
+        List<EventLeaderboardItem> top = Singleton<AdventureEventManager>.Instance.TopList.Take(2).ToList();
         Assert.Equal(new[] { "player-bob", "player-ann" }, top.Select(i => i.user_id));
         Assert.Equal(new[] { 1, 2 }, top.Select(i => i.rank));
         Assert.Equal(4, top[0].score.per);

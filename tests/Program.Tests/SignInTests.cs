@@ -1,10 +1,13 @@
+using System;
+using System.IO;
+using LitJson;
 using StandIns;
 using UnityEngine;
 using Xunit;
 
-// The sign-in and change-name windows on the shared game. The game opens the sign-in window on the first
-// entry into the event level only (LoginMediator.CheckFacebookDialog); the tests open it with the same
-// call, on level 1. They put back the diamonds, name and sign-in flags they change.
+// The sign-in and change-name windows. The game opens the sign-in window on the first entry into the
+// event level only (LoginMediator.CheckFacebookDialog); the sign-in test opens it with the same call, on
+// level 1 of the shared game, and puts back the diamonds, name and sign-in flags it changes.
 [Collection("Game")]
 public class SignInTests
 {
@@ -58,36 +61,32 @@ public class SignInTests
         }
     }
 
-    // CancelBtn with no name confirmed opens the change-name window. Confirming it empty does nothing;
-    // a typed name, submitted, is kept (user_name) and arrives at the server.
+    // A player's first entry into the event level opens the sign-in window; CancelBtn ("Not now") with no
+    // name confirmed opens the change-name window. Confirming it empty does nothing; a typed name,
+    // submitted, is kept (user_name) and arrives at the server. In the example as a child process (it
+    // switches the level).
     [Fact]
     public void CancelOpensChangeNameWhichKeepsATypedNameAndSyncsIt()
     {
-        Assert.True(mGame.Booted);
-        int diamonds = Singleton<UserDataManager>.Instance.GetUserDiamond();
-        string name = Data.UserName;
+        string dataDir = Path.Combine(Path.GetTempPath(), "game-name-" + Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(dataDir);
         try
         {
-            Data.HasComfirmName = false;
-            GameUIUtils.OnShowWindow(WindowID.WindowID_FacebookLogin);
-            Assert.Equal("clicked CancelBtn", Host.Run("click CancelBtn"));
-            Assert.False(UICenterMasterManager.Instance.IsShow(WindowID.WindowID_FacebookLogin));
-            Assert.Contains("[WindowID_ChangeName] ChangeNameView", Host.Show());
+            File.WriteAllText(Path.Combine(dataDir, "playerprefs.json"), EventTests.Started);
+            string[] screens = ExampleProcess.Run(dataDir, "wait 1\nclick adventure_event\nclick title_with_event\nclick launch_button\nwait 3\n"
+                + "click CancelBtn\nclick OKButton\nshow\ntype inputbg Rosa\nwait 1\nshow\nquit\n").Split("typed into inputbg");
+            Assert.Contains("clicked CancelBtn", screens[0]);
+            Assert.Contains("clicked OKButton", screens[0]);
+            Assert.Contains("[WindowID_ChangeName] ChangeNameView", screens[0]);
+            Assert.DoesNotContain("[WindowID_ChangeName]", screens[1]);
 
-            Assert.Equal("clicked OKButton", Host.Run("click OKButton"));
-            Assert.True(UICenterMasterManager.Instance.IsShow(WindowID.WindowID_ChangeName));
-            Assert.Equal(name, Data.UserName);
-
-            Assert.Equal("typed into inputbg", Host.Run("type inputbg Rosa"));
-            Assert.False(UICenterMasterManager.Instance.IsShow(WindowID.WindowID_ChangeName));
-            Assert.Equal("Rosa", PlayerPrefs.GetString("user_name"));
-            for (int i = 0; i < 50 && Data.NameNeedSync; i++) Host.RunFor(0.1f);
-            Assert.False(Data.NameNeedSync);
-            Assert.Equal("Rosa", ServerUser.Name);
+            JsonData prefs = ExampleProcess.Prefs(dataDir);
+            Assert.Equal("Rosa", (string)prefs["user_name"]["value"]);
+            Assert.Equal("Rosa", ServerStandIn.Server.Data.User((string)prefs["user_id"]["value"]).Name);
         }
         finally
         {
-            Restore(diamonds, name);
+            Directory.Delete(dataDir, true);
         }
     }
 }

@@ -96,8 +96,7 @@ public class GameManager : MonoBehaviour
         SwitchGameState(EGameState.GS_Start);
         new SpecialOfferController().CheckShow();
 
-        // The game service answers with the user id (signup_callback, kept by LoginMediator); the
-        // game server's requests carry it.
+        // The game service answers with the user id (signUpCallback); the game server's requests carry it.
         Singleton<AndroidHelper>.Instance.init();
         Singleton<AndroidHelper>.Instance.signUp();
         while (string.IsNullOrEmpty(Singleton<UserDataManager>.Instance.GetUserId()))
@@ -170,6 +169,16 @@ public class GameManager : MonoBehaviour
                 OfflineUtil.IsShouldShowWelcomePanel();
             }
         }
+    }
+
+    /// <summary>
+    /// The game service's plugin answers the sign-up here with the user id (UnitySendMessage); the game
+    /// keeps it and tells the main screen.
+    /// </summary>
+    private void signUpCallback(string userId)
+    {
+        Singleton<UserDataManager>.Instance.SetUserId(userId);
+        PureMVC.Patterns.Facade.Instance.SendNotification(NotifyConst.CMD_SIGNUP_CALLBACK);
     }
 
     /// <summary>

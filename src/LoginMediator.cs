@@ -462,7 +462,6 @@ public class LoginMediator : WindowMediator
                 viewFactory._CountOffView.ShowCountOffBtn();
                 break;
             case "signup_callback":
-                Singleton<UserDataManager>.Instance.SetUserId((string)notification.Body);
                 PureMVC.Patterns.Facade.Instance.RegisterProxy(new FreeBonusProxy());
                 PureMVC.Patterns.Facade.Instance.RegisterProxy(new ShopProxy());
                 PureMVC.Patterns.Facade.Instance.RegisterProxy(new DailyBuyProxy());

@@ -1,8 +1,8 @@
 // Stand-in for the phone behind AndroidJavaClass/AndroidJavaObject: the few Java classes the game reaches,
 // answered by class and method name (not part of Unity). The game service plugin
 // (the class AndroidHelper names) signs the player up: signUp answers with a new user id ("prod_..."),
-// loginWithExsitUser with the id it was given, in the next frame on the engine's main thread, as the PureMVC
-// notification "signup_callback" (body: the user id), the one the game listens for (LoginMediator). It
+// loginWithExsitUser with the id it was given, in the next frame on the engine's main thread, as a message
+// to the scene's object GameManager, method signUpCallback (the user id), as UnitySendMessage does. It
 // answers isGoogleServiceAvailable (true), getBeginTime (when this run started, in UTC seconds) and
 // getGoogleInstallKey (the install channel, "google_play"); its other calls (init, syncTime,
 // goToGooglePlayStore, feedback, the notification service, updateDiamond, reportAppFlyerHelper) are
@@ -10,14 +10,14 @@
 // and version (Application.identifier, Application.version) and the device's android_id (DeviceId).
 // Anything else is not found here: AndroidJavaObject then answers its blank defaults.
 using System;
-using PureMVC.Patterns;
 
 namespace UnityEngine
 {
     internal static class AndroidDevice
     {
         public const string GameServicePlugin = "com.ixrivia.gameservice.service.tbc.UnityUtil";
-        public const string SignUpNotification = "signup_callback";
+        public const string SignUpObject = "GameManager";
+        public const string SignUpMethod = "signUpCallback";
         public const string DeviceId = "5a7d3c9e1f2b4680";
         public const string ChannelName = "google_play";
 
@@ -124,7 +124,16 @@ namespace UnityEngine
         private static void SignedUp(string userId)
         {
             Log("signed up user " + userId);
-            Engine.Post(() => Facade.Instance.SendNotification(SignUpNotification, userId));
+            Engine.Post(() =>
+            {
+                GameObject target = GameObject.Find(SignUpObject);
+                if (target == null)
+                {
+                    Log("sign-up answer not delivered: no game object '" + SignUpObject + "'");
+                    return;
+                }
+                target.SendMessage(SignUpMethod, userId);
+            });
         }
 
         private static string Arg(object[] args, int index)

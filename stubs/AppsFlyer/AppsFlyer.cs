@@ -1,7 +1,9 @@
 // Stand-in for the AppsFlyer Unity plugin (its static AppsFlyer class). The install is attributed as
-// organic: loadConversionData sends the conversion data {"af_status":"Organic"} (JSON text) in the next
-// frame, on the engine's main thread, to the game object of the given name, whose behaviours receive it
-// in didReceiveConversionData(string) (GameObject.SendMessage). Tracked events are written to the console.
+// organic, or, when the setting APPSFLYER_MEDIA_SOURCE names a paid channel, as non-organic from it:
+// loadConversionData sends the conversion data {"af_status":"Organic"} or
+// {"af_status":"Non-organic","media_source":"..."} (JSON text) in the next frame, on the engine's main
+// thread, to the game object of the given name, whose behaviours receive it in
+// didReceiveConversionData(string) (GameObject.SendMessage). Tracked events are written to the console.
 using System;
 using System.Collections.Generic;
 using System.Text.Encodings.Web;
@@ -23,7 +25,14 @@ public static class AppsFlyer
     public static void loadConversionData(string callbackObject)
     {
         Log("conversion data goes to game object '" + callbackObject + "'");
-        string data = JsonSerializer.Serialize(new Dictionary<string, string> { { "af_status", "Organic" } }, sJson);
+        string mediaSource = Environment.GetEnvironmentVariable("APPSFLYER_MEDIA_SOURCE");
+        var conversion = new Dictionary<string, string> { { "af_status", "Organic" } };
+        if (!string.IsNullOrEmpty(mediaSource))
+        {
+            conversion["af_status"] = "Non-organic";
+            conversion["media_source"] = mediaSource;
+        }
+        string data = JsonSerializer.Serialize(conversion, sJson);
         Engine.Post(() =>
         {
             GameObject target = GameObject.Find(callbackObject);

@@ -7,8 +7,9 @@ using Xunit;
 // The example as a child process: a real start of the game, with fresh state, on a data folder.
 internal static class ExampleProcess
 {
-    // Starts Example.dll (beside the tests) with the data folder, types the commands, returns what it printed.
-    public static string Run(string dataDir, string commands)
+    // Starts Example.dll (beside the tests) with the data folder and the other settings given, types the
+    // commands, returns what it printed.
+    public static string Run(string dataDir, string commands, params (string Name, string Value)[] settings)
     {
         string dotnet = Environment.GetEnvironmentVariable("DOTNET_HOST_PATH");
         var info = new ProcessStartInfo(string.IsNullOrEmpty(dotnet) || !File.Exists(dotnet) ? "dotnet" : dotnet)
@@ -21,6 +22,7 @@ internal static class ExampleProcess
         };
         info.ArgumentList.Add(Path.Combine(AppContext.BaseDirectory, "Example.dll"));
         info.Environment["GAME_DATA_DIR"] = dataDir;
+        foreach (var setting in settings) info.Environment[setting.Name] = setting.Value;
         using (Process process = Process.Start(info))
         {
             var error = process.StandardError.ReadToEndAsync();

@@ -5,8 +5,8 @@ using System.Text;
 using System.Text.Json.Nodes;
 using Xunit;
 
-// The unlock popup and rate-us, in a game of their own: a paid-install player whose saved money is
-// set to a quadrillion between two starts, as the first start saved it.
+// The unlock popup and rate-us, in a game of their own: a paid-install player (the attribution answers
+// non-organic, APPSFLYER_MEDIA_SOURCE) whose saved money is set to a quadrillion between two starts.
 public class RateUsTests
 {
     // Unlocking the fifth and the sixth business opens the unlock popup, bg closes it; after more than
@@ -19,12 +19,10 @@ public class RateUsTests
         string declineDir = dataDir + "-later";
         try
         {
-            ExampleProcess.Run(dataDir, "quit\n");
+            ExampleProcess.Run(dataDir, "quit\n", ("APPSFLYER_MEDIA_SOURCE", "googleadwords_int"));
             string prefsFile = Path.Combine(dataDir, "playerprefs.json");
             JsonNode prefs = JsonNode.Parse(File.ReadAllText(prefsFile));
-            prefs["user_money"] = prefs["3_user_money"].DeepClone();
             prefs["user_money"]["value"] = "{\"number\":1.0,\"per\":4,\"Tmp\":1}";
-            prefs["init_gooduser"]["value"] = "Non-organic";
             File.WriteAllText(prefsFile, prefs.ToJsonString());
             Directory.CreateDirectory(declineDir);
             File.Copy(prefsFile, Path.Combine(declineDir, "playerprefs.json"));

@@ -8,8 +8,8 @@
  * analytics loggers, the first start's time, the feature switches, the ads, the store's catalogue,
  * the count of starts), enters GS_Start and starts
  * the special offer's daily check; then it has the game service sign the player up (or
- * in again) and, once the user id it answers with is kept, starts what needs the game server: the name
- * sync and the event feed. Later level switches go through LevelManager, which
+ * in again) and, once the user id it answers with is kept, asks the game server for the event feed.
+ * Later level switches go through LevelManager, which
  * switches to GS_Loading and back to GS_Start. Going to the background saves the play time and the
  * exit time the offline earnings count from; coming back checks them.
  */
@@ -96,15 +96,13 @@ public class GameManager : MonoBehaviour
         SwitchGameState(EGameState.GS_Start);
         new SpecialOfferController().CheckShow();
 
-        // The game service answers with the user id (signup_callback, kept by LoginMediator); the
-        // game server's requests carry it.
+        // The game service answers with the user id (signUpCallback); the game server's requests carry it.
         Singleton<AndroidHelper>.Instance.init();
         Singleton<AndroidHelper>.Instance.signUp();
         while (string.IsNullOrEmpty(Singleton<UserDataManager>.Instance.GetUserId()))
         {
             yield return null;
         }
-        Singleton<NetworkManager>.Instance.Init();
         Singleton<AdventureEventManager>.Instance.QueryEvent();
     }
 
@@ -171,6 +169,16 @@ public class GameManager : MonoBehaviour
                 OfflineUtil.IsShouldShowWelcomePanel();
             }
         }
+    }
+
+    /// <summary>
+    /// The game service's plugin answers the sign-up here with the user id (UnitySendMessage); the game
+    /// keeps it and tells the main screen.
+    /// </summary>
+    private void signUpCallback(string userId)
+    {
+        Singleton<UserDataManager>.Instance.SetUserId(userId);
+        PureMVC.Patterns.Facade.Instance.SendNotification(NotifyConst.CMD_SIGNUP_CALLBACK);
     }
 
     /// <summary>

@@ -318,7 +318,7 @@ public class SlotsMediator : WindowMediator
                 }
                 else
                 {
-                    CloseWindow(obj);
+                    GameUIUtils.OnCloseWindow(WindowID.WindowID_Slots);
                 }
                 break;
             case SlotsType.GoldType:

@@ -18,11 +18,11 @@ public class SlotsTests
         mGame = game;
     }
 
-    // The free spin shows an ad, turns the wheel and adds the diamonds it lands on; closing the slots
-    // then shows an interstitial. The harmless mistake: opened again the same day, the slots offer no
+    // The free spin shows an ad, turns the wheel and adds the diamonds it lands on; collecting them
+    // closes the slots, with no interstitial. The harmless mistake: opened again the same day, the slots offer no
     // free spin but the paid one, whose purchase billing answers unpaid: no diamonds.
     [Fact]
-    public void FreeSpinOnceADayAddsDiamondsThenAnInterstitialAndThePaidSpinIsUnpaid()
+    public void FreeSpinOnceADayAddsDiamondsAndThePaidSpinIsUnpaid()
     {
         Assert.True(mGame.Booted);
         UserDataManager user = Singleton<UserDataManager>.Instance;
@@ -54,7 +54,7 @@ public class SlotsTests
             Console.SetOut(console);
         }
         Assert.False(UICenterMasterManager.Instance.IsShow(WindowID.WindowID_Slots));
-        Assert.Contains("interstitial] show ad", log.ToString());
+        Assert.DoesNotContain("interstitial] show ad", log.ToString());
 
         Host.RunFor(1.1f);
         GameUIUtils.OnShowWindow(WindowID.WindowID_Slots);

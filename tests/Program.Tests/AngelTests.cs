@@ -9,7 +9,7 @@ using Xunit;
 // among them; guides seen) and has earned $4 quadrillion in all, which makes 300 angels: 200 wait.
 public class AngelTests
 {
-    private static string Prepare(int diamonds)
+    internal static string Prepare(int diamonds)
     {
         string dir = Path.Combine(Path.GetTempPath(), "game-angels-" + Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(dir);

@@ -2,83 +2,71 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Text;
+using System.Text.RegularExpressions;
 using Xunit;
 
-// The slots and the interstitials, on the shared game. The slots are opened the way DailyBonus_Button
-// opens them (LoginSlotsView.ShowDaily: GameUIUtils.OnShowWindow(WindowID_Slots)), since that button
-// shows only once the seventh and eighth businesses are bought or angels claimed. An interstitial shows
-// as the ad stand-in's console line "... interstitial] show ad"; the tracker gets its records every 60 s.
-[Collection("Game")]
+// The slots and the interstitials, played in the example as a child process. DailyBonus_Button opens the
+// slots once a day for a player with an angel claim behind (AngelTests' save, no diamonds); the gold wheel
+// (on in the remote config's switches) follows the free spin from the fourth day after install. An
+// interstitial shows as the ad stand-in's console line "... interstitial] show ad"; the tracker gets its
+// records every 60 s.
 public class SlotsTests
 {
-    private readonly GameFixture mGame;
-
-    public SlotsTests(GameFixture game)
+    // On the fourth day, the free spin shows an ad, turns the wheel and adds the diamonds it lands on;
+    // collecting them turns to the gold wheel. The harmless mistake: its paid spin goes to billing, which
+    // answers unpaid: no diamonds, and back_icon closes the slots.
+    [Fact]
+    public void FreeSpinAddsDiamondsThenTheGoldWheelWhosePaidSpinIsUnpaid()
     {
-        mGame = game;
+        string dir = AngelTests.Prepare(0);
+        try
+        {
+            ExampleProcess.SetPref(dir, "key_first_install_time", "string", (DateTimeOffset.UtcNow.ToUnixTimeSeconds() - 3 * 24 * 3600).ToString());
+            string run = ExampleProcess.Run(dir, "wait 1\nclick DailyBonus_Button\nshow\nclick free_spin_button\nwait 7\nshow\nclick slots_awards_mask\nwait 0.5\nshow\n"
+                + "click gold_spin_button\nwait 7\nshow\nclick back_icon\nshow\nquit\n");
+            string[] shows = run.Split("\nwaited ").Skip(1).ToArray();
+            Assert.Contains("[WindowID_Slots] slotsPanel\n  free_slots_1_label: x1\n", shows[0]);
+            Assert.Contains("  free_slots_6_label: x20\n", shows[0]);
+            int won = int.Parse(Regex.Match(shows[1], @"  slots_awards_label: x(\d+)\n").Groups[1].Value);
+            Assert.Contains(won, new[] { 1, 2, 3, 5, 10, 20 });
+            Assert.Contains("  diamond_count: " + won + "\n", shows[1]);
+            Assert.Contains("[WindowID_Slots] slotsPanel\n  gold_slots_1_label: x5\n", shows[2]);
+            Assert.Contains("  gold_spin_label: Spin for $0.99\n  countdown_label: Next free spin in ", shows[2]);
+            Assert.Contains("purchase of com.obvabex.tbc.slotsspin failed", shows[2]);
+            Assert.Contains("[WindowID_Slots] slotsPanel\n  gold_slots_1_label: x5\n", shows[3]);
+            Assert.Contains("  diamond_count: " + won + "\n", shows[3]);
+            Assert.DoesNotContain("[WindowID_Slots]", shows[3].Substring(shows[3].IndexOf("clicked back_icon")));
+            Assert.DoesNotContain("interstitial] show ad", run);
+        }
+        finally
+        {
+            Directory.Delete(dir, true);
+        }
     }
 
-    // The free spin shows an ad, turns the wheel and adds the diamonds it lands on; collecting them
-    // closes the slots, with no interstitial. The harmless mistake: opened again the same day, the slots offer no
-    // free spin but the paid one, whose purchase billing answers unpaid: no diamonds.
+    // Before the fourth day, collecting the free spin's diamonds closes the slots, with no interstitial;
+    // closing the free wheel with its close button shows one.
     [Fact]
-    public void FreeSpinOnceADayAddsDiamondsAndThePaidSpinIsUnpaid()
+    public void BeforeTheFourthDayCollectingClosesTheSlotsAndTheCloseButtonShowsAnInterstitial()
     {
-        Assert.True(mGame.Booted);
-        UserDataManager user = Singleton<UserDataManager>.Instance;
-        for (int i = 0; i < 120 && !RewardAdsManager.Instance.IsCanShow(); i++) Host.RunFor(5f);
-        GameUIUtils.OnShowWindow(WindowID.WindowID_Slots);
-        Host.Step();
-        string screen = Host.Show();
-        Assert.Contains("[WindowID_Slots] slotsPanel", screen);
-        Assert.Contains("  free_slots_6_label: x20", screen);
-
-        int diamonds = user.GetUserDiamond();
-        Assert.Equal("clicked free_spin_button", Host.Run("click free_spin_button"));
-        Host.RunFor(7f);
-        string award = Host.Show().Split('\n').Single(l => l.StartsWith("  slots_awards_label: x")).Trim();
-        int won = int.Parse(award.Substring("slots_awards_label: x".Length));
-        Assert.Contains(won, new[] { 1, 2, 3, 5, 10, 20 });
-        Assert.Equal(diamonds + won, user.GetUserDiamond());
-        Host.RunFor(1.1f);
-        TextWriter console = Console.Out;
-        var log = new StringWriter();
-        Console.SetOut(log);
+        string dir = AngelTests.Prepare(0);
+        string closeDir = AngelTests.Prepare(0);
         try
         {
-            Assert.Equal("clicked slots_awards_mask", Host.Run("click slots_awards_mask"));
-            Host.RunFor(0.5f);
+            string run = ExampleProcess.Run(dir, "wait 1\nclick DailyBonus_Button\nclick free_spin_button\nwait 7\nclick slots_awards_mask\nwait 0.5\nshow\nquit\n");
+            Assert.Contains("clicked slots_awards_mask\n", run);
+            Assert.DoesNotContain("[WindowID_Slots]", run.Substring(run.IndexOf("clicked slots_awards_mask")));
+            Assert.DoesNotContain("interstitial] show ad", run);
+
+            string closed = ExampleProcess.Run(closeDir, "wait 1\nclick DailyBonus_Button\nclick free_back_icon\nwait 0.5\nshow\nquit\n");
+            Assert.Contains("interstitial] show ad", closed.Substring(closed.IndexOf("clicked DailyBonus_Button")));
+            Assert.DoesNotContain("[WindowID_Slots]", closed.Substring(closed.IndexOf("clicked free_back_icon")));
         }
         finally
         {
-            Console.SetOut(console);
+            Directory.Delete(dir, true);
+            Directory.Delete(closeDir, true);
         }
-        Assert.False(UICenterMasterManager.Instance.IsShow(WindowID.WindowID_Slots));
-        Assert.DoesNotContain("interstitial] show ad", log.ToString());
-
-        Host.RunFor(1.1f);
-        GameUIUtils.OnShowWindow(WindowID.WindowID_Slots);
-        Host.Step();
-        Assert.Equal("no active object named free_spin_button", Host.Run("click free_spin_button"));
-        screen = Host.Show();
-        Assert.Contains("  gold_spin_label: Spin for $0.99", screen);
-        Assert.Contains("  countdown_label: Next free spin in ", screen);
-        Console.SetOut(log = new StringWriter());
-        try
-        {
-            Assert.Equal("clicked gold_spin_button", Host.Run("click gold_spin_button"));
-            Host.RunFor(7f);
-        }
-        finally
-        {
-            Console.SetOut(console);
-        }
-        Assert.Contains("Purchase failed: com.obvabex.tbc.slotsspin", log.ToString());
-        Assert.Equal(diamonds + won, user.GetUserDiamond());
-        Assert.DoesNotContain("  slots_awards_label:", Host.Show());
-        Assert.Equal("clicked back_icon", Host.Run("click back_icon"));
-        Assert.False(UICenterMasterManager.Instance.IsShow(WindowID.WindowID_Slots));
-        user.MinusUserDiamond("test", won);
     }
 
     // Closing the welcome window shows an interstitial, which the tracker gets. The tracker is set up

@@ -71,8 +71,9 @@ public class GameManager : MonoBehaviour
         {
             Singleton<UserDataManager>.Instance.setFirstInstallTime(TimeUtils.GetCurrentUTSeconds());
         }
-        // The feature switches, the free bonus list and the special offer: what the remote config brings
-        // is saved, and SwitchersManager, FreeBonusProxy and SpecialOfferController read the saved ones.
+        // The feature switches, the free bonus list, the special offer and the download reward: what the remote
+        // config brings is saved, and SwitchersManager, FreeBonusProxy, SpecialOfferController and
+        // DownloadRewardManager read the saved ones.
         RemoteConfig remoteConfig = Singleton<UserDataManager>.Instance.mRemoteConfig;
         if (!string.IsNullOrEmpty(remoteConfig.SwitchFunctionConfigStr))
         {
@@ -85,6 +86,10 @@ public class GameManager : MonoBehaviour
         if (!string.IsNullOrEmpty(remoteConfig.SpecialOfferStr))
         {
             Singleton<CommonNativaDataManager>.Instance.SpecialOffer = remoteConfig.SpecialOfferStr;
+        }
+        if (!string.IsNullOrEmpty(remoteConfig.DownloadRewardModelStr))
+        {
+            Singleton<UserDataManager>.Instance.SetDownloadRewardModel(remoteConfig.DownloadRewardModelStr);
         }
         Singleton<SwitchersManager>.Instance.Init();
         Singleton<RewardAdsManager>.Instance.Init();

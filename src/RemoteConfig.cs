@@ -79,6 +79,11 @@ public class RemoteConfig
     /// </summary>
     public string SpecialOfferStr;
 
+    /// <summary>
+    /// JSON text of the download reward offer (DownloadRewardModel), saved as download_reward_model
+    /// </summary>
+    public string DownloadRewardModelStr;
+
     public Switchers switchers;
 
     public User user;

@@ -1,6 +1,7 @@
 // The host's part: what Unity and a phone do for the game's scripts. It creates the objects the game's
 // scenes hold (the fewest the code finds), runs the engine stand-in's frame loop and turns a player's
-// typed commands into taps, typing, waiting and quitting. The tests drive the game through the same calls.
+// typed commands into taps, typing, waiting, pausing and quitting. The tests drive the game through
+// the same calls.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -207,11 +208,17 @@ public class Host
                     return "typed into " + parts[1];
                 }
             case "wait":
+            case "pause":
                 {
                     float seconds;
                     if (parts.Length < 2 || !float.TryParse(parts[1], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out seconds) || seconds < 0)
                     {
-                        return "usage: wait SECONDS";
+                        return "usage: " + parts[0] + " SECONDS";
+                    }
+                    if (parts[0] == "pause")
+                    {
+                        Pause(seconds);
+                        return "paused " + seconds + "s";
                     }
                     RunFor(seconds);
                     return "waited " + seconds + "s";
@@ -222,7 +229,7 @@ public class Host
                 Quit();
                 return "quit";
             default:
-                return "unknown command: " + parts[0] + " (click NAME, type NAME TEXT, wait SECONDS, show, quit)";
+                return "unknown command: " + parts[0] + " (click NAME, type NAME TEXT, wait SECONDS, pause SECONDS, show, quit)";
         }
     }
 
@@ -290,6 +297,16 @@ public class Host
     {
         string name = go.name;
         return name.EndsWith("(Clone)") ? name.Substring(0, name.Length - "(Clone)".Length) : name;
+    }
+
+    // A phone sends the app to the background and brings it back that many real seconds later: no frame
+    // runs meanwhile, and the wall clock the code reads (DateTime) moves on by them.
+    public static void Pause(float seconds)
+    {
+        Engine.SendToAll("OnApplicationPause", true);
+        System.Threading.Thread.Sleep(TimeSpan.FromSeconds(seconds));
+        Engine.SendToAll("OnApplicationPause", false);
+        Step();
     }
 
     // A phone sends the app to the background, then closes it: the game saves on the pause, and the

@@ -12,7 +12,7 @@ public static class ExampleMain
             Console.WriteLine("the main screen did not open");
             return 1;
         }
-        Console.WriteLine("ready: click NAME, type NAME TEXT, wait SECONDS, show, quit");
+        Console.WriteLine("ready: click NAME, type NAME TEXT, wait SECONDS, pause SECONDS, show, quit");
         string line;
         while ((line = Console.ReadLine()) != null)
         {

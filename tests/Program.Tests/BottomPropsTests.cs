@@ -54,7 +54,8 @@ public class BottomPropsTests
         Assert.True(Rows()[0].IsTmpCountOff);
         Assert.True(viaWindow);
         Assert.Contains("  Discount_button: 50% off", Host.Show());
-        Host.RunFor(61);
+        // The count goes on once a frame past each whole second: 61 steps of 1.05 s.
+        Host.RunFor(65);
         Assert.False(Rows()[0].IsTmpCountOff);
         Assert.DoesNotContain("  Discount_button:", Host.Show());
         for (int i = 0; i < 120 && !RewardAdsManager.Instance.IsCanShow(); i++) Host.RunFor(5f);

@@ -29,8 +29,8 @@ public class UICenterMasterManager : Singleton<UICenterMasterManager>
     private List<WindowID> mShownWindows = new List<WindowID>();
 
     /// <summary>
-    /// The shown windows, normal ones under fixed ones under pop-ups, each kind in the order they were
-    /// shown (the last is the topmost).
+    /// The shown windows, normal ones under pop-ups, each kind in the order they were shown (the last
+    /// is the topmost).
     /// </summary>
     public List<UIWindowBase> ShownWindows
     {

@@ -4,12 +4,11 @@
  */
 
 /// <summary>
-/// What kind of window: a normal screen, a fixed bar, or a pop-up over the screen.
+/// What kind of window: a normal screen or a pop-up over the screen.
 /// </summary>
 public enum UIWindowType
 {
     Normal,
-    Fixed,
     PopUp,
 }
 
@@ -19,9 +18,6 @@ public enum UIWindowType
 public enum UIWindowShowMode
 {
     DoNothing,
-    HideOther,
-    NeedBack,
-    NoNeedBack,
 }
 
 /// <summary>
@@ -30,7 +26,6 @@ public enum UIWindowShowMode
 public enum UIWindowNavigationMode
 {
     IgnoreNavigation,
-    NormalNavigation,
 }
 
 /// <summary>
@@ -39,6 +34,4 @@ public enum UIWindowNavigationMode
 public enum UIWindowColliderMode
 {
     None,
-    Normal,
-    WithBg,
 }

@@ -1,7 +1,5 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
-using System.Text.Json;
 using Xunit;
 
 // Angels, played in the example as a child process, since a claim resets the whole game. The data
@@ -11,20 +9,15 @@ public class AngelTests
 {
     internal static string Prepare(int diamonds)
     {
-        string dir = Path.Combine(Path.GetTempPath(), "game-angels-" + Guid.NewGuid().ToString("N"));
-        Directory.CreateDirectory(dir);
-        var prefs = new Dictionary<string, object>();
-        Action<string, object> set = (key, value) => prefs[key] = new { type = value is int ? "int" : "string", value };
-        set("3_user_money", LitJson.JsonMapper.ToJson(new BigNumber(1e11)));
-        set("3_user_total_money", LitJson.JsonMapper.ToJson(new BigNumber(4e15)));
-        set("3_claimed_angel_num", LitJson.JsonMapper.ToJson(new BigNumber(600)));
-        set("3_total_claimed_angel", LitJson.JsonMapper.ToJson(new BigNumber(600)));
-        set("3_claim_times", 1);
-        set("3_angel_guide_state", "{\"isGuideShowed\":true,\"isAngelAddToUser\":true,\"isMainAngelGuideShow\":true,\"hasShowBeginAngelGuide\":true}");
-        set("key_showed_guide", "[0,4,6,7,8,9,10,11,12,13,14,15,16]");
-        set("user_diamod_r1", diamonds);
-        File.WriteAllText(Path.Combine(dir, "playerprefs.json"), JsonSerializer.Serialize(prefs));
-        return dir;
+        return ExampleProcess.NewDataDir(
+            ("3_user_money", LitJson.JsonMapper.ToJson(new BigNumber(1e11))),
+            ("3_user_total_money", LitJson.JsonMapper.ToJson(new BigNumber(4e15))),
+            ("3_claimed_angel_num", LitJson.JsonMapper.ToJson(new BigNumber(600))),
+            ("3_total_claimed_angel", LitJson.JsonMapper.ToJson(new BigNumber(600))),
+            ("3_claim_times", 1),
+            ("3_angel_guide_state", "{\"isGuideShowed\":true,\"isAngelAddToUser\":true,\"isMainAngelGuideShow\":true,\"hasShowBeginAngelGuide\":true}"),
+            ("key_showed_guide", "[0,4,6,7,8,9,10,11,12,13,14,15,16]"),
+            ("user_diamod_r1", diamonds));
     }
 
     // angel_display shows 200 angels waiting beside the 600 claimed. Keeping progress with 5 diamonds

@@ -27,7 +27,7 @@ public class BottomPropsTests
         AdStandIn.NoFill = true;
         try
         {
-            AdsAndPurchaseTests.UseUpLoadedAds();
+            UseUpLoadedAds();
             Assert.Equal("clicked 1/prop_button", Host.Run("click 1/prop_button"));
             Host.RunFor(1.1f);
             string screen = Host.Show();
@@ -126,6 +126,18 @@ public class BottomPropsTests
         Host.Run("click 0/time_content");
         Assert.Equal("clicked 1/hire", Host.Run("click 1/hire"));
         Host.Run("click close");
+    }
+
+    // With the ad stand-in at no fill, shows the ads already loaded until none is left to show.
+    private static void UseUpLoadedAds()
+    {
+        for (int i = 0; i < 10 && RewardAdsManager.Instance.IsCanShow(); i++)
+        {
+            RewardAdsManager.Instance.ShowAd((result, name, placement) => { });
+            Host.RunFor(2);
+        }
+        Host.RunFor(2);
+        Assert.False(RewardAdsManager.Instance.IsCanShow());
     }
 
     private static System.Collections.Generic.List<UserProductModel> Rows()

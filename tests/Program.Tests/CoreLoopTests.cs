@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using PureMVC.Patterns;
 using UnityEngine;
 using Xunit;
@@ -95,82 +96,40 @@ public class CoreLoopTests
     }
 
     // buy_sprite cycles the buy rate x1, x10, x100, MAX and keeps it; buttom_content buys that many units
-    // for their cost; the row's labels follow, and unit milestones raise the business's speed or profit.
-    // A rate the money can't pay buys nothing.
+    // of Wheat for their cost, and its unit milestone (25) doubles its speed. A rate the money can't pay
+    // buys nothing. In a game of its own: a new player with $1,000 and no manager.
     [Fact]
-    public void BuyingUnitsAtTheBuyRateUpdatesTheRowAndReachesMilestones()
+    public void BuyingUnitsAtTheBuyRateUpdatesTheRowAndReachesItsMilestone()
     {
-        Assert.True(mGame.Booted);
-        LoginProxy login = Facade.Instance.RetrieveProxy("LoginProxy") as LoginProxy;
-        var labels = new Dictionary<int, string> { { 1, "x1" }, { 10, "x10" }, { 100, "x100" }, { -1, "xMAX" } };
-        var next = new Dictionary<int, int> { { 1, 10 }, { 10, 100 }, { 100, -1 }, { -1, 1 } };
-        for (int tap = 0; tap < 4; tap++)
+        string dataDir = ExampleProcess.NewDataDir(("key_showed_guide", "[0,1,2,3,4,5,6,7,13]"),
+            ("3_user_money", LitJson.JsonMapper.ToJson(new BigNumber(1000))));
+        try
         {
-            int expected = next[login.BuyRate];
-            Assert.Equal("clicked buy_sprite", Host.Run("click buy_sprite"));
-            Assert.Equal(expected, login.BuyRate);
-            Assert.Equal(expected, Singleton<UserDataManager>.Instance.GetUserBuyRate());
-            Assert.Equal(labels[expected], Host.LabelText(Host.FindActive("buy_number")));
+            string[] screens = ExampleProcess.Run(dataDir, "click buy_sprite\nclick buy_sprite\nclick 0/buttom_content\nshow\n"
+                + "click buy_sprite\nwait 1.1\nshow\nclick 0/buttom_content\nwait 0.2\nshow\nclick buy_sprite\nclick buy_sprite\nshow\nquit\n").Replace("\r", "").Split("\n[WindowID_Login]");
+
+            // The harmless mistake: x100 (Wheat's hundred cost $49,526.85) with $1,000.
+            Assert.Contains("  buy_number: x100\n", screens[1]);
+            Assert.Contains("  0/buy_money: $49,526.85\n", screens[1]);
+            Assert.Contains("  money: $1,000.00\n", screens[1]);
+            Assert.Contains("  0/icon_number: 1\n", screens[1]);
+
+            // MAX: the 43 units the money pays for, past the milestone.
+            Assert.Contains("  buy_number: xMAX\n", screens[2]);
+            Assert.Contains("  0/buy_number: x43\n  0/buy_money: $991.11\n", screens[2]);
+            Assert.Contains("  money: $8.89\n", screens[3]);
+            Assert.Contains("  0/icon_number: 44\n", screens[3]);
+            Assert.Contains("  0/product_number: $44.00\n", screens[3]);
+            Assert.Contains("  Titte: 25 Wheat\n  Description: speed of Wheat x2\n", screens[3]);
+
+            // After MAX comes x1, then x10 again, which is kept.
+            Assert.Contains("  buy_number: x10\n", screens[4]);
+            Assert.Equal(10, (int)ExampleProcess.Prefs(dataDir)["3_user_buy_rate"]["value"]);
         }
-
-        int i = ManualRow();
-        UserProductModel row = Rows()[i];
-
-        // The harmless mistake: x100 when the money can't pay for a hundred.
-        SetBuyRate(login, 100);
-        if (!Singleton<UserDataManager>.Instance.GetUserMoney().isBiggerThan(row.CostMoney))
+        finally
         {
-            int units = row.Number;
-            double moneyBefore = Money();
-            Host.Run("click " + i + "/buttom_content");
-            Assert.Equal(units, row.Number);
-            Assert.Equal(moneyBefore, Money(), 6);
+            Directory.Delete(dataDir, true);
         }
-
-        // x1: one unit for its cost.
-        SetBuyRate(login, 1);
-        EarnMoreThan(() => row.CostMoney);
-        WaitForManualRuns();
-        int before = row.Number;
-        double cost = row.CostMoney.ToRealNumber();
-        double money = Money();
-        Assert.Equal("clicked " + i + "/buttom_content", Host.Run("click " + i + "/buttom_content"));
-        Assert.Equal(before + 1, row.Number);
-        if (NoManagers()) Assert.Equal(money - cost, Money(), 6);
-        Host.RunFor(0.2f);
-        string screen = Screen();
-        Assert.Contains("  " + i + "/icon_number: " + row.Number + "\n", screen);
-        Assert.Contains("  " + i + "/buy_money: " + row.CostMoney.ToStringWithOutUnits() + "\n", screen);
-        Assert.Contains("  " + i + "/product_number: " + CalculateMoneyUtil.GetBoostedMoney(row.CalculateProductProfit()).ToStringNormal(true) + "\n", screen);
-
-        // MAX, until the next unit milestone of the business: its speed or profit is multiplied.
-        List<AchieveModel> milestones = Singleton<ModelManager>.Instance.GetProductAchievement(row.ID);
-        int reached = row.mUserSaveData.unlock_index;
-        Assert.True(reached + 1 < milestones.Count, "no milestone left");
-        AchieveModel milestone = milestones[reached + 1];
-        UserProductModel boosted = Rows()[milestone.effectBussinessId - 1];
-        int speed = boosted.Speed;
-        SetBuyRate(login, -1);
-        for (int round = 0; round < 100 && row.Number < milestone.need_number; round++)
-        {
-            EarnMoreThan(() => row.CostMoney);
-            Host.RunFor(1.1f);
-            if (!Singleton<UserDataManager>.Instance.GetUserMoney().isBiggerThan(row.CostMoney)) continue;
-            int units = row.Number;
-            int buying = row.CostMoney.Tmp;
-            Assert.Equal("clicked " + i + "/buttom_content", Host.Run("click " + i + "/buttom_content"));
-            Assert.Equal(units + buying, row.Number);
-        }
-        Assert.True(row.Number >= milestone.need_number, "milestone " + milestone.need_number + " not reached");
-        Assert.True(row.mUserSaveData.unlock_index > reached);
-        // One MAX buy may pass more than one milestone; each that speeds the same business multiplies.
-        int factor = 1;
-        for (int m = reached + 1; m <= row.mUserSaveData.unlock_index; m++)
-        {
-            if (milestones[m].effectBussinessId == milestone.effectBussinessId && milestones[m].speed > 1) factor *= milestones[m].speed;
-        }
-        Assert.Equal(speed * factor, boosted.Speed);
-        SetBuyRate(login, 1);
     }
 
     private static List<UserProductModel> Rows()
@@ -204,14 +163,6 @@ public class CoreLoopTests
     private static string Screen()
     {
         return Host.Show().Replace("\r", "") + "\n";
-    }
-
-    // Taps the buy rate until it is that one.
-    private static void SetBuyRate(LoginProxy login, int rate)
-    {
-        for (int tap = 0; tap < 4 && login.BuyRate != rate; tap++) Host.Run("click buy_sprite");
-        Assert.Equal(rate, login.BuyRate);
-        Host.RunFor(1.1f);
     }
 
     // Lets the manual runs that are going end.

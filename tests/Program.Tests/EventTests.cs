@@ -1,8 +1,6 @@
 using System;
 using System.Diagnostics;
 using System.IO;
-using System.Net;
-using System.Net.Sockets;
 using System.Text;
 using System.Text.RegularExpressions;
 using System.Threading;
@@ -52,18 +50,10 @@ public class EventTests
             + ",\"reward_config\":{\"reward_list\":[{\"order\":1,\"upper_rank\":1,\"floor_rank\":3,\"reward\":[{\"reward_type\":\"diamond\",\"reward_detail\":\"100\"},"
             + "{\"reward_type\":\"badge\",\"reward_detail\":\"music_badge_1\"}]}]}}]");
         File.WriteAllText(Path.Combine(dataDir, "playerprefs.json"), Started);
-        var probe = new TcpListener(IPAddress.Loopback, 0);
-        probe.Start();
-        int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-        probe.Stop();
-        using (var server = new GameServer(port, GameEvents.Load(events), TextWriter.Null))
+        using (var server = new GameServer(ServerStandIn.FreePort(), GameEvents.Load(events), TextWriter.Null))
         {
             server.Start();
-            var info = new ProcessStartInfo("dotnet") { RedirectStandardInput = true, RedirectStandardOutput = true, UseShellExecute = false, WorkingDirectory = AppContext.BaseDirectory };
-            info.ArgumentList.Add(Path.Combine(AppContext.BaseDirectory, "Example.dll"));
-            info.Environment["GAME_DATA_DIR"] = dataDir;
-            info.Environment["GAME_SERVER_URL"] = server.Address;
-            using (Process game = Process.Start(info))
+            using (Process game = ExampleProcess.Start(dataDir, ("GAME_SERVER_URL", server.Address)))
             {
                 game.StandardInput.Write("wait 2\nclick Event_Button\nwait 3\nshow\nwait 31\nclick Rank_Button\nclick CloseBtn\nwait 1\nclick Rank_Button\nshow\n"
                     + "click RewardTiersBtn\nclick ViewRewardBtn\nshow\nclick CloseBtn\nclick CloseBtn\nwait 0.5\n");

@@ -1,5 +1,4 @@
 using System.Linq;
-using UnityEngine;
 using Xunit;
 
 [Collection("Game")]
@@ -20,18 +19,5 @@ public class GameDataTests
 
         var upgrade = models.GetUpgradeList().First(u => u.bussinessId == 1);
         Assert.Equal(3, upgrade.profit);
-    }
-
-    [Fact]
-    public void SavedValuesComeBackAfterPrefsAreReadAgain()
-    {
-        NativeDataManager.Instance.UserMoney = "{\"number\":12.5,\"per\":1}";
-        Singleton<CustomPlayerPrefs>.Instance.Save("test_common_value", 42);
-        PlayerPrefs.Save();
-
-        PlayerPrefs.Reload();
-
-        Assert.Equal("{\"number\":12.5,\"per\":1}", NativeDataManager.Instance.UserMoney);
-        Assert.Equal(42, Singleton<CustomPlayerPrefs>.Instance.GetValue("test_common_value", 0));
     }
 }

@@ -1,4 +1,4 @@
-using PureMVC.Patterns;
+using System.IO;
 using Xunit;
 
 // The menu and the windows it opens, and the achievement window, tapped on the shared game.
@@ -45,26 +45,24 @@ public class MenuTests
     }
 
     // The achievement banner opens the achievement window; a reached goal's reward is added once: the
-    // row moves on to the next goal, whose button stays disabled until that one is reached too (a billion earned).
+    // row moves on to the next goal, whose button stays disabled until that one is reached too (a billion
+    // earned). In a game of its own: a player who has earned $2 million in all.
     [Fact]
     public void ClaimingAnAchievementAddsItsRewardOnce()
     {
-        Assert.True(mGame.Booted);
-        UserDataManager data = Singleton<UserDataManager>.Instance;
-        data.AddUserMoney(new BigNumber(2, 1));
-        Facade.Instance.SendNotification("cmd_money_changed");
-        Assert.Equal("clicked Achievement", Host.Run("click Achievement"));
-        Assert.True(UICenterMasterManager.Instance.IsShow(WindowID.WindowID_Achievement));
-        int score = data.GetAchievementScore();
-        Assert.Contains("  achievement_number_label: " + score, Host.Show());
-        Assert.Equal("clicked revenue/reward_count", Host.Run("click revenue/reward_count"));
-        Assert.Equal(score + 5, data.GetAchievementScore());
-        Assert.Contains("  revenue/achievement_item_title: Billionaire", Host.Show());
-        if (data.GetTotalMoney().ToRealNumber() < 1e9) Assert.Equal("revenue/reward_count is disabled", Host.Run("click revenue/reward_count"));
-        Assert.Equal(score + 5, data.GetAchievementScore());
-        Assert.Equal("clicked backwards", Host.Run("click backwards"));
-        Assert.False(UICenterMasterManager.Instance.IsShow(WindowID.WindowID_Achievement));
-        data.MinusUserMoney(new BigNumber(2, 1));
-        Facade.Instance.SendNotification("cmd_money_changed");
+        string dataDir = ExampleProcess.NewDataDir(("key_showed_guide", "[0,1,2,3,4,5,6,7,13]"),
+            ("3_user_total_money", LitJson.JsonMapper.ToJson(new BigNumber(2, 1))));
+        try
+        {
+            string output = ExampleProcess.Run(dataDir, "click Achievement\nclick revenue/reward_count\nshow\nclick revenue/reward_count\nclick backwards\nshow\nquit\n");
+            Assert.Contains("[WindowID_Achievement] achievementPanel\n  achievement_number_label: 5\n", output);
+            Assert.Contains("  revenue/achievement_item_title: Billionaire\n", output);
+            Assert.Contains("revenue/reward_count is disabled\nclicked backwards\n[WindowID_Login] main_layer\n", output);
+            Assert.Equal("5", (string)ExampleProcess.Prefs(dataDir)["achievement_score"]["value"]);
+        }
+        finally
+        {
+            Directory.Delete(dataDir, true);
+        }
     }
 }

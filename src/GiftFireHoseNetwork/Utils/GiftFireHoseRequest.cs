@@ -5,7 +5,8 @@
  * success callback (an empty answer gives default(TOutput)); anything else reaches the error
  * callback as a NetworkError, which the tracker logs before it queues the batch again: a request
  * that got no answer as Error with the request's state, an HTTP error status or an answer that can't
- * be read as Unknown with its status as code. Both callbacks run later, on the main thread inside the frame loop, never during Request.
+ * be read as Unknown with its status as code. Both callbacks run later, on the main thread inside the
+ * frame loop, never during Request.
  */
 using System;
 using System.Text;

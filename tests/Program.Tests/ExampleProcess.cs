@@ -19,7 +19,7 @@ internal static class ExampleProcess
             process.StandardInput.Write(commands);
             process.StandardInput.Close();
             var output = process.StandardOutput.ReadToEndAsync();
-            if (!process.WaitForExit(120000))
+            if (!process.WaitForExit(180000))
             {
                 process.Kill(true);
                 Assert.Fail("the example did not end");

@@ -16,11 +16,9 @@ public class EventTests
     [Fact]
     public void OngoingEventIsAnnouncedOnceAndListed()
     {
-        string dataDir = Path.Combine(Path.GetTempPath(), "event-" + Guid.NewGuid().ToString("N"));
-        Directory.CreateDirectory(dataDir);
+        string dataDir = Started();
         try
         {
-            File.WriteAllText(Path.Combine(dataDir, "playerprefs.json"), Started);
             ExampleProcess.Run(dataDir, "wait 1\nquit\n");
             string output = ExampleProcess.Run(dataDir, "show\nclick back_wards\nclick adventure_event\nclick title_with_event\nshow\nquit\n");
             string[] screens = output.Split("clicked title_with_event");
@@ -42,14 +40,12 @@ public class EventTests
     [Fact]
     public void EventRunsFromLaunchToItsEnd()
     {
-        string dataDir = Path.Combine(Path.GetTempPath(), "event-" + Guid.NewGuid().ToString("N"));
-        Directory.CreateDirectory(dataDir);
+        string dataDir = Started();
         string events = Path.Combine(dataDir, "events.json");
         long deadline = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() + 10000;
         File.WriteAllText(events, "[{\"event_id\":\"music_9\",\"title\":\"Music Festival\",\"desc\":\"Play\",\"start_timestamp\":0,\"deadline_timestamp\":" + deadline
             + ",\"reward_config\":{\"reward_list\":[{\"order\":1,\"upper_rank\":1,\"floor_rank\":3,\"reward\":[{\"reward_type\":\"diamond\",\"reward_detail\":\"100\"},"
             + "{\"reward_type\":\"badge\",\"reward_detail\":\"music_badge_1\"}]}]}}]");
-        File.WriteAllText(Path.Combine(dataDir, "playerprefs.json"), Started);
         using (var server = new GameServer(ServerStandIn.FreePort(), GameEvents.Load(events), TextWriter.Null))
         {
             server.Start();
@@ -85,7 +81,11 @@ public class EventTests
         Directory.Delete(dataDir, true);
     }
 
-    internal const string Started = "{\"key_showed_guide\":{\"type\":\"string\",\"value\":\"[0,1,2,3,4,5,6,7,13]\"},\"3_claim_times\":{\"type\":\"int\",\"value\":1}}";
+    // A new data folder of a started player: guides seen, an angel claim behind.
+    internal static string Started()
+    {
+        return ExampleProcess.NewDataDir(("key_showed_guide", "[0,1,2,3,4,5,6,7,13]"), ("3_claim_times", 1));
+    }
 }
 
 // Harmless mistake, on the shared game: a claim of a reward already got (the stand-in's finished Space

@@ -1,4 +1,3 @@
-using System;
 using System.IO;
 using LitJson;
 using StandIns;
@@ -68,11 +67,9 @@ public class SignInTests
     [Fact]
     public void CancelOpensChangeNameWhichKeepsATypedNameAndSyncsIt()
     {
-        string dataDir = Path.Combine(Path.GetTempPath(), "game-name-" + Guid.NewGuid().ToString("N"));
-        Directory.CreateDirectory(dataDir);
+        string dataDir = EventTests.Started();
         try
         {
-            File.WriteAllText(Path.Combine(dataDir, "playerprefs.json"), EventTests.Started);
             string[] screens = ExampleProcess.Run(dataDir, "wait 1\nclick adventure_event\nclick title_with_event\nclick launch_button\nwait 3\n"
                 + "click CancelBtn\nclick OKButton\nshow\ntype inputbg Rosa\nwait 1\nshow\nquit\n").Split("typed into inputbg");
             Assert.Contains("clicked CancelBtn", screens[0]);

@@ -77,7 +77,7 @@ public class ConfirmAngelMediator : WindowMediator {
                 break;
             case AngelBuyFrom.Upgrade:
                 Singleton<SoundManager>.Instance.playShopClip();
-                Facade.Instance.SendNotification(NotifyConst.CMD_CONFIRM_TO_BUY_MANAGER, currentIndex);
+                Facade.Instance.SendNotification(NotifyConst.CMD_CONFIRM_TO_BUY_UPGRADE, currentIndex);
                 break;
 
         }

@@ -89,7 +89,7 @@ public class NotifyConst
     /// </summary>
     public const string CMD_ADD_MANAGER_RECORD_LIST = "cmd_add_manager_record_list";
     public const string CMD_CONFIRM_TO_BUY_MANAGER = "cmd_confirm_to_buy_manager";
-    public const string CMD_CONFIRM_TO_BUY_UPGRADE = "cmd_confirm_to_buy_manager";
+    public const string CMD_CONFIRM_TO_BUY_UPGRADE = "cmd_confirm_to_buy_upgrade";
     public const string CMD_SIGNUP_CALLBACK = "signup_callback";
     public const string CMD_DIAMOND_TITLE_ANIMATION = "cmd_diamond_title_animation";
     public const string CMD_CLICK_BUY_RATE = "cmd_click_buy_rate";

@@ -191,7 +191,7 @@ public class UpgradeMediator : WindowMediator
             // OnRegister created.
             return new List<string>(new[]
             {
-                "cmd_money_changed", "cmd_update_product_list", "cmd_confirm_to_buy_manager"
+                "cmd_money_changed", "cmd_update_product_list", "cmd_confirm_to_buy_upgrade"
             });
         }
     }
@@ -215,7 +215,7 @@ public class UpgradeMediator : WindowMediator
                 diamondPanelView.ShowDiamondPanel();
                 break;
             }
-            case "cmd_confirm_to_buy_manager":
+            case "cmd_confirm_to_buy_upgrade":
             {
                 // The notification body is passed on to the angel panel as a string.
                 angelPanelView.ConfrimToBuyItem(notification.Body.ToString());

@@ -82,7 +82,7 @@ public class BottomPropsController {
 			result = TimeUtils.GetCurrentUTSeconds () - Singleton<UserDataManager>.Instance.ProductCountOffTime;
 			if (result > THREE_HOURS) {
 				result = 0;
-				Singleton<UserDataManager>.Instance.SetBottomWatchTime (0);
+				Singleton<UserDataManager>.Instance.ProductCountOffTime = 0;
 			} else {
 				result = THREE_HOURS - result;
 			}

@@ -117,6 +117,27 @@ public class BottomPropsTests
         }
     }
 
+    // A restart within the skip ad's 3-minute cooldown keeps it, though the half price's ad was watched
+    // over three hours before (that one is free again). In a game of its own.
+    [Fact]
+    public void SkipCooldownOutlastsARestart()
+    {
+        long now = TimeUtils.GetCurrentUTSeconds();
+        string dir = ExampleProcess.NewDataDir(("key_showed_guide", "[0,1,2,3,4,5,6,7,13]"),
+            ("3_bottom_watch_time", (now - 60).ToString()), ("3_product_count_off_time", (now - 4 * 3600).ToString()));
+        try
+        {
+            ExampleProcess.Run(dir, "quit\n");
+            string run = ExampleProcess.Run(dir, "show\nquit\n");
+            Assert.Matches(@"  0/prop_button_label: 00:0[12]:\d\d\n", run);
+            Assert.Contains("  1/prop_button_label: Watch\n", run);
+        }
+        finally
+        {
+            System.IO.Directory.Delete(dir, true);
+        }
+    }
+
     // Farmer Fred ($400, given) hired from Wheat's timer, as a player does, unless a business runs by itself.
     internal static void HireWheatManagerIfNone()
     {

@@ -36,7 +36,7 @@ public class LoginCashExpressView
 
         
 		if (_TableView.CashExpressBtn.activeInHierarchy &&
-            !Singleton<GuideManager>.Instance.ShowedGuideList.Contains(16))
+            !Singleton<GuideManager>.Instance.ShowedGuideList.Contains(16) && GameUIUtils.IsShowWindow(WindowID.WindowID_CashExpressGuide))
         {
             _TableView.CashExpressBtn.AddComponent<UIPanel>().depth = 22;
 			UIEventListener.Get(_TableView.CashExpressBtn).onClick = CloseGuide;
@@ -76,9 +76,11 @@ public class LoginCashExpressView
             }
 
             if (_TableView.CashExpressBtn.activeInHierarchy &&
-				!Singleton<GuideManager>.Instance.ShowedGuideList.Contains(16))
+				!Singleton<GuideManager>.Instance.ShowedGuideList.Contains(16) && GameUIUtils.IsShowWindow(WindowID.WindowID_CashExpressGuide))
             {
-                _TableView.CashExpressBtn.AddComponent<UIPanel>().depth = 22;
+                if (_TableView.CashExpressBtn.GetComponent<UIPanel>() == null)
+                    _TableView.CashExpressBtn.AddComponent<UIPanel>();
+                _TableView.CashExpressBtn.GetComponent<UIPanel>().depth = 22;
 				UIEventListener.Get(_TableView.CashExpressBtn).onClick = CloseGuide;
             }  
         }

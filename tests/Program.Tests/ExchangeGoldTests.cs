@@ -144,4 +144,27 @@ public class ExchangeGoldTests
         User.MinusUserMoney(new BigNumber(User.GetUserMoney().ToRealNumber() - money));
         while (proxy.CashExpressFrequency > 0) proxy.MinusFrequency();
     }
+
+    // Unlocking Cattle Ranch on level 1 brings the cash express guide (16) once no pop-up is open. A tap on
+    // the button as the unlock pop-up closes is a plain tap (no charges: the window opens); the guide's
+    // tap then gives its 3 charges, once. In a game of its own.
+    [Fact]
+    public void CashExpressGuideGivesThreeChargesOnce()
+    {
+        string dir = ExampleProcess.NewDataDir(("key_showed_guide", "[0,1,2,3,4,5,6,7,8,9,10,11,12,13,14,15]"),
+            ("3_user_money", LitJson.JsonMapper.ToJson(new BigNumber(1e9))));
+        try
+        {
+            string run = ExampleProcess.Run(dir, "click 6/lock_bg\nwait 1\nclick bg\nclick CashExpress_Button\nshow\nclick Backwards\n"
+                + "wait 2\nshow\nclick CashExpress_Button\nwait 1\nshow\nquit\n");
+            Assert.Contains("clicked CashExpress_Button\n[WindowID_CashExpress] CashExpressPanel\n", run);
+            Assert.Contains("waited 2s\n[WindowID_CashExpressGuide] CashExpressGuide\n", run);
+            Assert.Contains("  CashExpress_Button/Claim_number_label: 3\n", run.Substring(run.LastIndexOf("waited 1s")));
+            Assert.Equal("[0,1,2,3,4,5,6,7,8,9,10,11,12,13,14,15,16]", (string)ExampleProcess.Prefs(dir)["key_showed_guide"]["value"]);
+        }
+        finally
+        {
+            Directory.Delete(dir, true);
+        }
+    }
 }

@@ -4,7 +4,8 @@
  * the close and tab buttons, builds the three panel views and then shows the tab named by
  * openSource. openSource is both the current tab and the guard that stops a tab from redrawing
  * when its button is clicked again. Notifications refresh the upgrade rows when money changes,
- * redraw the diamond panel when the product list changes and pass angel purchase confirmations on.
+ * redraw the diamond panel, when its tab shows, when the product list changes and pass angel
+ * purchase confirmations on.
  * Closing may go on to open a props animation window and a daily offer window.
  */
 using System.Collections;
@@ -212,7 +213,10 @@ public class UpgradeMediator : WindowMediator
             }
             case "cmd_update_product_list":
             {
-                diamondPanelView.ShowDiamondPanel();
+                if (openSource == OpenUpgradeSource.Diamond)
+                {
+                    diamondPanelView.ShowDiamondPanel();
+                }
                 break;
             }
             case "cmd_confirm_to_buy_upgrade":

@@ -40,9 +40,9 @@ public class AchievementMediator : WindowMediator
 	private void BindControl(){
 		UISprite Achievements_bg = allObjects["achievement_title_bg"].GetComponent<UISprite> ();
 		if (Singleton<UserDataManager>.Instance.IsPadScreen()) {
-			Achievements_bg.name = "Achievements_bg";
+			Achievements_bg.spriteName = "Achievements_bg";
 		} else {
-			Achievements_bg.name = "achieve_title_bg";
+			Achievements_bg.spriteName = "achieve_title_bg";
 		}
 
 		GameObject OnButton = allObjects["backwards"];

@@ -14,7 +14,8 @@ public class MenuTests
 
     // The menu lists its entries with the manager red dot as the game reckons it; Unlocks lists each
     // business's next milestone and a row opens its gallery; the mask closes the menu. (Options and
-    // Feedback: SettingsTests, in a game of their own, as they start the platform helper.)
+    // Feedback: SettingsTests, in a game of their own, as they start the platform helper.) The achievement
+    // banner's window takes the phone's title background.
     [Fact]
     public void MenuItemsOpenTheirWindows()
     {
@@ -42,6 +43,10 @@ public class MenuTests
         Host.Run("click menu");
         Assert.Equal("clicked mask", Host.Run("click mask"));
         Assert.False(UICenterMasterManager.Instance.IsShow(WindowID.WindowID_Menu));
+
+        Assert.Equal("clicked Achievement", Host.Run("click Achievement"));
+        Assert.Equal("achieve_title_bg", Host.FindActive("achievement_title_bg").GetComponent<UISprite>().spriteName);
+        Assert.Equal("clicked backwards", Host.Run("click backwards"));
     }
 
     // The achievement banner opens the achievement window; a reached goal's reward is added once: the

@@ -50,7 +50,7 @@ public class AchieveContorller{
 		unlocksViewModel.nextEffectName = GetUnlocksName(achieveList[currentUnlockIndex]);//解锁的对象
 		unlocksViewModel.nextProfit = "x" + (achieveList [currentUnlockIndex].profit != 1 ? achieveList [currentUnlockIndex].profit : achieveList [currentUnlockIndex].speed);
 		unlocksViewModel.nextNeedNumber = achieveList [currentUnlockIndex].need_number;
-		unlocksViewModel.isAllUnlocked = ((currentUnlockIndex+1) == achieveList.Count)?true:false;
+		unlocksViewModel.isAllUnlocked = (unlocksViewModel.number == achieveList.Count)?true:false;
 
 		return unlocksViewModel;
 	}

@@ -301,6 +301,7 @@ public class AdVentureMediator : WindowMediator
                 this.InitItemView(adVentureItem);
             }
         }
+        this._UITable.Reposition();
     }
 
     private void InitItemView(AdVentureMediator.AdVentureItem listItem)

@@ -29,10 +29,10 @@ public class FullScreenTransform : MonoBehaviour {
 		}
 
 		widget.SetAnchor (_UIRoot);
-		widget.leftAnchor = new UIRect.AnchorPoint(left.distance);
-		widget.rightAnchor = new UIRect.AnchorPoint(right.distance);
-		widget.bottomAnchor = new UIRect.AnchorPoint(bottom.distance);
-		widget.topAnchor = new UIRect.AnchorPoint(top.distance);
+		widget.leftAnchor.absolute = left.distance;
+		widget.rightAnchor.absolute = right.distance;
+		widget.bottomAnchor.absolute = bottom.distance;
+		widget.topAnchor.absolute = top.distance;
 	}
 
 	public enum BasePoint{

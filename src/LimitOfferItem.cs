@@ -89,6 +89,8 @@ public class LimitOfferItem : MonoBehaviour {
 			income_boost_label.text = string.Format("x{0} Boost", productTemplate.time);
 
 			UIEventListener.Get (allObjects ["big_package"]).onClick = ClickBanner;
+		}else{
+			MissBanner (true);
 		}
 	}
 

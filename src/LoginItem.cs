@@ -250,7 +250,7 @@ public class LoginItem : MonoBehaviour
         _ProgressLabel = allObjects["product_number"].GetComponent<UILabel>();
         if (userInfo.IsShowSec)
         {
-            _ProgressLabel.text = CalculateMoneyUtil.GetBoostedMoney(userInfo.CalculateProductProfit()).ToStringNormal(true) + "/Sec";
+            _ProgressLabel.text = CalculateMoneyUtil.GetBoostedMoney(userInfo.CalculateProfitPerSec()).ToStringNormal(true) + "/Sec";
         }
         else
         {

@@ -40,7 +40,7 @@ public class CashParticleMediator : WindowMediator
 	IEnumerator ShowParticle ()
 	{
 		UILabel _MoneyLabel = allObjects["Money_label"].GetComponent<UILabel>();
-		_MoneyLabel.text = CalculateMoneyUtil.GetEarnedNumberByHours(3).ToStringNormal(true);
+		_MoneyLabel.text = CalculateMoneyUtil.GetEarnedNumberByHours((Facade.Instance.RetrieveProxy(CashExpressProxy.NAME) as CashExpressProxy).CashExpressModel.time_hours).ToStringNormal(true);
 		yield return new WaitForSeconds(2);
 		GameObject _People = allObjects["People"];
 		_People.SetActive(false);

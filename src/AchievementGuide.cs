@@ -47,6 +47,7 @@ public class AchievementGuide : WindowMediator {
 		GameObject item = new GameObject ();
 		item.name = unlocksMediator.unlocksModelList [unlocksMediator.unlocksModelList.Count - 1].id.ToString();
 		unlocksMediator.ClickItem (item);
+		Object.Destroy (item);
 		Singleton<GuideManager>.Instance.CloseGuideView (WindowID.WindowID_AchievementGuide);
 
 	}

@@ -398,8 +398,8 @@ public class AdVentureMediator : WindowMediator
             case AdVentureController.AdventureStatus.canBuy:
                 if (LevelManager.Instance.IsLevelEvent())
                 {
-                    this._EuropeLabel.text = "Lock!";
-                    this._EuropeLabel.color = new Color32(60, 60, 60, 255);
+                    this._AfricaLabel.text = "Lock!";
+                    this._AfricaLabel.color = new Color32(60, 60, 60, 255);
                     return;
                 }
                 this.ActivateAfricaButton();
@@ -531,7 +531,7 @@ public class AdVentureMediator : WindowMediator
             {
                 Singleton<EventLogger>.Instance.LogEventTotal("launch_europe_first_time", "action", "launch");
                 int days = TimeUtils.ConvertUTCSecondToDateTime(TimeUtils.GetCurrentUTSeconds()).Subtract(TimeUtils.ConvertUTCSecondToDateTime(Singleton<UserDataManager>.Instance.getFirstInstallTime())).Days;
-                Singleton<EventLogger>.Instance.LogEventTotal("days_unlock_africa", "time", days.ToString());
+                Singleton<EventLogger>.Instance.LogEventTotal("days_unlock_europe", "time", days.ToString());
             }
             Singleton<EventLogger>.Instance.LogEventTotal("launch_europe_total", "action", "launch");
             LevelManager.Instance.SwitchSences(LevelManager.LevelId.level_3);
@@ -561,7 +561,7 @@ public class AdVentureMediator : WindowMediator
         {
             Singleton<EventLogger>.Instance.LogEventTotal("launch_europe_first_time", "action", "launch");
             int days = TimeUtils.ConvertUTCSecondToDateTime(TimeUtils.GetCurrentUTSeconds()).Subtract(TimeUtils.ConvertUTCSecondToDateTime(Singleton<UserDataManager>.Instance.getFirstInstallTime())).Days;
-            Singleton<EventLogger>.Instance.LogEventTotal("days_unlock_africa", "time", days.ToString());
+            Singleton<EventLogger>.Instance.LogEventTotal("days_unlock_europe", "time", days.ToString());
             Singleton<EventLogger>.Instance.LogEventTotal("launch_europe_total", "action", "launch");
             LevelManager.Instance.SwitchSences(LevelManager.LevelId.level_3);
         }

@@ -100,7 +100,7 @@ public class GameUIUtils
 
     private static IEnumerator OnAnimFinish(float duration, WindowID id)
     {
-        yield return new WaitForSeconds(0.15f);
+        yield return new WaitForSeconds(duration);
         UICenterMasterManager.Instance.CloseWindow(id);
     }
 

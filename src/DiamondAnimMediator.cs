@@ -104,8 +104,8 @@ public class DiamondAnimMediator : WindowMediator
 			}
 			else
 			{
-				tweenScale.delay = 0.3f + Mathf.Floor(index - 4) / 2f * 0.1f;
-				tweenPosition.delay = 0.3f + Mathf.Floor(index - 4) / 2f * 0.1f;
+				tweenScale.delay = 0.3f + Mathf.Floor((index - 4) / 2f) * 0.1f;
+				tweenPosition.delay = 0.3f + Mathf.Floor((index - 4) / 2f) * 0.1f;
 			}
 		}
 		EventDelegate.Add(diamondItemList[0].GetComponent<TweenPosition>().onFinished, DiamondOneFinish, true);

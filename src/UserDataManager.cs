@@ -170,6 +170,10 @@ public class UserDataManager : Singleton<UserDataManager> {
                 newModel.single_price = new BigNumber(ConvertUtil.Str2Double(products[i].single), ConvertUtil.Str2Int(products[i].single_unit));
                 newModel.buy_price = new BigNumber(ConvertUtil.Str2Double(products[i].buy_fisrt), ConvertUtil.Str2Int(products[i].buy_fisrt_unit));
                 newModel.need_time = Convert.ToDouble(Convert.ToDecimal(products[i].need_time));
+                if (!saveDatas.ContainsKey(newModel.ID)) {
+                    newModel.InitProductNumeber(0);
+                    saveDatas[newModel.ID] = newModel.mUserSaveData;
+                }
                 newModel.mUserSaveData = saveDatas[newModel.ID];
                 newModel.lasttime = 0;
                 if (saveDatas[newModel.ID].run_time > 0) {

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Text.Json.Nodes;
 using System.Threading;
 using Xunit;
 
@@ -21,8 +22,14 @@ public class SaveAndReloadTests
             // clock; the stand-in's game time runs ahead of the clock, so let a second pass.
             Thread.Sleep(1100);
 
+            // A business the save doesn't know yet, as after an update that adds one, starts locked.
+            JsonArray products = JsonNode.Parse((string)ExampleProcess.Prefs(dataDir)["3_user_main_data"]["value"]).AsArray();
+            products.RemoveAt(products.Count - 1);
+            ExampleProcess.SetPref(dataDir, "3_user_main_data", "string", products.ToJsonString());
+
             string second = ExampleProcess.Run(dataDir, "show\nquit\n");
             Assert.Equal(earned, MoneyShown(second));
+            Assert.Contains("  9/unlock_name: Agri Empire\n  9/lock_number: $50.000 Billion\n", second);
         }
         finally
         {

@@ -48,7 +48,7 @@ public class DownloadRewardManager : Singleton<DownloadRewardManager>
 			mNeedShowTime = RandomUtil.GetRandomNumber(mCurrentModel.minTime, mCurrentModel.maxTime);
 
 			DateTime dt = TimeUtils.ConvertUTCSecondToDateTime(mLastTime);
-			TimeSpan dts = _currTime - dt;
+			TimeSpan dts = _currTime.Date - dt.ToLocalTime().Date;
 			int days = dts.Days;
 
 			if (days != 0)
@@ -102,6 +102,7 @@ public class DownloadRewardManager : Singleton<DownloadRewardManager>
 		{
 			mShowTimes++;
 			Singleton<UserDataManager>.Instance.setDownloadRewardTimes(mShowTimes);
+			Singleton<UserDataManager>.Instance.setLastShowTime(TimeUtils.GetCurrentUTSeconds());
 
 			if (mNeedShowTime > Time.time) //刚执行就出现弹窗，容错处理。
 			{

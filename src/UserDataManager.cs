@@ -1194,8 +1194,9 @@ public class UserDataManager : Singleton<UserDataManager> {
         long reward = 0;
         if (timeStr != string.Empty) {
             reward = ConvertUtil.Str2Long(timeStr);
+        } else {
+            reward = TimeUtils.GetCurrentUTSeconds();
         }
-        reward = TimeUtils.GetCurrentUTSeconds();
         return reward;
     }
 

@@ -877,11 +877,11 @@ public class ModelManager : Singleton<ModelManager>
         var path = string.Empty;
         if (UserDataManager.isMoneyUser)
         {
-            path = string.Empty + LevelManager.Instance.GetCurrentLevel();
+            path = string.Format("MoneyUser/{0}", LevelManager.Instance.GetCurrentLevel());
         }
         else
         {
-            path = string.Format("MoneyUser/{0}", LevelManager.Instance.GetCurrentLevel());
+            path = string.Empty + LevelManager.Instance.GetCurrentLevel();
         }
 
         return path;

@@ -249,9 +249,9 @@ public class UpgradeProxy : Proxy
             if (total >= onePageCount)
                 break;
             total++;
-            // The lock is recomputed from claimed angels alone, replacing the value set when the
-            // dictionary was built, which also considered product locks.
-            upgradeModel.islocked = !Singleton<UserDataManager>.Instance.GetClaimedAngleNum().isBiggerThan(upgradeModel.price);
+            // The lock is recomputed from claimed angels and the target product's lock, as when the
+            // dictionary was built.
+            upgradeModel.islocked = !Singleton<UserDataManager>.Instance.GetClaimedAngleNum().isBiggerThan(upgradeModel.price) || ProductIsLocked(upgradeModel.bussinessID);
             showUpgradeAngelViewList.Add(upgradeModel);
         }
         return showUpgradeAngelViewList;

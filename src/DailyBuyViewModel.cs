@@ -170,10 +170,10 @@ public class DailyBuyViewModel
 		if (dailyOffer.instantCashDay > 0 || dailyBuyViewModel.instantCashDayCount > 0)
 		{
 			InnerItemModel innerItemModel3 = new InnerItemModel();
-			innerItemModel3.Count = dailyOffer.instantCashDay;
+			innerItemModel3.Count = dailyOffer.instantCashDay + dailyBuyViewModel.instantCashDayCount;
 			innerItemModel3.Type = 1;
 			list.Add(innerItemModel3);
-			dailyBuyViewModel.instantCashDayCount = dailyOffer.instantCashDay;
+			dailyBuyViewModel.instantCashDayCount += dailyOffer.instantCashDay;
 		}
 		if (dailyOffer.incomeBoostRate > 0)
 		{

@@ -12,7 +12,8 @@ public class OffersTests
     // days back, and marks the new player's guides as seen, since the offer waits until no pop-up is open. Second start:
     // the special offer opens, its button goes to billing (unpaid), the mask closes it once the text is
     // typed; the shop closed without a purchase opens the daily offer; so does DailyBuy_Button, and its
-    // buy button goes to billing (unpaid), granting nothing. Third start, the same day: no special offer.
+    // buy button goes to billing (unpaid), granting nothing. Third start, the same day: no special offer;
+    // with the sunglasses owned, the daily offer gives their 2 bonus days on top of its 3 skipped days.
     [Fact]
     public void OffersOpenAndGoToBillingUnpaid()
     {
@@ -37,9 +38,11 @@ public class OffersTests
             Assert.Contains("  discount_price: $19.99\n  origin_price: $39.99\n  button_label: Buy\n", shows[3]);
             Assert.Contains("  diamond_count: 5\n", shows[3]);
 
-            string third = ExampleProcess.Run(dataDir, "wait 5\nshow\nquit\n");
+            ExampleProcess.SetPref(dataDir, "3_pro_sunglasses", "string", "{\"isActive\":true,\"rate\":3}");
+            string third = ExampleProcess.Run(dataDir, "wait 5\nshow\nclick DailyBuy_Button\nshow\nquit\n");
             Assert.DoesNotContain("[WindowID_SpecialOffer]", third);
             Assert.Contains("  DailyBuy_Button: Daily offer", third);
+            Assert.Contains("[WindowID_Daily_Buy] Daily_Buy\n  name_label: Skip 5 days\n  name_label: x3 Boost\n", third);
         }
         finally
         {

@@ -69,7 +69,7 @@ public class BigNumber {
 	/// <param name="value">比较的数值</param>
 	/// <returns>相等则返回true不相等则返回false</returns>
 	public bool Equals(BigNumber value) {
-		if ((this.per == value.per) && ((int)this.number == (int)value.number)) {
+		if ((this.per == value.per) && (this.number == value.number)) {
 			return true;
 		} else {
 			return false;
@@ -546,8 +546,8 @@ public class BigNumber {
         if (big1.isBiggerThan(big2))
         {
             BigNumber big3 = new BigNumber(big1.number, big1.per);
-            big3.per -= big2.per;
-            big3.number = big3.number / big2.number;
+            big3.per = 0;
+            big3.number = big3.number / big2.number * Math.Pow(1000, big1.getRealUnit() - big2.getRealUnit());
             big3.balancePer();
             if (big3.per != 0)
             {
@@ -561,8 +561,8 @@ public class BigNumber {
         else
         {
             BigNumber big3 = new BigNumber(big2.number, big2.per);
-            big3.per -= big1.per;
-            big3.number = big1.number / big2.number;
+            big3.per = 0;
+            big3.number = big1.number / big2.number * Math.Pow(1000, big1.getRealUnit() - big2.getRealUnit());
             big3.balancePer();
             if (big3.per != 0)
             {

@@ -29,6 +29,13 @@ public class RulesTests
     }
 
     [Fact]
+    public void PercentIsTheRatioAcrossUnits()
+    {
+        Assert.Equal(500f, BigNumber.Percent(new BigNumber(1, 2), new BigNumber(2, 1)));
+        Assert.Equal(0.5f, BigNumber.Percent(new BigNumber(500000), new BigNumber(1, 1)), 4);
+    }
+
+    [Fact]
     public void WeightedDrawNeverPicksAZeroWeight()
     {
         var list = new List<RandomUtil.RandomObject> { new RandomUtil.RandomObject(0, 7), new RandomUtil.RandomObject(3, 9) };

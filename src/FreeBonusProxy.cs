@@ -26,7 +26,7 @@ public class FreeBonusProxy : Proxy
 		string saveModelJson = Singleton<NativeDataManager>.Instance.FreeBonusSaveModel;
 		if (!string.IsNullOrEmpty (saveModelJson)) {
 			freeBonusSaveModel = JsonMapper.ToObject<FreeBonusSaveModel> (saveModelJson);
-			if (freeBonusSaveModel.LastObtainTime.Subtract (DateTime.Now).Days != 0) {
+			if (freeBonusSaveModel.LastObtainTime.Date != DateTime.Now.Date) {
 				freeBonusSaveModel.ObtainFreeTimes = 0;
 				freeBonusSaveModel.LastObtainTime = DateTime.Now;
 			}

@@ -57,8 +57,8 @@ public class TimeUtils
 	/// <param name="day2">Day2.</param>
 	public static bool isSameDay (double day1, double day2)
 	{
-		TimeSpan t1 = TimeSpan.FromSeconds (day1);
-		TimeSpan t2 = TimeSpan.FromSeconds (day2);
+		DateTime t1 = ConvertUTCSecondToDateTime ((long)day1).ToLocalTime ().Date;
+		DateTime t2 = ConvertUTCSecondToDateTime ((long)day2).ToLocalTime ().Date;
 		TimeSpan t3 = t2 - t1;
 		int dayDiff = t3.Days;
 

@@ -36,6 +36,15 @@ public class RulesTests
     }
 
     [Fact]
+    public void SameDayIsTheCalendarDay()
+    {
+        long midnight = new DateTimeOffset(DateTime.Today).ToUnixTimeSeconds();
+
+        Assert.False(TimeUtils.isSameDay(midnight - 120, midnight + 120));
+        Assert.True(TimeUtils.isSameDay(midnight + 60, midnight + 23 * 3600));
+    }
+
+    [Fact]
     public void WeightedDrawNeverPicksAZeroWeight()
     {
         var list = new List<RandomUtil.RandomObject> { new RandomUtil.RandomObject(0, 7), new RandomUtil.RandomObject(3, 9) };

@@ -76,7 +76,7 @@ public class JsonObject
             }
         }
         writer.WriteArrayEnd();
-        m_jsonData[key] = writer.ToString();
+        m_jsonData[key] = JsonMapper.ToObject(writer.ToString());
 	}
     void writeToAry<T>(JsonWriter writer, T obj)
     {

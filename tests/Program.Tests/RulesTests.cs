@@ -45,6 +45,15 @@ public class RulesTests
     }
 
     [Fact]
+    public void EncodedListIsAJsonArray()
+    {
+        var json = new JsonObject();
+        json.encode("ids", new List<int> { 1, 2 });
+
+        Assert.Equal("{\"ids\":[1,2]}", json.getJsonString());
+    }
+
+    [Fact]
     public void WeightedDrawNeverPicksAZeroWeight()
     {
         var list = new List<RandomUtil.RandomObject> { new RandomUtil.RandomObject(0, 7), new RandomUtil.RandomObject(3, 9) };

@@ -80,11 +80,11 @@ public class UserDataManager : Singleton<UserDataManager> {
         InitReportStatus();
     }
     /// <summary>
-    /// 初始化汇报状态，目前只有非法通过时为true
+    /// 初始化汇报状态，新安装玩家（firstInstallTime不为0）时为true
     /// </summary>
     private void InitReportStatus() {
         if (getFirstInstallTime() != 0) {
-            mNeedReport = false;
+            mNeedReport = true;
         }
     }
     public void OnApplicationFocus() {
@@ -892,7 +892,7 @@ public class UserDataManager : Singleton<UserDataManager> {
 
     public BigNumber getEurope2LockNumber() {
         BigNumber lockedNumber;
-        string lockInfo = CommonData.getEurope1LockNumber();
+        string lockInfo = CommonData.getEurope2LockNumber();
         if (lockInfo != string.Empty) {
             lockedNumber = LitJson.JsonMapper.ToObject<BigNumber>(lockInfo);
         } else {
@@ -902,7 +902,7 @@ public class UserDataManager : Singleton<UserDataManager> {
     }
 
     public void setEurope2LockNumber(BigNumber number) {
-        CommonData.setEurope1LockNumber(LitJson.JsonMapper.ToJson(number));
+        CommonData.setEurope2LockNumber(LitJson.JsonMapper.ToJson(number));
     }
 
 
@@ -1066,9 +1066,6 @@ public class UserDataManager : Singleton<UserDataManager> {
         SetAhievemengtScore(temp);
     }
     private void SetAhievemengtScore(int value) {
-        if (value == 0) {
-            return;
-        }
         CommonData.SetAhievemengtScore(value.ToString());
     }
     private List<int> mGoldList;

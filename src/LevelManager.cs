@@ -46,7 +46,7 @@ public class LevelManager : MonoBehaviour {
  
 	private void Awake()
 	{
-		if (_Instance != null) {
+		if (_Instance != null && _Instance != this) {
 			Destroy(this);
 		}else{
 			_Instance = this;

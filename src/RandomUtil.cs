@@ -4,6 +4,7 @@ using System;
 
 public class RandomUtil
 {
+    private static System.Random sRandom = new System.Random();
     
     public class RandomObject
     {
@@ -36,7 +37,7 @@ public class RandomUtil
             }
         }
 
-        int randomNumber = new System.Random().Next(totalWeight);
+        int randomNumber = sRandom.Next(totalWeight);
         int res = RandomSort(numberDic)[randomNumber];
 
         return res;
@@ -46,13 +47,13 @@ public class RandomUtil
 
     public static int GetRandomNumber(int minNumber, int maxNumber) {
 
-        return new System.Random().Next(minNumber, maxNumber);
+        return sRandom.Next(minNumber, maxNumber);
 
     }
 
     private static List<T> RandomSort<T>(List<T> list)
     {
-                System.Random random = new System.Random();
+                System.Random random = sRandom;
 		List<T> newList = new List<T>();
 		foreach(T item in list)
 		{

@@ -80,11 +80,11 @@ public class UserDataManager : Singleton<UserDataManager> {
         InitReportStatus();
     }
     /// <summary>
-    /// 初始化汇报状态，目前只有非法通过时为true
+    /// 初始化汇报状态，新安装玩家（firstInstallTime不为0）时为true
     /// </summary>
     private void InitReportStatus() {
         if (getFirstInstallTime() != 0) {
-            mNeedReport = false;
+            mNeedReport = true;
         }
     }
     public void OnApplicationFocus() {
@@ -170,6 +170,10 @@ public class UserDataManager : Singleton<UserDataManager> {
                 newModel.single_price = new BigNumber(ConvertUtil.Str2Double(products[i].single), ConvertUtil.Str2Int(products[i].single_unit));
                 newModel.buy_price = new BigNumber(ConvertUtil.Str2Double(products[i].buy_fisrt), ConvertUtil.Str2Int(products[i].buy_fisrt_unit));
                 newModel.need_time = Convert.ToDouble(Convert.ToDecimal(products[i].need_time));
+                if (!saveDatas.ContainsKey(newModel.ID)) {
+                    newModel.InitProductNumeber(0);
+                    saveDatas[newModel.ID] = newModel.mUserSaveData;
+                }
                 newModel.mUserSaveData = saveDatas[newModel.ID];
                 newModel.lasttime = 0;
                 if (saveDatas[newModel.ID].run_time > 0) {
@@ -888,7 +892,7 @@ public class UserDataManager : Singleton<UserDataManager> {
 
     public BigNumber getEurope2LockNumber() {
         BigNumber lockedNumber;
-        string lockInfo = CommonData.getEurope1LockNumber();
+        string lockInfo = CommonData.getEurope2LockNumber();
         if (lockInfo != string.Empty) {
             lockedNumber = LitJson.JsonMapper.ToObject<BigNumber>(lockInfo);
         } else {
@@ -898,7 +902,7 @@ public class UserDataManager : Singleton<UserDataManager> {
     }
 
     public void setEurope2LockNumber(BigNumber number) {
-        CommonData.setEurope1LockNumber(LitJson.JsonMapper.ToJson(number));
+        CommonData.setEurope2LockNumber(LitJson.JsonMapper.ToJson(number));
     }
 
 
@@ -1062,9 +1066,6 @@ public class UserDataManager : Singleton<UserDataManager> {
         SetAhievemengtScore(temp);
     }
     private void SetAhievemengtScore(int value) {
-        if (value == 0) {
-            return;
-        }
         CommonData.SetAhievemengtScore(value.ToString());
     }
     private List<int> mGoldList;
@@ -1190,8 +1191,9 @@ public class UserDataManager : Singleton<UserDataManager> {
         long reward = 0;
         if (timeStr != string.Empty) {
             reward = ConvertUtil.Str2Long(timeStr);
+        } else {
+            reward = TimeUtils.GetCurrentUTSeconds();
         }
-        reward = TimeUtils.GetCurrentUTSeconds();
         return reward;
     }
 

@@ -29,6 +29,31 @@ public class RulesTests
     }
 
     [Fact]
+    public void PercentIsTheRatioAcrossUnits()
+    {
+        Assert.Equal(500f, BigNumber.Percent(new BigNumber(1, 2), new BigNumber(2, 1)));
+        Assert.Equal(0.5f, BigNumber.Percent(new BigNumber(500000), new BigNumber(1, 1)), 4);
+    }
+
+    [Fact]
+    public void SameDayIsTheCalendarDay()
+    {
+        long midnight = new DateTimeOffset(DateTime.Today).ToUnixTimeSeconds();
+
+        Assert.False(TimeUtils.isSameDay(midnight - 120, midnight + 120));
+        Assert.True(TimeUtils.isSameDay(midnight + 60, midnight + 23 * 3600));
+    }
+
+    [Fact]
+    public void EncodedListIsAJsonArray()
+    {
+        var json = new JsonObject();
+        json.encode("ids", new List<int> { 1, 2 });
+
+        Assert.Equal("{\"ids\":[1,2]}", json.getJsonString());
+    }
+
+    [Fact]
     public void WeightedDrawNeverPicksAZeroWeight()
     {
         var list = new List<RandomUtil.RandomObject> { new RandomUtil.RandomObject(0, 7), new RandomUtil.RandomObject(3, 9) };

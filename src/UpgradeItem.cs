@@ -3,7 +3,7 @@
  * angel-priced upgrade and handling its buy button. Init caches the row's child widgets, the icon
  * atlas and the parent UIGrid, then InitView fills in the icon, text and price and wires the buy
  * click; UpdateView does the same for a reused row after rechecking whether the player can afford
- * the offer. A purchase records the upgrade through UpgradeProxy, deducts money or angels and
+ * the offer and whether its product is locked. A purchase records the upgrade through UpgradeProxy, deducts money or angels and
  * applies the effect. It then asks the proxy for the fresh offer list and rewrites every sibling
  * row in the grid, destroying rows that no longer have an offer. Init must run before UpdateView
  * or any click, because allObjects and _UIGrid are only set there.
@@ -84,15 +84,14 @@ public class UpgradeItem : MonoBehaviour
         if (currentModel is UpgradeViewModel)
         {
             upgradeModel = currentModel as UpgradeViewModel;
-            // Here the lock only compares the balance with the price; the proxy's own check also
-            // considers whether the product is locked.
-            upgradeModel.islocked = !Singleton<UserDataManager>.Instance.GetUserMoney().isBiggerThan(upgradeModel.price);
+            // As the proxy's own check: the balance against the price, and whether the product is locked.
+            upgradeModel.islocked = !Singleton<UserDataManager>.Instance.GetUserMoney().isBiggerThan(upgradeModel.price) || (Facade.Instance.RetrieveProxy(UpgradeProxy.NAME) as UpgradeProxy).ProductIsLocked(upgradeModel.bussiness_id);
             gameObject.name = upgradeModel.id.ToString();
         }
         else if (currentModel is UpgradeAngelViewModel)
         {
             angelViewModel = currentModel as UpgradeAngelViewModel;
-            angelViewModel.islocked = !Singleton<UserDataManager>.Instance.GetClaimedAngleNum().isBiggerThan(angelViewModel.price);
+            angelViewModel.islocked = !Singleton<UserDataManager>.Instance.GetClaimedAngleNum().isBiggerThan(angelViewModel.price) || (Facade.Instance.RetrieveProxy(UpgradeProxy.NAME) as UpgradeProxy).ProductIsLocked(angelViewModel.bussinessID);
             gameObject.name = angelViewModel.id.ToString();
         }
         InitView();

@@ -261,7 +261,7 @@ public class UpgradeProxy : Proxy
     /// Ids 99 and 0, and ids beyond the product list, count as unlocked; an id n from 1 to the list
     /// count reads element n - 1, so id 3 uses element 2's Locked flag.
     /// </summary>
-    private bool ProductIsLocked(int bussinessID)
+    public bool ProductIsLocked(int bussinessID)
     {
         UserProductModel productModel = new UserProductModel();
         if (bussinessID == ALL_INDUSTRY_ID)

@@ -78,10 +78,10 @@ public class AngelTests
     }
 
     // Keeping progress for 20 diamonds adds the 200 (800). Then angels are spent: the upgrade window's
-    // angel tab keeps Corn Farm x3 (100) locked while Corn Farm is; it buys Wheat x3 (10) at once; All
-    // profits x3 (500, over a quarter of the 790 left) asks first: no_button keeps the angels, yes_button
-    // buys; Apple Orchard x3 (1,000) is too dear. The manager Angel Fred (100, over a quarter of the 290
-    // left) is confirmed and hired: 190 are left.
+    // angel tab keeps Corn Farm x3 (100) locked while Corn Farm is, before and after it buys Wheat x3 (10)
+    // at once; All profits x3 (500, over a quarter of the 790 left) asks first: no_button keeps the angels,
+    // yes_button buys; Apple Orchard x3 (1,000) is too dear. The manager Angel Fred (100, over a quarter of
+    // the 290 left) is confirmed and hired: 190 are left.
     [Fact]
     public void KeepingProgressCostsDiamondsAndAngelsBuyUpgradesAndManagers()
     {
@@ -89,9 +89,10 @@ public class AngelTests
         try
         {
             string run = ExampleProcess.Run(dir, "wait 1\nclick angel_display\nclick claim_button\nclick no_button\nshow\nclick backwards\nwait 2\nclick mask\nwait 1.5\n"
-                + "click menu\nclick 1/name\nclick angel_button\nclick 4/is_locked\nclick 1/is_locked\nclick 6/is_locked\nshow\nclick no_button\nshow\nclick 6/is_locked\nclick yes_button\nclick 8/is_locked\nshow\nclick close\n"
+                + "click menu\nclick 1/name\nclick angel_button\nclick 4/is_locked\nclick 1/is_locked\nclick 4/is_locked\nclick 6/is_locked\nshow\nclick no_button\nshow\nclick 6/is_locked\nclick yes_button\nclick 8/is_locked\nshow\nclick close\n"
                 + "click menu\nclick 0/name\nclick 21/hire\nshow\nclick yes_button\nshow\nclick close\nclick angel_display\nshow\nquit\n");
             Assert.Contains("clicked angel_button\n4/is_locked is disabled\n", run);
+            Assert.Contains("clicked 1/is_locked\n4/is_locked is disabled\n", run);
             Assert.Contains("  money: $100.000\n  money_unit: Billion\n", run.Substring(run.IndexOf("clicked no_button")));
             Assert.Contains("  diamond_count: 5\n", run.Substring(run.IndexOf("clicked no_button")));
             Assert.Contains("[WindowID_ConfirmAngel] confrimAngelPanel", run.Substring(run.IndexOf("clicked 6/is_locked")));

@@ -66,7 +66,6 @@ public class FacebookManager : Singleton<FacebookManager>
             Singleton<CommonNativaDataManager>.Instance.UserName = name;
             Singleton<CommonNativaDataManager>.Instance.HasFacebookLogin = true;
             Singleton<CommonNativaDataManager>.Instance.HasComfirmName = true;
-            ConfirmLoginReward();
             
             if(null != loginSuccess)
             {

@@ -31,8 +31,8 @@ public class SignInTests
     }
 
     // FacebookLoginBtn: the stand-in's test user signs in, the account is bound at the server, the name
-    // comes from its answer, and the connect reward is granted as the code does it (in the bind answer
-    // and again in the window's login callback: twice 20 diamonds). The window closes.
+    // comes from its answer, and the connect reward (20 diamonds, as the button says) is granted once, in
+    // the window's login callback. The window closes.
     [Fact]
     public void FacebookSignInBindsTheAccountTakesTheNameAndGrantsTheReward()
     {
@@ -50,9 +50,9 @@ public class SignInTests
             Assert.Equal("facebook", ServerUser.SnsName);
             Assert.Equal("Test Player", Data.UserName);
             Assert.True(Data.HasFacebookLogin);
-            Assert.Equal(diamonds + 40, Singleton<UserDataManager>.Instance.GetUserDiamond());
+            Assert.Equal(diamonds + 20, Singleton<UserDataManager>.Instance.GetUserDiamond());
             Host.RunFor(1.1f);
-            Assert.Contains("  diamond_count: " + (diamonds + 40), Host.Show());
+            Assert.Contains("  diamond_count: " + (diamonds + 20), Host.Show());
         }
         finally
         {

@@ -75,6 +75,7 @@ public class FacebookManager : Singleton<FacebookManager>
             EventLogger.Instance.LogEventTotal("connect_facebook","action","upload_success");
         },(ErrorState state,string failMsg)=>{
             EventLogger.Instance.LogEventTotal("connect_facebook","action","fail_upload_"+failMsg);
+            Facade.Instance.SendNotification("facebook_login_fail");
         });
     }
 
@@ -158,6 +159,7 @@ public class FacebookManager : Singleton<FacebookManager>
             if(result != null && result.Error != null)
                        {
                            EventLogger.Instance.LogEventTotal("connect_facebook","action","fail_login_"+result.Error);
+                           Facade.Instance.SendNotification("facebook_login_fail");
                        }
                        else
                        {

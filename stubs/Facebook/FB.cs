@@ -2,7 +2,8 @@
 // Init completes in the next frame (IsInitialized, then the init callback). Sign-in is plain: a login
 // succeeds in the next frame for a test user whose id and name come from the environment variables
 // FB_TEST_USER_ID and FB_TEST_USER_NAME (default "1000001" and "Test Player"); AccessToken.CurrentAccessToken
-// then holds that user. API answers "me" queries (e.g. "me?fields=name", "/me") with the logged-in user's
+// then holds that user; with FB_LOGIN_ERROR set, a login fails instead, with that text as its Error and no
+// one logged in. API answers "me" queries (e.g. "me?fields=name", "/me") with the logged-in user's
 // id and name among the fields asked (both when none are named); any other query, or one made while
 // logged out, gets an Error and no ResultDictionary. App events are only written to the console.
 // Callbacks run on the engine's main thread (Engine.Post).
@@ -30,6 +31,7 @@ namespace Facebook.Unity
     {
         public const string TestUserIdVariable = "FB_TEST_USER_ID";
         public const string TestUserNameVariable = "FB_TEST_USER_NAME";
+        public const string LoginErrorVariable = "FB_LOGIN_ERROR";
 
         private static bool sInitialized;
 
@@ -66,12 +68,20 @@ namespace Facebook.Unity
             Log("LogInWithReadPermissions " + string.Join(", ", permissions ?? new string[0]) + (sInitialized ? "" : " (FB.Init has not completed)"));
             string userId = Setting(TestUserIdVariable, "1000001");
             string userName = Setting(TestUserNameVariable, "Test Player");
+            string error = Setting(LoginErrorVariable, null);
             Engine.Post(() =>
             {
+                if (error != null)
+                {
+                    AccessToken.CurrentAccessToken = null;
+                    Log("login failed: " + error);
+                    callback?.Invoke(new LoginResult(null, error));
+                    return;
+                }
                 var token = new AccessToken(userId, userName, "standin-token-" + userId);
                 AccessToken.CurrentAccessToken = token;
                 Log("logged in as " + userName + " (" + userId + ")");
-                callback?.Invoke(new LoginResult(token));
+                callback?.Invoke(new LoginResult(token, null));
             });
         }
 

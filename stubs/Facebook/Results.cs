@@ -42,15 +42,13 @@ namespace Facebook.Unity
 
     internal sealed class LoginResult : ILoginResult
     {
-        public LoginResult(AccessToken token)
+        public LoginResult(AccessToken token, string error)
         {
             AccessToken = token;
+            Error = error;
         }
 
-        public string Error
-        {
-            get { return null; }
-        }
+        public string Error { get; }
 
         public bool Cancelled
         {

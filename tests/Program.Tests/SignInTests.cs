@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using LitJson;
 using StandIns;
@@ -57,6 +58,45 @@ public class SignInTests
         finally
         {
             Restore(diamonds, name);
+        }
+    }
+
+    // A failed sign-in leaves the window open and its button ready for another try, whether Facebook's
+    // login fails (FB_LOGIN_ERROR) or the server refuses the account: in the example as a child process,
+    // a Facebook user (FB_TEST_USER_ID) other than the one the server's stand-in knows.
+    [Fact]
+    public void FailedSignInLetsThePlayerTryAgain()
+    {
+        Assert.True(mGame.Booted);
+        int diamonds = Singleton<UserDataManager>.Instance.GetUserDiamond();
+        try
+        {
+            Environment.SetEnvironmentVariable("FB_LOGIN_ERROR", "network error");
+            GameUIUtils.OnShowWindow(WindowID.WindowID_FacebookLogin);
+            Assert.Equal("clicked FacebookLoginBtn", Host.Run("click FacebookLoginBtn"));
+            Host.RunFor(1f);
+            Assert.Equal("clicked FacebookLoginBtn", Host.Run("click FacebookLoginBtn"));
+            Host.RunFor(1f);
+            Assert.True(UICenterMasterManager.Instance.IsShow(WindowID.WindowID_FacebookLogin));
+            Assert.Equal(diamonds, Singleton<UserDataManager>.Instance.GetUserDiamond());
+        }
+        finally
+        {
+            Environment.SetEnvironmentVariable("FB_LOGIN_ERROR", null);
+            GameUIUtils.OnCloseWindow(WindowID.WindowID_FacebookLogin);
+        }
+
+        string dataDir = EventTests.Started();
+        try
+        {
+            string output = ExampleProcess.Run(dataDir, "wait 1\nclick adventure_event\nclick title_with_event\nclick launch_button\nwait 3\n"
+                + "click FacebookLoginBtn\nwait 2\nclick FacebookLoginBtn\nwait 2\nshow\nquit\n", ("FB_TEST_USER_ID", "2000002"));
+            Assert.Equal(2, output.Split("clicked FacebookLoginBtn").Length - 1);
+            Assert.Contains("[WindowID_FacebookLogin] FacebookLoginView", output.Substring(output.LastIndexOf("clicked FacebookLoginBtn")));
+        }
+        finally
+        {
+            Directory.Delete(dataDir, true);
         }
     }
 

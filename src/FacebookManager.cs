@@ -55,7 +55,7 @@ public class FacebookManager : Singleton<FacebookManager>
 
     public bool HasFacebookId
     {
-        get{return string.IsNullOrEmpty(Singleton<CommonNativaDataManager>.Instance.FacebookId);}
+        get{return !string.IsNullOrEmpty(Singleton<CommonNativaDataManager>.Instance.FacebookId);}
     }
     
     public void UploadSnsInfo(string token )

@@ -104,7 +104,7 @@ public class DiamondNetwork : NetworkManager {
     /// <param name="failCallback"></param>
     private void HandleIAPFailRequest(HTTPRequest request, HTTPResponse response,OnFail failCallback)
     {
-        Debug.Log("cyvalioIAP response.Message : " + response.Message);
+        Debug.Log("cyvalioIAP response.Message : " + (response != null ? response.Message : string.Empty));
         string failMsg = string.Empty;
         ErrorState errorState = ErrorState.Unknown;
 

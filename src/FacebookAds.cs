@@ -13,6 +13,7 @@ public class FacebookAds : AdBase
 	private bool isLoaded;
 	private bool isReload;
 	private bool isFirst;
+	private bool isCompleted;
 
 	public FacebookAds()
 	{
@@ -76,10 +77,14 @@ public class FacebookAds : AdBase
 			Debugger.Log("FacebookAds RewardedVideoAdDidFail.");
 			HandleShowResult(AdResult.AD_FAILED);
 		};
+		rewardedVideoAd.RewardedVideoAdComplete = delegate ()
+		{
+			isCompleted = true;
+		};
 		rewardedVideoAd.RewardedVideoAdDidClose = delegate ()
 		{
 			Debugger.Log("FacebookAds RewardedVideoAdDidClose.");
-			HandleShowResult(AdResult.AD_SUCCESS);
+			HandleShowResult(isCompleted ? AdResult.AD_SUCCESS : AdResult.AD_FAILED);
 		};
 
 		// Initiate the request to load the ad.
@@ -111,6 +116,7 @@ public class FacebookAds : AdBase
 
 	public override void ShowAds(HandleResult result)
 	{
+		isCompleted = false;
 		rewardedVideoAd.Show();
 		isLoaded = false;
 		mResult = result;

@@ -1,6 +1,6 @@
 /// <summary>
-/// One row of an event leaderboard: the player, their rank and their score (the total money they
-/// earned in the event level).
+/// One row of an event leaderboard: the player, the description of their reward, their rank and their
+/// score (the total money they earned in the event level).
 /// </summary>
 public class EventLeaderboardItem
 {
@@ -9,6 +9,8 @@ public class EventLeaderboardItem
     public string user_name;
 
     public string picture_url;
+
+    public string reward_desc;
 
     public int rank;
 

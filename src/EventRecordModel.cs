@@ -1,10 +1,12 @@
 /// <summary>
-/// The server's answer to a score upload (NetworkPaser.ParseEventRecordModel): the event, the score
-/// it now holds for the player, and whether that is a new best.
+/// The server's answer to a score upload (NetworkPaser.ParseEventRecordModel): the event, the player,
+/// the score it now holds for the player, and whether that is a new best.
 /// </summary>
 public class EventRecordModel
 {
     public string EventId;
+
+    public string UserId;
 
     public bool IsNewRecord;
 

@@ -8,6 +8,7 @@
  * configs all read their reward arrays through ParseRewardList.
  */
 using System;
+using System.Globalization;
 using LitJson;
 using UnityEngine;
 using System.Linq;
@@ -118,7 +119,7 @@ public class NetworkPaser
                 }
                 if (userRecord.ContainsKey("user_id"))
                 {
-                    item.EventId = (string)userRecord["user_id"];
+                    item.UserId = (string)userRecord["user_id"];
                 }
                 // The score arrives as two strings. A score_number_part of "12.5" with a
                 // score_unit_part of "3" builds BigNumber(12.5, 3), and a missing unit part builds
@@ -128,7 +129,7 @@ public class NetworkPaser
                 {
                     var scoreNumberString = (string)userRecord["score_number_part"];
                     int scoreUnitPart = 0;
-                    double scoreNumberPart = double.Parse(scoreNumberString);
+                    double scoreNumberPart = double.Parse(scoreNumberString, CultureInfo.InvariantCulture);
                     if (userRecord.ContainsKey("score_unit_part"))
                     {
                         var scoreUnitString = (string)userRecord["score_unit_part"];
@@ -293,7 +294,7 @@ public class NetworkPaser
         if (jsonData.ContainsKey("reward_desc"))
         {
             var reward_desc = (string)jsonData["reward_desc"];
-            item.user_id = reward_desc;
+            item.reward_desc = reward_desc;
         }
         if (jsonData.ContainsKey("rank"))
         {
@@ -306,7 +307,7 @@ public class NetworkPaser
         {
             var scoreNumberString = (string)jsonData["score_number_part"];
             int scoreUnitPart = 0;
-            double scoreNumberPart = double.Parse(scoreNumberString);
+            double scoreNumberPart = double.Parse(scoreNumberString, CultureInfo.InvariantCulture);
             if (jsonData.ContainsKey("score_unit_part"))
             {
                 var scoreUnitString = (string)jsonData["score_unit_part"];

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Security.Cryptography;
 using System.Text;
 using Network.Extensions;
@@ -18,6 +19,29 @@ public class RulesTests
         var builder = new UriBuilder("http://127.0.0.1:1/event/score").Encrpt("{\"score\":1}");
 
         Assert.Equal("?accesskey=" + Md5("{\"score\":1}" + Md5("SALT_PLACEHOLDER")), builder.Query);
+    }
+
+    // The server's replies, read on a device whose locale writes 12,5: each field lands in its own, and the
+    // score parts keep the server's decimal point.
+    [Fact]
+    public void ServerRepliesKeepEachFieldAndTheirScoresOnAnyLocale()
+    {
+        CultureInfo culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+        try
+        {
+            EventLeaderboardItem item = NetworkPaser.ParseEventLeaderboard("{\"top_list\":[{\"user_id\":\"prod_1\",\"reward_desc\":\"Rank 1-3\","
+                + "\"rank\":1,\"score_number_part\":\"12.5\",\"score_unit_part\":\"3\"}]}").top_list[0];
+            Assert.Equal(("prod_1", "Rank 1-3", 12.5), (item.user_id, item.reward_desc, item.score.number));
+
+            EventRecordModel record = NetworkPaser.ParseEventRecordModel("{\"is_new_high_score\":true,\"user_record\":{\"event_id\":\"music_1\","
+                + "\"user_id\":\"prod_1\",\"score_number_part\":\"12.5\",\"score_unit_part\":\"3\"}}");
+            Assert.Equal(("music_1", "prod_1", 12.5), (record.EventId, record.UserId, record.Score.number));
+        }
+        finally
+        {
+            CultureInfo.CurrentCulture = culture;
+        }
     }
 
     [Fact]

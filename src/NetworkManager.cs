@@ -291,7 +291,7 @@ public class NetworkManager : Singleton<NetworkManager>
         data.timestamp = TimeUtils.GetCurrentUTCMilliSeconds();
 
         data.event_id = eventId;
-        data.score_number_part = numberPart.ToString("F3");
+        data.score_number_part = numberPart.ToString("F3", System.Globalization.CultureInfo.InvariantCulture);
         data.score_unit_part = unitPart.ToString("F0");
 
         string body = JsonMapper.ToJson(data);

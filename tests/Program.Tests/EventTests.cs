@@ -1,5 +1,6 @@
 using System;
 using System.Diagnostics;
+using System.Globalization;
 using System.IO;
 using System.Text;
 using System.Text.RegularExpressions;
@@ -117,5 +118,29 @@ public class EventClaimTests
         {
             common.CurrentEventID = string.Empty;
         }
+    }
+}
+
+// A score upload from a device whose locale writes 12,5, on the shared game: the server reads the score
+// the game sent.
+[Collection("Game")]
+public class EventScoreTests
+{
+    [Fact]
+    public void ScoreUploadOnACommaLocaleReachesTheServer()
+    {
+        string user = Singleton<UserDataManager>.Instance.GetUserId();
+        CultureInfo culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+        try
+        {
+            Singleton<NetworkManager>.Instance.PostEventData(user, "music_1", 12.5f, 1);
+            Host.RunFor(1f);
+        }
+        finally
+        {
+            CultureInfo.CurrentCulture = culture;
+        }
+        Assert.Equal("12.500", ServerStandIn.Server.Data.Score("music_1", user)?.NumberPart);
     }
 }

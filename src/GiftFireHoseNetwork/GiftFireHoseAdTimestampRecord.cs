@@ -47,7 +47,7 @@ namespace GiftFireHoseNetwork
         /// milliseconds from it to time, and is 0 for the first-launch event.
         /// </summary>
         public string init_time; 
-        public int stay_time;
+        public long stay_time;
         
         public string time;
 

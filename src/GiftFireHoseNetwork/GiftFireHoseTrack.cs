@@ -173,7 +173,7 @@ namespace GiftFireHoseNetwork
 				DateTime now = DateTime.UtcNow.ToUniversalTime();
 				// Milliseconds since the stored init time; for example, an init time of
 				// 10:00:00.000 and a current time of 10:00:05.250 give 5250.
-				model.stay_time = (int)(now - GetInitTime()).TotalMilliseconds;
+				model.stay_time = (long)(now - GetInitTime()).TotalMilliseconds;
 				model.time = now.ToString(date_time_format_string);
 				
 				incomeRecords.Add(model);
@@ -208,7 +208,7 @@ namespace GiftFireHoseNetwork
 			model.user_id = configModel.user_id;
 			model.init_time = GetInitTimeString();
 			DateTime now = DateTime.UtcNow.ToUniversalTime();
-			model.stay_time = (int)(now - GetInitTime()).TotalMilliseconds;
+			model.stay_time = (long)(now - GetInitTime()).TotalMilliseconds;
 			model.time = now.ToString(date_time_format_string);
 
 			incomeRecords.Add(model);
@@ -239,7 +239,7 @@ namespace GiftFireHoseNetwork
 			model.user_id = configModel.user_id;
 			model.init_time = GetInitTimeString();
 			DateTime now = DateTime.UtcNow.ToUniversalTime();
-			model.stay_time = (int)(now - GetInitTime()).TotalMilliseconds;
+			model.stay_time = (long)(now - GetInitTime()).TotalMilliseconds;
 			model.time = now.ToString(date_time_format_string);
 			
 			incomeRecords.Add(model);

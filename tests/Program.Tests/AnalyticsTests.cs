@@ -30,6 +30,17 @@ public class AnalyticsTests
                 Assert.Equal(new[] { "first_launch", "channel_confirm" }, events);
             }
 
+            // A player who first started 30 days ago watches an ad: its record's stay_time counts those
+            // 30 days in milliseconds.
+            ExampleProcess.SetPref(dataDir, "init_time", "string", DateTime.UtcNow.AddDays(-30).ToString("yyyy-MM-dd'T'HH:mm:ss.fff'Z'"));
+            Assert.Contains("clicked 0/prop_button_label", ExampleProcess.Run(dataDir, "click 0/prop_button_label\nwait 61\nquit\n"));
+            lock (data)
+            {
+                long stay = data.TrackerRecords.Select(r => r["record"]).Where(r => (string)r["user_id"] == userId && (string)r["event_name"] == "video_imp")
+                    .Select(r => (long)r["stay_time"]).Single();
+                Assert.InRange(stay, 30L * 24 * 3600 * 1000, 30L * 24 * 3600 * 1000 + 600000);
+            }
+
             // The remote config's switches (data/remote_config.json) replace a saved config: the ad
             // props it turns on show, and speed_up, which it leaves out, keeps its default.
             ExampleProcess.SetPref(dataDir, "switch_function_config", "string", "{\"speed_up\":false}");

@@ -122,6 +122,7 @@ public class LoginHelper
             {
                 return;
             }
+            currentTime = TimeUtils.GetCurrentUTSeconds();
         }
 
         int productNum = 0;

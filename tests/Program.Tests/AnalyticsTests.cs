@@ -4,7 +4,8 @@ using System.Linq;
 using StandIns;
 using Xunit;
 
-// The tracker and the feature switches, in the example as a child process on a fresh data folder.
+// The tracker, the feature switches and the daily progress logs, in the example as a child process on a
+// fresh data folder.
 public class AnalyticsTests
 {
     // The first start signs up; the second configures the tracker with the user id and, on its minute's
@@ -52,6 +53,25 @@ public class AnalyticsTests
         finally
         {
             if (Directory.Exists(dataDir)) Directory.Delete(dataDir, true);
+        }
+    }
+
+    // The money and industry progress is logged once a day, with the days since the install: a player
+    // installed 5 days ago, last logged 3 days ago, gets 5 logged at this start and none at the next.
+    [Fact]
+    public void ProgressIsLoggedOnceADayWithTheDaysSinceInstall()
+    {
+        long now = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+        string dataDir = ExampleProcess.NewDataDir(("key_first_install_time", (now - 5 * 86400).ToString()),
+            ("3_last_log_product_time", (now - 3 * 86400).ToString()));
+        try
+        {
+            Assert.Contains("[Umeng] event money_progress {result=5_0}", ExampleProcess.Run(dataDir, "quit\n"));
+            Assert.DoesNotContain("money_progress", ExampleProcess.Run(dataDir, "quit\n"));
+        }
+        finally
+        {
+            Directory.Delete(dataDir, true);
         }
     }
 }

@@ -116,7 +116,7 @@ public class EventConst
 	public const string MONEY_PROGRESS = "money_progress";
 	public const string INDUSTRY_PROGRESS = "industry_progress";
 	public const string DAYS_UNLOCK_AFRICA = "days_unlock_africa";
-	public const string DAYS_UNLOCK_EUROPE = "days_unlock_africa";
+	public const string DAYS_UNLOCK_EUROPE = "days_unlock_europe";
 
 	public const string IAP_FAILED = "iap_failed";
 	public const string IAP_PROGRESS = "iap_progress";

@@ -79,6 +79,10 @@ public class EventLogger : Singleton<EventLogger>, BaseEventLogger
     }
     public string getDeviceInfo()
     {
+        if (!mInit)
+        {
+            return string.Empty;
+        }
         return EventLoggers[0].getDeviceInfo();
     }
     public string GetLevelKey(string key)

@@ -88,10 +88,10 @@ namespace GiftFireHoseNetwork
 		
 		private void CheckConfigValidity()
 		{
-			// user_id must contain '_'. Without it, IndexOf returns -1 and Substring throws, so
-			// Config throws after the config and saved records are already loaded.
-			var start_index_of_environment = configModel.user_id.IndexOf('_');
-			var environment = configModel.user_id.Substring(0, start_index_of_environment);
+			// The environment is the user id's part before its first '_'; it is empty for a user id
+			// without one, or for no user id.
+			var start_index_of_environment = (configModel.user_id ?? string.Empty).IndexOf('_');
+			var environment = start_index_of_environment < 0 ? string.Empty : configModel.user_id.Substring(0, start_index_of_environment);
 		
 			// 判断渠道推广是否符合预期
 			if (configModel.af_status == "Organic")

@@ -46,6 +46,7 @@ public class InitView : MonoBehaviour
 		UpdateLoadingImpresstion (1f);
 		yield return new WaitForEndOfFrame ();
 
+		currentTime = Time.time;
 		while (Time.time - currentTime < MaxWaitTime) {
 			if (CanEnter ()) {
 				break;

@@ -55,7 +55,7 @@ public class FacebookManager : Singleton<FacebookManager>
 
     public bool HasFacebookId
     {
-        get{return string.IsNullOrEmpty(Singleton<CommonNativaDataManager>.Instance.FacebookId);}
+        get{return !string.IsNullOrEmpty(Singleton<CommonNativaDataManager>.Instance.FacebookId);}
     }
     
     public void UploadSnsInfo(string token )
@@ -66,7 +66,6 @@ public class FacebookManager : Singleton<FacebookManager>
             Singleton<CommonNativaDataManager>.Instance.UserName = name;
             Singleton<CommonNativaDataManager>.Instance.HasFacebookLogin = true;
             Singleton<CommonNativaDataManager>.Instance.HasComfirmName = true;
-            ConfirmLoginReward();
             
             if(null != loginSuccess)
             {
@@ -76,6 +75,7 @@ public class FacebookManager : Singleton<FacebookManager>
             EventLogger.Instance.LogEventTotal("connect_facebook","action","upload_success");
         },(ErrorState state,string failMsg)=>{
             EventLogger.Instance.LogEventTotal("connect_facebook","action","fail_upload_"+failMsg);
+            Facade.Instance.SendNotification("facebook_login_fail");
         });
     }
 
@@ -159,6 +159,7 @@ public class FacebookManager : Singleton<FacebookManager>
             if(result != null && result.Error != null)
                        {
                            EventLogger.Instance.LogEventTotal("connect_facebook","action","fail_login_"+result.Error);
+                           Facade.Instance.SendNotification("facebook_login_fail");
                        }
                        else
                        {

@@ -88,10 +88,10 @@ namespace GiftFireHoseNetwork
 		
 		private void CheckConfigValidity()
 		{
-			// user_id must contain '_'. Without it, IndexOf returns -1 and Substring throws, so
-			// Config throws after the config and saved records are already loaded.
-			var start_index_of_environment = configModel.user_id.IndexOf('_');
-			var environment = configModel.user_id.Substring(0, start_index_of_environment);
+			// The environment is the user id's part before its first '_'; it is empty for a user id
+			// without one, or for no user id.
+			var start_index_of_environment = (configModel.user_id ?? string.Empty).IndexOf('_');
+			var environment = start_index_of_environment < 0 ? string.Empty : configModel.user_id.Substring(0, start_index_of_environment);
 		
 			// 判断渠道推广是否符合预期
 			if (configModel.af_status == "Organic")
@@ -173,7 +173,7 @@ namespace GiftFireHoseNetwork
 				DateTime now = DateTime.UtcNow.ToUniversalTime();
 				// Milliseconds since the stored init time; for example, an init time of
 				// 10:00:00.000 and a current time of 10:00:05.250 give 5250.
-				model.stay_time = (int)(now - GetInitTime()).TotalMilliseconds;
+				model.stay_time = (long)(now - GetInitTime()).TotalMilliseconds;
 				model.time = now.ToString(date_time_format_string);
 				
 				incomeRecords.Add(model);
@@ -208,7 +208,7 @@ namespace GiftFireHoseNetwork
 			model.user_id = configModel.user_id;
 			model.init_time = GetInitTimeString();
 			DateTime now = DateTime.UtcNow.ToUniversalTime();
-			model.stay_time = (int)(now - GetInitTime()).TotalMilliseconds;
+			model.stay_time = (long)(now - GetInitTime()).TotalMilliseconds;
 			model.time = now.ToString(date_time_format_string);
 
 			incomeRecords.Add(model);
@@ -239,7 +239,7 @@ namespace GiftFireHoseNetwork
 			model.user_id = configModel.user_id;
 			model.init_time = GetInitTimeString();
 			DateTime now = DateTime.UtcNow.ToUniversalTime();
-			model.stay_time = (int)(now - GetInitTime()).TotalMilliseconds;
+			model.stay_time = (long)(now - GetInitTime()).TotalMilliseconds;
 			model.time = now.ToString(date_time_format_string);
 			
 			incomeRecords.Add(model);

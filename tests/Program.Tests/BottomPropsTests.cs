@@ -62,7 +62,7 @@ public class BottomPropsTests
         Assert.True(RewardAdsManager.Instance.IsCanShow());
     }
 
-    // Skip 30 mins: an ad pays half an hour of profits and starts the button's 3-minute cooldown.
+    // Skip 30 mins: an ad pays half an hour of profits (to the money's rounding) and starts the button's 3-minute cooldown.
     // Skip 1 hour: the confirm window shows the hour's cash; ok_button takes 5 diamonds and pays it.
     // The harmless mistake: Skip 4 hours (15 diamonds) with 14 opens the shop (or the daily offer) and takes nothing.
     [Fact]
@@ -79,7 +79,7 @@ public class BottomPropsTests
         double before = Money();
         Assert.Equal("clicked 0/prop_button", Host.Run("click 0/prop_button"));
         Host.RunFor(1.1f);
-        Assert.InRange(Money() - before, cash, cash * 1.01);
+        Assert.InRange(Money() - before, cash * 0.99999, cash * 1.01);
         Assert.Matches(@"  0/prop_button_label: 00:0[23]:\d\d", Host.Show());
         Assert.Equal("0/prop_button is disabled", Host.Run("click 0/prop_button"));
 
@@ -96,7 +96,7 @@ public class BottomPropsTests
             before = Money();
             Assert.Equal("clicked ok_button", Host.Run("click ok_button"));
             Assert.Equal(diamonds + 14, user.GetUserDiamond());
-            Assert.InRange(Money() - before, cash, cash * 1.01);
+            Assert.InRange(Money() - before, cash * 0.99999, cash * 1.01);
             Assert.False(UICenterMasterManager.Instance.IsShow(WindowID.WindowID_BottomConfirm));
 
             user.MinusUserDiamond("test", user.GetUserDiamond() - 14);

@@ -10,17 +10,17 @@ public class BadgeUtil
 		{
 			_decorationModels = Singleton<ModelManager>.Instance.GetDecorationModel;
 		}
-		string text = rewardName.Substring(0, rewardName.Length - 1);
-		int.TryParse(rewardName.Substring(rewardName.Length - 1), out var result);
+		string badgeName = rewardName.Substring(0, rewardName.Length - 1);
+		int.TryParse(rewardName.Substring(rewardName.Length - 1), out var badgeLevel);
 		foreach (DecorationModel decorationModel in _decorationModels)
 		{
-			if (!(text == decorationModel.badge_name))
+			if (!(badgeName == decorationModel.badge_name))
 			{
 				continue;
 			}
-			int num = (result - 1) / 3;
-			int num2 = result % 3;
-			switch (num)
+			int tier = (badgeLevel - 1) / 3;
+			int starIndex = badgeLevel % 3;
+			switch (tier)
 			{
 			case 0:
 				badgeSpriteName = decorationModel.badge_gold_sprite;
@@ -32,7 +32,7 @@ public class BadgeUtil
 				badgeSpriteName = decorationModel.badge_copper_sprite;
 				break;
 			}
-			switch (num2)
+			switch (starIndex)
 			{
 			case 0:
 				badgeStarName = "Star_1";

@@ -183,22 +183,22 @@ public class AdVentureMediator : WindowMediator
 
     private void CurrentState(AdVentureMediator.DisplayState currentState)
     {
-        GameObject gameObject = this.allObjects["title_with_event"];
+        GameObject titleWithEvent = this.allObjects["title_with_event"];
         switch (currentState)
         {
             case AdVentureMediator.DisplayState.adventures:
                 NGUITools.DestroyChildren(this._UITable.transform);
                 this._UITable.padding.y = 20f;
                 this.InitControllerByLevel();
-                UIEventListener.Get(gameObject).onClick -= new UIEventListener.VoidDelegate(this.DisplayAdventures);
-                UIEventListener.Get(gameObject).onClick += new UIEventListener.VoidDelegate(this.DisplayEvents);
+                UIEventListener.Get(titleWithEvent).onClick -= new UIEventListener.VoidDelegate(this.DisplayAdventures);
+                UIEventListener.Get(titleWithEvent).onClick += new UIEventListener.VoidDelegate(this.DisplayEvents);
                 break;
             case AdVentureMediator.DisplayState.events:
                 NGUITools.DestroyChildren(this._UITable.transform);
                 this._UITable.padding.y = 10f;
                 this.AddEventItem();
-                UIEventListener.Get(gameObject).onClick += new UIEventListener.VoidDelegate(this.DisplayAdventures);
-                UIEventListener.Get(gameObject).onClick -= new UIEventListener.VoidDelegate(this.DisplayEvents);
+                UIEventListener.Get(titleWithEvent).onClick += new UIEventListener.VoidDelegate(this.DisplayAdventures);
+                UIEventListener.Get(titleWithEvent).onClick -= new UIEventListener.VoidDelegate(this.DisplayEvents);
                 break;
         }
     }
@@ -218,8 +218,7 @@ public class AdVentureMediator : WindowMediator
         {
             this.shouldShowEvent = false;
             Singleton<AdventureEventManager>.Instance.HadNewEvent = false;
-            GameObject gameObject = this.allObjects["new_event"];
-            gameObject.SetActive(false);
+            this.allObjects["new_event"].SetActive(false);
         }
         this._TopTitleAnim.enabled = true;
         this._TopTitleAnim.PlayForward();
@@ -229,46 +228,44 @@ public class AdVentureMediator : WindowMediator
 
     private void InitCommonView()
     {
-        GameObject gameObject = this.allObjects["close"];
-        UIEventListener.Get(gameObject).onClick = new UIEventListener.VoidDelegate(this.CloseWindows);
+        UIEventListener.Get(this.allObjects["close"]).onClick = new UIEventListener.VoidDelegate(this.CloseWindows);
         this._TopTitleAnim = this.allObjects["title_bg"].GetComponent<TweenPosition>();
         this.InitLoginFaceBookState();
-        GameObject gameObject2 = this.allObjects["title_with_event"];
-        GameObject gameObject3 = this.allObjects["title_without_event"];
+        GameObject titleWithEvent = this.allObjects["title_with_event"];
+        GameObject titleWithoutEvent = this.allObjects["title_without_event"];
         if ((LevelManager.Instance.IsLevel_1() && Singleton<UserDataManager>.Instance.GetClaimTimes() == 0) || this.adventureEventModelList.Count == 0 || LevelManager.Instance.IsLevelEvent())
         {
-            gameObject2.SetActive(false);
-            gameObject3.SetActive(true);
+            titleWithEvent.SetActive(false);
+            titleWithoutEvent.SetActive(true);
             return;
         }
-        gameObject2.SetActive(true);
-        gameObject3.SetActive(false);
+        titleWithEvent.SetActive(true);
+        titleWithoutEvent.SetActive(false);
         if (this.shouldShowEvent)
         {
-            GameObject gameObject4 = this.allObjects["new_event"];
-            gameObject4.SetActive(true);
+            this.allObjects["new_event"].SetActive(true);
         }
     }
 
     private void InitLoginFaceBookState()
     {
-        GameObject gameObject = this.allObjects["inside_bg_1"];
-        GameObject gameObject2 = this.allObjects["inside_bg_2"];
+        GameObject insideBg1 = this.allObjects["inside_bg_1"];
+        GameObject insideBg2 = this.allObjects["inside_bg_2"];
         this._FacebookButton = this.allObjects["facebook_button"];
         UnityEngine.Debug.Log("facebook load");
         if (string.IsNullOrEmpty(Singleton<UserDataManager>.Instance.GetUserId()) || Singleton<CommonNativaDataManager>.Instance.HasFacebookLogin)
         {
             this._UITable = this.allObjects["UITable_2"].GetComponent<UITable>();
             this._ScrollView = this.allObjects["ScrollView_2"].GetComponent<UIScrollView>();
-            gameObject.SetActive(false);
-            gameObject2.SetActive(true);
+            insideBg1.SetActive(false);
+            insideBg2.SetActive(true);
             this._FacebookButton.SetActive(false);
             return;
         }
         this._UITable = this.allObjects["UITable_1"].GetComponent<UITable>();
         this._ScrollView = this.allObjects["ScrollView_1"].GetComponent<UIScrollView>();
-        gameObject.SetActive(true);
-        gameObject2.SetActive(false);
+        insideBg1.SetActive(true);
+        insideBg2.SetActive(false);
         this._FacebookButton.SetActive(true);
         UIEventListener.Get(this._FacebookButton).onClick = new UIEventListener.VoidDelegate(this.OnFacebookButtonClick);
     }
@@ -286,17 +283,17 @@ public class AdVentureMediator : WindowMediator
             if (i != LevelManager.Instance.GetCurrentLevel())
             {
                 AdVentureMediator.AdVentureItem adVentureItem = new AdVentureMediator.AdVentureItem();
-                GameObject gameObject = NGUITools.AddChild(this._UITable.gameObject, ResourceUtils.LoadPrefabs("item/map_item", false));
+                GameObject mapItem = NGUITools.AddChild(this._UITable.gameObject, ResourceUtils.LoadPrefabs("item/map_item", false));
                 adVentureItem.levelId = i;
                 adVentureItem.adventureStatus = this.GetAdventureStatus(adVentureItem.levelId);
-                adVentureItem.main = gameObject;
-                adVentureItem.bg = gameObject.transform.Find("bg").gameObject.GetComponent<UISprite>();
-                adVentureItem.bg_people = gameObject.transform.Find("bg/image").gameObject.GetComponent<UISprite>();
-                adVentureItem.unlocked = gameObject.transform.Find("bg/Sprite").gameObject.GetComponent<UISprite>();
-                adVentureItem.title = gameObject.transform.Find("top_title").gameObject.GetComponent<UISprite>();
-                adVentureItem.price = gameObject.transform.Find("button/label").gameObject.GetComponent<UILabel>();
-                adVentureItem.button = gameObject.transform.Find("button").gameObject.GetComponent<UISprite>();
-                adVentureItem.unlockedLabel = gameObject.transform.Find("bg/Sprite/cost_label").gameObject.GetComponent<UILabel>();
+                adVentureItem.main = mapItem;
+                adVentureItem.bg = mapItem.transform.Find("bg").gameObject.GetComponent<UISprite>();
+                adVentureItem.bg_people = mapItem.transform.Find("bg/image").gameObject.GetComponent<UISprite>();
+                adVentureItem.unlocked = mapItem.transform.Find("bg/Sprite").gameObject.GetComponent<UISprite>();
+                adVentureItem.title = mapItem.transform.Find("top_title").gameObject.GetComponent<UISprite>();
+                adVentureItem.price = mapItem.transform.Find("button/label").gameObject.GetComponent<UILabel>();
+                adVentureItem.button = mapItem.transform.Find("button").gameObject.GetComponent<UISprite>();
+                adVentureItem.unlockedLabel = mapItem.transform.Find("bg/Sprite/cost_label").gameObject.GetComponent<UILabel>();
                 adVentureItem.adventureStatus = this.GetAdventureStatus(i);
                 this.InitItemView(adVentureItem);
             }
@@ -381,8 +378,8 @@ public class AdVentureMediator : WindowMediator
     {
         for (int i = this.adventureEventModelList.Count; i > 0; i--)
         {
-            GameObject gameObject = NGUITools.AddChild(this._UITable.gameObject, ResourceUtils.LoadPrefabs("item/map_event_item", false));
-            gameObject.GetComponent<AdVentureEventItem>().Init(this.adventureEventModelList[i - 1]);
+            GameObject eventItem = NGUITools.AddChild(this._UITable.gameObject, ResourceUtils.LoadPrefabs("item/map_event_item", false));
+            eventItem.GetComponent<AdVentureEventItem>().Init(this.adventureEventModelList[i - 1]);
         }
         this._UITable.Reposition();
     }

@@ -40,9 +40,9 @@ public class DiamondAnimMediator : WindowMediator
 	public override void OnRegister()
 	{
 		_BridgeView = ShowCommonWindow(WindowID.WindowID_DiamondAnim, "DiamondAnimPanel");
-		GameObject gameObject = _BridgeView.gameObject;
-		ViewComponent = gameObject;
-		allObjects = GameUIUtils.CollectAllGameObjects(gameObject);
+		GameObject windowObject = _BridgeView.gameObject;
+		ViewComponent = windowObject;
+		allObjects = GameUIUtils.CollectAllGameObjects(windowObject);
 		diamondItemList = new List<GameObject>();
 		InitData();
 		InitView();
@@ -69,9 +69,9 @@ public class DiamondAnimMediator : WindowMediator
 	{
 		for (int i = 0; i <= itemNumber; i++)
 		{
-			GameObject gameObject = allObjects[string.Format(diamondName, i)];
-			gameObject.SetActive(value: true);
-			diamondItemList.Add(gameObject);
+			GameObject diamondItem = allObjects[string.Format(diamondName, i)];
+			diamondItem.SetActive(true);
+			diamondItemList.Add(diamondItem);
 		}
 		_BridgeView.StartCoroutine(PlayAnim());
 	}
@@ -84,8 +84,8 @@ public class DiamondAnimMediator : WindowMediator
 			int index = diamondItemList.IndexOf(diamondItem);
 			TweenScale tweenScale = diamondItem.AddComponent<TweenScale>();
 			TweenPosition tweenPosition = diamondItem.AddComponent<TweenPosition>();
-			tweenScale.duration = 0.6f;
-			tweenPosition.duration = 0.6f;
+			tweenScale.duration = ANIMATION_DURATION;
+			tweenPosition.duration = ANIMATION_DURATION;
 			tweenScale.from = Vector3.one;
 			tweenPosition.from = diamondItem.transform.localPosition;
 			tweenScale.to = new Vector3(0.1f, 0.1f, 0.1f);
@@ -99,8 +99,8 @@ public class DiamondAnimMediator : WindowMediator
 			}
 			if (index < 4)
 			{
-				tweenScale.delay = (float)index * 0.1f;
-				tweenPosition.delay = (float)index * 0.1f;
+				tweenScale.delay = index * 0.1f;
+				tweenPosition.delay = index * 0.1f;
 			}
 			else
 			{

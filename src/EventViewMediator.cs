@@ -29,15 +29,13 @@ public class EventViewMediator : WindowMediator
 
 	private void InitView()
 	{
-		GameObject obj = allObjects["back_wards"];
-		UIEventListener.Get(obj).onClick = CloseClothView;
-		GameObject key = allObjects["button"];
-		UIEventListener.Get(key).onClick = LaunchEventScene;
-		UISprite component = allObjects["avator_event"].GetComponent<UISprite>();
+		UIEventListener.Get(allObjects["back_wards"]).onClick = CloseEventView;
+		UIEventListener.Get(allObjects["button"]).onClick = LaunchEventScene;
+		UISprite avatarSprite = allObjects["avator_event"].GetComponent<UISprite>();
 		DecorationModel currentEventDecorationModel = Singleton<AdventureEventManager>.Instance.CurrentEventDecorationModel;
 		if (currentEventDecorationModel != null)
 		{
-			Singleton<AdventureEventManager>.Instance.SetLevelSprite(currentEventDecorationModel.event_name, ref component, "Double_People");
+			Singleton<AdventureEventManager>.Instance.SetLevelSprite(currentEventDecorationModel.event_name, ref avatarSprite, "Double_People");
 		}
 		else
 		{
@@ -45,7 +43,7 @@ public class EventViewMediator : WindowMediator
 		}
 	}
 
-	private void CloseClothView(GameObject obj)
+	private void CloseEventView(GameObject obj)
 	{
 		Singleton<SoundManager>.Instance.playButtonClip();
 		GameUIUtils.OnCloseWindow(WindowID.WindowID_EventView);

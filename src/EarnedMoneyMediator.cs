@@ -64,20 +64,16 @@ public class EarnedMoneyMediator : WindowMediator
 
 		switch (notification.Name) {
 		case "cmd_double_money_key":
-                BigNumber tem = (BigNumber)notification.Body;
-
                 mProduct = new BigNumber();
-                mProduct.set(tem);
+                mProduct.set((BigNumber)notification.Body);
 
                 mProduct.Times(2);
                 _MoneyLabel.text = mProduct.ToStringNormal();
 
 			break;
 		case "cmd_five_money_key":
-                BigNumber tem2 = (BigNumber)notification.Body;
-
                 mProduct = new BigNumber();
-                mProduct.set(tem2);
+                mProduct.set((BigNumber)notification.Body);
 				
                 mProduct.Times(5);
                 _MoneyLabel.text = mProduct.ToStringNormal();

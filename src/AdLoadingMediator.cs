@@ -111,9 +111,8 @@ public class AdLoadingMediator : WindowMediator
                 this.updateRewardTime();
                 break;
             case NotifyConst.CMD_AD_LOADING_FROM_OFFLINE:
-                BigNumber obj = (BigNumber)notification.Body;
                 offlineProduct = new BigNumber();
-                offlineProduct.set(obj);
+                offlineProduct.set((BigNumber)notification.Body);
                 currentLoadingFrom = LoadAwakeFrom.Offline;
                 break;
             case "cmd_claim_ad_loading":

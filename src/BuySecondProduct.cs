@@ -38,13 +38,13 @@ public class BuySecondProduct : WindowMediator {
 		unlock_icon.spriteName = string.Format ("Level_{0}/group_2", LevelManager.Instance.GetCurrentLevel ());
 
 		UILabel unlock_name = allObjects ["unlock_name"].GetComponent<UILabel> ();
-		unlock_name.text = Singleton<ModelManager>.Instance.GetProductModels () [1].name;
+		unlock_name.text = Singleton<ModelManager>.Instance.GetProductModels () [SECOND_PRODUCT_ID].name;
 	}
 
 	void ShowItemState(){
 		LoginProxy loginProxy = PureMVC.Patterns.Facade.Instance.RetrieveProxy ("LoginProxy") as LoginProxy;
 		if (loginProxy != null) {
-			_LockNumberLabel.text = loginProxy.UserProductList [1].CostMoney.ToStringNormal(true);
+			_LockNumberLabel.text = loginProxy.UserProductList [SECOND_PRODUCT_ID].CostMoney.ToStringNormal(true);
 		}
 	}
 

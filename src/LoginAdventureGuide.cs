@@ -23,7 +23,7 @@ public class LoginAdventureGuide
 
         if(adVentureController.GetLevel2State() == AdVentureController.AdventureStatus.canBuy && !GameUIUtils.HasPopupWindow())
         {
-            Singleton<GuideManager>.Instance.ShowGuideView(13);
+            Singleton<GuideManager>.Instance.ShowGuideView((int)GuideID.AdventureAfricaGuide);
         }
     }
 }

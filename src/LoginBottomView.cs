@@ -88,7 +88,7 @@ public class LoginBottomView : MonoBehaviour
         {
             List<int> guideList = LitJson.JsonMapper.ToObject<List<int>>(guideJson);
 
-            if (guideList.Contains(9))
+            if (guideList.Contains((int)GuideID.WatchAD))
             {
                 return true;
             }
@@ -215,16 +215,16 @@ public class LoginBottomView : MonoBehaviour
     {
         Singleton<SoundManager>.Instance.playButtonClip();
         GameUIUtils.OnShowWindow(WindowID.WindowID_Adventure);
-        if (!Singleton<GuideManager>.Instance.ShowedGuideList.Contains(13))
+        if (!Singleton<GuideManager>.Instance.ShowedGuideList.Contains((int)GuideID.AdventureAfricaGuide))
         {
-            Singleton<GuideManager>.Instance.ShowGuideView(13);
+            Singleton<GuideManager>.Instance.ShowGuideView((int)GuideID.AdventureAfricaGuide);
             PureMVC.Patterns.Facade.Instance.SendNotification(NotifyConst.CMD_SHOW_ADVENTURE_GUIDE);
         }
     }
 
     void InitBottomView()
     {
-        if (Singleton<GuideManager>.Instance.ShowedGuideList == null || !Singleton<GuideManager>.Instance.ShowedGuideList.Contains(7))
+        if (Singleton<GuideManager>.Instance.ShowedGuideList == null || !Singleton<GuideManager>.Instance.ShowedGuideList.Contains((int)GuideID.BuySecondProduct))
         {
             ShowBottomViews(false);
         }

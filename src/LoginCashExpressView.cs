@@ -36,7 +36,7 @@ public class LoginCashExpressView
 
         
 		if (_TableView.CashExpressBtn.activeInHierarchy &&
-            !Singleton<GuideManager>.Instance.ShowedGuideList.Contains(16) && GameUIUtils.IsShowWindow(WindowID.WindowID_CashExpressGuide))
+            !Singleton<GuideManager>.Instance.ShowedGuideList.Contains((int)GuideID.CashExpressGuide) && GameUIUtils.IsShowWindow(WindowID.WindowID_CashExpressGuide))
         {
             _TableView.CashExpressBtn.AddComponent<UIPanel>().depth = 22;
 			UIEventListener.Get(_TableView.CashExpressBtn).onClick = CloseGuide;
@@ -71,12 +71,12 @@ public class LoginCashExpressView
         { 
             if (cashExpressProxy.ShouldShowGuide(productModelList, buyRate))
             {
-                Singleton<GuideManager>.Instance.ShowGuideView(16);
+                Singleton<GuideManager>.Instance.ShowGuideView((int)GuideID.CashExpressGuide);
                 _TableView.ChangeButtonState(LoginTableView.IconName.CashExpress, true);
             }
 
             if (_TableView.CashExpressBtn.activeInHierarchy &&
-				!Singleton<GuideManager>.Instance.ShowedGuideList.Contains(16) && GameUIUtils.IsShowWindow(WindowID.WindowID_CashExpressGuide))
+				!Singleton<GuideManager>.Instance.ShowedGuideList.Contains((int)GuideID.CashExpressGuide) && GameUIUtils.IsShowWindow(WindowID.WindowID_CashExpressGuide))
             {
                 if (_TableView.CashExpressBtn.GetComponent<UIPanel>() == null)
                     _TableView.CashExpressBtn.AddComponent<UIPanel>();

@@ -40,9 +40,9 @@ public class LoginBottomPropsView
     {
         foreach (BottomPropsViewModel propsViewModel in propModelList)
         {
-            if(propsViewModel.type == 2 && !Singleton<SwitchersManager>.Instance.ShouldShowCountoff) continue;
+            if(propsViewModel.type == BottomPropsController.ProductOffType && !Singleton<SwitchersManager>.Instance.ShouldShowCountoff) continue;
 			
-			if(propsViewModel.type == 1 && propsViewModel.isWatchAd && !Singleton<SwitchersManager>.Instance.ShouldShowSkip30Min) continue;
+			if(propsViewModel.type == BottomPropsController.SkipType && propsViewModel.isWatchAd && !Singleton<SwitchersManager>.Instance.ShouldShowSkip30Min) continue;
 
             int position = propModelList.IndexOf(propsViewModel);
 
@@ -83,7 +83,7 @@ public class LoginBottomPropsView
 
         switch(propsViewModel.type)
         {
-            case 1:
+            case BottomPropsController.SkipType:
                 if (propsViewModel.isWatchAd)
                 {
                     propsContent.text = "Watch a video to get " + propsController.getTimeStr(propsViewModel.time) + " worth of profits instantly!";
@@ -101,7 +101,7 @@ public class LoginBottomPropsView
                 }
              
                 break;
-            case 2:
+            case BottomPropsController.ProductOffType:
                 buttonLabelDiamond.gameObject.SetActive(false);
                 propsContent.text = string.Format("Give a 50% discount on the cost of expanding all industries in {0} seconds.", propsViewModel.time);
                 iconBg.spriteName = "4";
@@ -116,10 +116,10 @@ public class LoginBottomPropsView
         currentPropsModel = propModelList[position];
         switch(currentPropsModel.type)
         {
-            case 1:
+            case BottomPropsController.SkipType:
                 if (currentPropsModel.isWatchAd)
 				{
-                    currentWatchAdType = 1;
+                    currentWatchAdType = BottomPropsController.SkipType;
                     Singleton<EventLogger>.Instance.LogEventTotal("user_video_request", "from", "skip");
 					if (Singleton<RewardAdsManager>.Instance.IsCanShow())
                     {
@@ -137,8 +137,8 @@ public class LoginBottomPropsView
                 Facade.Instance.SendNotification("cmd_buttom_confirm", currentPropsModel);
 			}
                 break;
-            case 2:
-                currentWatchAdType = 2;
+            case BottomPropsController.ProductOffType:
+                currentWatchAdType = BottomPropsController.ProductOffType;
                 Singleton<EventLogger>.Instance.LogEventTotal("user_video_request", "from", "50discount");
 				if (Singleton<RewardAdsManager>.Instance.IsCanShow())
                 {
@@ -160,11 +160,11 @@ public class LoginBottomPropsView
         {
             switch(currentWatchAdType)
             {
-                case 1:
+                case BottomPropsController.SkipType:
                     propModelList[0].AdLeftTime = 180;
-                    BigNumber num = new BigNumber();
-                    num.set(CalculateMoneyUtil.GetEarnedNumberByMinutes((int)(currentPropsModel.time * 60d)));
-                                   Singleton<AchieveWallUtil>.Instance.AddInstantCash((float)currentPropsModel.time, num);
+                    BigNumber instantCash = new BigNumber();
+                    instantCash.set(CalculateMoneyUtil.GetEarnedNumberByMinutes((int)(currentPropsModel.time * 60d)));
+                                   Singleton<AchieveWallUtil>.Instance.AddInstantCash((float)currentPropsModel.time, instantCash);
                                    Singleton<EventLogger>.Instance.LogEventByMap("play_video_maps", "from",
                                                             "skip 1h");
 									Singleton<EventLogger>.Instance.LogEventTotal("play_video_total", "from",
@@ -180,7 +180,7 @@ public class LoginBottomPropsView
 
                     LogEventByDay();
                     break;
-                case 2:
+                case BottomPropsController.ProductOffType:
                     propModelList[1].AdLeftTime = 10800;
                     AdWaitingState(1);
                     Singleton<EventLogger>.Instance.LogEventTotal("play_video_total", "from",
@@ -290,7 +290,7 @@ public class LoginBottomPropsView
             }
             else
             {
-                if(model.type == 1)
+                if(model.type == BottomPropsController.SkipType)
                 {
                     Singleton<UserDataManager>.Instance.SetBottomWatchTime(0);
                 }

@@ -6,7 +6,7 @@ using PureMVC.Patterns;
 public class LoginDownloadRewardView
 {
 	private Dictionary<string, GameObject> allObjects;
-    private GameObject ob;
+    private GameObject popup;
     private UILabel uiText;
     private bool mShow;
     public LoginDownloadRewardView(Dictionary<string, GameObject> allObjects)
@@ -17,11 +17,11 @@ public class LoginDownloadRewardView
 
     void initView(){
         NGUITools.AddChild(allObjects["Achievement"].transform.parent.gameObject,ResourceUtils.LoadPrefabs("downloadreward", false));
-        ob = allObjects["Achievement"].transform.parent.Find("downloadreward(Clone)").gameObject;
-        uiText = ob.transform.Find("text1").gameObject.GetComponent<UILabel>();
-        UIEventListener.Get(ob).onClick = ClickPop;
-        ob.transform.position = new Vector3(318, -50, 0);
-        ob.transform.localScale = new Vector3(1f, 1f, 1f);
+        popup = allObjects["Achievement"].transform.parent.Find("downloadreward(Clone)").gameObject;
+        uiText = popup.transform.Find("text1").gameObject.GetComponent<UILabel>();
+        UIEventListener.Get(popup).onClick = ClickPop;
+        popup.transform.position = new Vector3(318, -50, 0);
+        popup.transform.localScale = new Vector3(1f, 1f, 1f);
         Singleton<DownloadRewardManager>.Instance.ShowedPopup();
     }
 
@@ -33,7 +33,7 @@ public class LoginDownloadRewardView
         if(mShow){
             double _time = Singleton<DownloadRewardManager>.Instance.getTime();
             if(_time <= 0){
-                ob.SetActive(false);    
+                popup.SetActive(false);    
             }
             uiText.text = TimeUtils.getTime(_time);
         }
@@ -41,9 +41,9 @@ public class LoginDownloadRewardView
 
 	public void HidePopup()
 	{
-		if (ob != null)
+		if (popup != null)
 		{
-			ob.SetActive(false);
+			popup.SetActive(false);
 		}
 	}
 

@@ -60,8 +60,8 @@ public class LimitOfferItem : MonoBehaviour {
 			leftTime = ts.TotalSeconds;
 			startTime = Time.time;
 			_EndTimeLabel.text = TimeUtils.GetTimeFormat(leftTime);
-			UILabel price_2 = allObjects["price_1"].GetComponent<UILabel>();
-			price_2.text = productTemplate.price;
+			UILabel price_1 = allObjects["price_1"].GetComponent<UILabel>();
+			price_1.text = productTemplate.price;
 			UILabel PriceLabel = allObjects["price_2"].GetComponent<UILabel>();
 			UILabel diamondAwardsLabel = allObjects["diamond_awards_label"].GetComponent<UILabel>();
 			diamondAwardsLabel.text = "x" + productTemplate.reward_diamonds;

@@ -6,7 +6,7 @@ public class EventIconIndicator : MonoBehaviour
 
 	private void OnEnable()
 	{
-		if ((bool)Sprite)
+		if (Sprite)
 		{
 			Sprite.spriteName = Singleton<AdventureEventManager>.Instance.CurrentEventIconSprite;
 		}

@@ -121,8 +121,7 @@ public abstract class BaseDailyBuyUI
 
     private string GetRemainTimeString(TimeSpan _time)
     {
-        string rtn = string.Format("{0:D2} h {1:D2} min {2:D2} sec", _time.Hours, _time.Minutes, _time.Seconds);
-        return rtn;
+        return string.Format("{0:D2} h {1:D2} min {2:D2} sec", _time.Hours, _time.Minutes, _time.Seconds);
     }
 }
 

@@ -80,7 +80,7 @@ public class FreeBonusMediator : WindowMediator
 			freeBonusProxy.UpdateShowTime ();
 			switch(freeBonusNewModel.name){
 			case DIAMOND:
-				InitIcon (_MenuAtlas, DIAMOND);
+				InitIcon (_MenuAtlas, DIAMOND_SPRITE);
 				bonusNumLabel.text = "x" + freeBonusNewModel.number;
 				break;
 

@@ -52,7 +52,7 @@ public class EarnMoreAngelMediator : WindowMediator
 		
 		if (Singleton<RewardAdsManager>.Instance.IsCanShow())
 		{
-			Singleton<RewardAdsManager>.Instance.ShowAd(AdResult);
+			Singleton<RewardAdsManager>.Instance.ShowAd(HandleAdResult);
 		}
 		else
 		{
@@ -62,9 +62,9 @@ public class EarnMoreAngelMediator : WindowMediator
 		}
 	}
 
-	private void AdResult( AdResult result, string name, string placementId)
+	private void HandleAdResult( AdResult result, string name, string placementId)
 	{
-		if (result == global::AdResult.AD_SUCCESS)
+		if (result == AdResult.AD_SUCCESS)
 		{
 			BigNumber number = new BigNumber();
 			number.set (angel);

@@ -44,8 +44,8 @@ public class AdLoadingMediator : WindowMediator
 
     public override void OnRegister()
     {
-        WindowBridgeView unity = this.ShowCommonWindow(WindowID.WindowID_AdLoading, "ad_loading");
-        this._MonoView = unity.gameObject;
+        WindowBridgeView windowBridgeView = this.ShowCommonWindow(WindowID.WindowID_AdLoading, "ad_loading");
+        this._MonoView = windowBridgeView.gameObject;
 
         this.ViewComponent = this._MonoView;
         this.allObjects = GameUIUtils.CollectAllGameObjects(this._MonoView);

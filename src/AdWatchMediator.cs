@@ -47,8 +47,8 @@ public class AdWatchMediator : WindowMediator
 
     public override void OnRegister()
     {
-        WindowBridgeView unity = ShowCommonWindow(WindowID.WindowID_WatchAd, "WatchAdPanel");
-        _MonoView = unity.gameObject;
+        WindowBridgeView windowBridgeView = ShowCommonWindow(WindowID.WindowID_WatchAd, "WatchAdPanel");
+        _MonoView = windowBridgeView.gameObject;
         ViewComponent = _MonoView;
         allObjects = GameUIUtils.CollectAllGameObjects(_MonoView);
 

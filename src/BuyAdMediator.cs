@@ -16,8 +16,8 @@ public class BuyAdMediator : WindowMediator
 
     public override void OnRegister()
     {
-        WindowBridgeView unity = ShowCommonWindow(WindowID.WindowID_BuyAd, "BuyAdPanel");
-        _MonoView = unity.gameObject;
+        WindowBridgeView windowBridgeView = ShowCommonWindow(WindowID.WindowID_BuyAd, "BuyAdPanel");
+        _MonoView = windowBridgeView.gameObject;
         ViewComponent = _MonoView;
         allObjects = GameUIUtils.CollectAllGameObjects(_MonoView);
         initData();

@@ -20,8 +20,8 @@ public class DowadloadRewardMediator : WindowMediator
 
     public override void OnRegister()
     {
-        WindowBridgeView unity = ShowCommonWindow(WindowID.WindowID_DownloadReward, "downloadPanel");
-        _MonoView = unity.gameObject;
+        WindowBridgeView windowBridgeView = ShowCommonWindow(WindowID.WindowID_DownloadReward, "downloadPanel");
+        _MonoView = windowBridgeView.gameObject;
         ViewComponent = _MonoView;
         allObjects = GameUIUtils.CollectAllGameObjects(_MonoView);
         InitControl();

@@ -18,9 +18,9 @@ public class AfterGoldMediator : WindowMediator
     public override void OnRegister()
     {
 
-        WindowBridgeView _MonoView = ShowCommonWindow(WindowID.WindowID_AfterGold, "AfterGoldPanel");
+        WindowBridgeView windowBridgeView = ShowCommonWindow(WindowID.WindowID_AfterGold, "AfterGoldPanel");
 
-        this._MonoView = _MonoView.gameObject;
+        this._MonoView = windowBridgeView.gameObject;
 
         ViewComponent = this._MonoView;
 

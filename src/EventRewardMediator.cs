@@ -19,8 +19,8 @@ public class EventRewardMediator : WindowMediator
 
     public override void OnRegister()
     {
-        WindowBridgeView _MonoView = ShowCommonWindow(WindowID.WindowID_EventReward, "Event/EventRewardPanel");
-        GameObject monoview = _MonoView.gameObject;
+        WindowBridgeView windowBridgeView = ShowCommonWindow(WindowID.WindowID_EventReward, "Event/EventRewardPanel");
+        GameObject monoview = windowBridgeView.gameObject;
         ViewComponent = monoview;
         allObjects = GameUIUtils.CollectAllGameObjects(monoview);
     }

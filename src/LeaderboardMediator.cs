@@ -37,9 +37,9 @@ public class LeaderboardMediator : WindowMediator
 
     public override void OnRegister()
     {
-        WindowBridgeView _MonoView = ShowCommonWindow(WindowID.WindowID_Leaderboard, "Event/LeaderBoardPanel");
+        WindowBridgeView windowBridgeView = ShowCommonWindow(WindowID.WindowID_Leaderboard, "Event/LeaderBoardPanel");
 
-        this._Monoview = _MonoView.gameObject;
+        this._Monoview = windowBridgeView.gameObject;
 
         ViewComponent = this._Monoview;
 

@@ -45,8 +45,8 @@ public class AchievementMediator : WindowMediator
 			Achievements_bg.spriteName = "achieve_title_bg";
 		}
 
-		GameObject OnButton = allObjects["backwards"];
-		UIEventListener.Get (OnButton).onClick = CloseWindows;
+		GameObject backButton = allObjects["backwards"];
+		UIEventListener.Get (backButton).onClick = CloseWindows;
 
 		achievementNumberLabel = allObjects ["achievement_number_label"].GetComponent<UILabel> ();
 		achievementNumberLabel.text = Singleton<UserDataManager>.Instance.GetAchievementScore().ToString();

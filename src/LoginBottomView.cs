@@ -314,8 +314,8 @@ public class LoginBottomView : MonoBehaviour
         GameObject shopObj = allObjects["diamond_store"];
         shopObj.SetActive(isActive);
 
-        GameObject adsRewardTimeLabel = allObjects["ad_sprite"];
-        adsRewardTimeLabel.SetActive(isActive);
+        GameObject adButton = allObjects["ad_sprite"];
+        adButton.SetActive(isActive);
 
         GameObject adventureButton = allObjects["adventure_event"];
         adventureButton.SetActive(isActive);

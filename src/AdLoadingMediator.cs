@@ -44,8 +44,8 @@ public class AdLoadingMediator : WindowMediator
 
     public override void OnRegister()
     {
-        WindowBridgeView unity = this.ShowCommonWindow(WindowID.WindowID_AdLoading, "ad_loading");
-        this._MonoView = unity.gameObject;
+        WindowBridgeView windowBridgeView = this.ShowCommonWindow(WindowID.WindowID_AdLoading, "ad_loading");
+        this._MonoView = windowBridgeView.gameObject;
 
         this.ViewComponent = this._MonoView;
         this.allObjects = GameUIUtils.CollectAllGameObjects(this._MonoView);
@@ -111,9 +111,8 @@ public class AdLoadingMediator : WindowMediator
                 this.updateRewardTime();
                 break;
             case NotifyConst.CMD_AD_LOADING_FROM_OFFLINE:
-                BigNumber obj = (BigNumber)notification.Body;
                 offlineProduct = new BigNumber();
-                offlineProduct.set(obj);
+                offlineProduct.set((BigNumber)notification.Body);
                 currentLoadingFrom = LoadAwakeFrom.Offline;
                 break;
             case "cmd_claim_ad_loading":

@@ -151,7 +151,7 @@ public class LoginItem : MonoBehaviour
 
     private void CheckGuide()
     {
-        if (Singleton<GuideManager>.Instance.ShowedGuideList.Contains(7))
+        if (Singleton<GuideManager>.Instance.ShowedGuideList.Contains((int)GuideID.BuySecondProduct))
         {
             return;
         }
@@ -159,7 +159,7 @@ public class LoginItem : MonoBehaviour
         if (currentPos == 1 && Singleton<UserDataManager>.Instance.GetUserMoney().isBiggerThan(userProductModel.CostMoney) && userProductModel.Locked)
         {
             gameObject.transform.parent.parent.GetComponent<UIScrollView>().ResetPosition();
-            Singleton<GuideManager>.Instance.ShowGuideView(7);
+            Singleton<GuideManager>.Instance.ShowGuideView((int)GuideID.BuySecondProduct);
         }
     }
 

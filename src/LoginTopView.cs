@@ -80,7 +80,7 @@ public class LoginTopView : MonoBehaviour
 			if (!Singleton<UserDataManager>.Instance.GetAngelGuideState ().hasShowBeginAngelGuide
 				&& Singleton<UserDataManager>.Instance.GetClaimTimes () == 0) {
 
-				Singleton<GuideManager>.Instance.ShowGuideView (11);
+				Singleton<GuideManager>.Instance.ShowGuideView ((int)GuideID.MainLayerFirstAngelGuide);
 			}
 
 
@@ -100,7 +100,7 @@ public class LoginTopView : MonoBehaviour
 			&& Singleton<SwitchersManager>.Instance.ShouldShowOverGlid
 			&& !loginProxy.UserProductList [4].Locked) {//if users's angel times are more than 0,and overglid switch is on,update angel
 			//locked is true means users don't buy it.
-			Singleton<GuideManager>.Instance.ShowGuideView (15);
+			Singleton<GuideManager>.Instance.ShowGuideView ((int)GuideID.GoldsGuide);
 		}
 	}
 	#endregion
@@ -354,7 +354,7 @@ public class LoginTopView : MonoBehaviour
 		Singleton<SoundManager>.Instance.playButtonClip ();
 		loginProxy.ChangeBuyRate ();
 
-		if (!Singleton<GuideManager>.Instance.ShowedGuideList.Contains (8)) {
+		if (!Singleton<GuideManager>.Instance.ShowedGuideList.Contains ((int)GuideID.ChangeBuyRate)) {
 			Singleton<GuideManager>.Instance.RemoveGuide (GuideID.ChangeBuyRate);
 		}
 

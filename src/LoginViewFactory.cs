@@ -110,7 +110,7 @@ public class LoginViewFactory {
 		_FreeGoldView.CheckFreeGoldShouldShow ();
 		//五星奖励引导出来
 		if (!loginProxy.UserProductList [5].Locked) {
-			Singleton<GuideManager>.Instance.ShowGuideView (9);
+			Singleton<GuideManager>.Instance.ShowGuideView ((int)GuideID.WatchAD);
 		}
 	}
 }

@@ -91,10 +91,10 @@ public class MenuViewItem : MonoBehaviour
                 GameUIUtils.OnShowWindow(WindowID.WindowID_Unlocks);
                 break;
             case 4:
-                if (!Singleton<GuideManager>.Instance.ShowedGuideList.Contains(15) && LevelManager.Instance.IsLevel_1())
+                if (!Singleton<GuideManager>.Instance.ShowedGuideList.Contains((int)GuideID.GoldsGuide) && LevelManager.Instance.IsLevel_1())
                 {
                     GameUIUtils.OnCloseWindow(WindowID.WindowID_Menu);
-                    Singleton<GuideManager>.Instance.ShowGuideView(15);
+                    Singleton<GuideManager>.Instance.ShowGuideView((int)GuideID.GoldsGuide);
                 }
                 else
                 {

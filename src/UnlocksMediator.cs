@@ -34,7 +34,7 @@ public class UnlocksMediator : WindowMediator
 		BindControl ();//绑定UI组件
 		InitControl ();//监听按钮事件
 		InitGrid ();//加载Unlock列表
-		Singleton <GuideManager>.Instance.ShowGuideView(10);
+		Singleton <GuideManager>.Instance.ShowGuideView((int)GuideID.Achievement);
 
 		//全部解锁的事件打点
 		Singleton<EventLogger>.Instance.LogEventByMap("display_unlock_page_maps", "action", "display");

@@ -95,27 +95,27 @@ public class ShopBuySuccess : WindowMediator
 		}
 
 		switch (propViewModel.type) {
-		case 1:
+		case Props.MONEYBOOST:
 			icon.atlas = _IconAtlas;
 			icon.spriteName = "Shop_Icon_0";
 			icon.width = 310;
 			icon.height = 184;
 			descriptionText.text = String.Format ("Permanently x{0} profit", propViewModel.rate);
 			break;
-		case 2:
+		case Props.INSTANTCASH:
 			icon.atlas = _BottomConfirmAtlas;
 			icon.spriteName = "Icon_2";
 			icon.width = 184;
 			icon.height = 184;
 			descriptionText.text = propViewModel.InstantCash.ToStringNormal(true);
 			break;
-		case 4:
+		case Props.TWTBIRD:
 			icon.atlas = _IconAtlas;
 			icon.spriteName = "Twi";
 			descriptionText.text = "+"+(int)(propViewModel.angelBonus*100)+"% Angel bonus permanently";
 			break;
 
-		case 3:
+		case Props.SUNGLASSES:
 			icon.atlas = slotsBgAtlas;
 			icon.spriteName = "Glesses";
 			descriptionText.text = "x" + propViewModel.rate + " profit of all industries permanently";

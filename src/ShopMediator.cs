@@ -242,12 +242,12 @@ public class ShopMediator : WindowMediator
 			prop_itemObj.name = propModelList.IndexOf(propViewModel).ToString();
 
             int index = 0;
-            if (propViewModel.type == 1)
+            if (propViewModel.type == Props.MONEYBOOST)
             {
                 index = permentIndex;
                 permentIndex++;
             }
-            else if (propViewModel.type == 2)
+            else if (propViewModel.type == Props.INSTANTCASH)
             {
                 index = upgradeIndex;
                 upgradeIndex++;

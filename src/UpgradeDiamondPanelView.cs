@@ -79,7 +79,7 @@ public class UpgradeDiamondPanelView {
 		m_DiamondPrice.gameObject.SetActive(true);
 
 		switch (propViewModel.type) {
-		case 1:///boost
+		case Props.MONEYBOOST:///boost
 			m_Icon.atlas = _ShopAtlas;
 			m_Icon.spriteName = "Shop_Icon_" + currentBoostPos;
 			m_Title.text = string.Format("x{0} Boost",propViewModel.rate);
@@ -87,7 +87,7 @@ public class UpgradeDiamondPanelView {
 			currentBoostPos++;
 			m_DiamondPrice.text = string.Format("cost & {0}",propViewModel.price.ToString());
 			break;
-		case 2:
+		case Props.INSTANTCASH:
 			m_Icon.atlas = ResourceUtils.GetAtlas("BottomConfirmAtlas");
 			m_Icon.spriteName = "Icon_" + (currentCashPos+2);
             m_Icon.width = m_Icon.height = 100;
@@ -96,7 +96,7 @@ public class UpgradeDiamondPanelView {
 			currentCashPos++;
 			m_DiamondPrice.text = string.Format("cost & {0}",propViewModel.price.ToString());
 			break;
-		case 4:
+		case Props.TWTBIRD:
 			if (Singleton<UserDataManager>.Instance.GetProTwtBird().isActive || !LevelManager.Instance.IsLevel_1()) {
 				NGUITools.Destroy(currentItem);
 				return;
@@ -107,7 +107,7 @@ public class UpgradeDiamondPanelView {
 			m_Description.text = "+"+(int)(propViewModel.angelBonus * 100) +"% Angel bonus pernamently";
 			m_DiamondPrice.text = "cost & "+propViewModel.price.ToString();
 			break;
-		case 3:
+		case Props.SUNGLASSES:
 			if (Singleton<UserDataManager>.Instance.GetProSunglasses().isActive || !LevelManager.Instance.IsLevel_1()) {
 				NGUITools.Destroy(currentItem);
 				return;

@@ -42,10 +42,10 @@ public class ManagerItem : MonoBehaviour
         }
         else
         {
-            ResourceHelper.Instance.SetSpriteByLevel(ref _IconSprite, "group_5" + (int)(managerViewModel.ID));
+            ResourceHelper.Instance.SetSpriteByLevel(ref _IconSprite, "group_5" + managerViewModel.ID);
         }
 
-        ResourceHelper.Instance.SetSpriteByLevel(ref _SymbolSprite, "group_" + (int)(managerViewModel.BusinessId));
+        ResourceHelper.Instance.SetSpriteByLevel(ref _SymbolSprite, "group_" + managerViewModel.BusinessId);
 
         _NameLabel.text = managerViewModel.Name.ToString();
         _ContentLabel.text = managerViewModel.Description;
@@ -60,10 +60,10 @@ public class ManagerItem : MonoBehaviour
 
         if (LevelManager.Instance.GetCurrentLevel() == LevelManager.LevelId.level_event)
         {
-            var t = AdventureEventManager.Instance.CurrentEventDecorationModel;
+            var decoration = AdventureEventManager.Instance.CurrentEventDecorationModel;
 
-            _NameLabel.color = GameUIUtils.GetColorFromString(t != null ? t.manager_text_color : "#000000");
-            _ContentLabel.color= GameUIUtils.GetColorFromString(t != null ? t.manager_text_color : "#000000");
+            _NameLabel.color = GameUIUtils.GetColorFromString(decoration != null ? decoration.manager_text_color : "#000000");
+            _ContentLabel.color= GameUIUtils.GetColorFromString(decoration != null ? decoration.manager_text_color : "#000000");
         }
         UIEventListener.Get(_LockedSprite.gameObject).onClick = ClickItem;
         UpdateManagerLockState(false);
@@ -92,23 +92,23 @@ public class ManagerItem : MonoBehaviour
 
     private void HireLabelColor()
     {
-        int t = LevelManager.Instance.GetCurrentLevel();
-        if (t == LevelManager.LevelId.level_1)
+        int level = LevelManager.Instance.GetCurrentLevel();
+        if (level == LevelManager.LevelId.level_1)
         {
             _HireLabel.color = new Color32(0, 80, 113, 255);
         }
-        else if (t == LevelManager.LevelId.level_2)
+        else if (level == LevelManager.LevelId.level_2)
         {
             _HireLabel.color = new Color32(33, 91, 0, 255);
         }
-        else if (t == LevelManager.LevelId.level_3)
+        else if (level == LevelManager.LevelId.level_3)
         {
             _HireLabel.color = new Color32(25, 67, 99, 255);
         }
-        else if (t== LevelManager.LevelId.level_event)
+        else if (level== LevelManager.LevelId.level_event)
         {
-            var tband = AdventureEventManager.Instance.CurrentEventDecorationModel;
-            _HireLabel.color = GameUIUtils.GetColorFromString(tband != null ? tband.manager_hire_color : "#000000");
+            var decoration = AdventureEventManager.Instance.CurrentEventDecorationModel;
+            _HireLabel.color = GameUIUtils.GetColorFromString(decoration != null ? decoration.manager_hire_color : "#000000");
         }
     }
 

@@ -7,7 +7,7 @@ public class LoginMediator : WindowMediator
     private WindowBridgeView _BridgeView;
 
     //=================Time declaration=================
-    private float m_deltaTime;
+    private float m_lastUpdateTime;
     private const float UPADATE_INTERVAL_SCREEN = 1;
 
     public LoginMediator() : base(NAME) { }
@@ -90,7 +90,7 @@ public class LoginMediator : WindowMediator
     private void InitData()
     {
         loginHelper = new LoginHelper();
-        m_deltaTime = Time.time;
+        m_lastUpdateTime = Time.time;
         loginProxy = Facade.RetrieveProxy(LoginProxy.NAME) as LoginProxy;
     }
 
@@ -149,8 +149,7 @@ public class LoginMediator : WindowMediator
                 NGUITools.AddChild(Grid.gameObject, ResourceUtils.LoadPrefabs("item/main_item_empty_small", false));
                 NGUITools.AddChild(Grid.gameObject, ResourceUtils.LoadPrefabs("item/main_item_empty_small", false));
             }
-            int forLength = loginProxy.UserProductList.Count;
-            for (int i = 0, length = forLength; i < length; i++)
+            for (int i = 0, length = loginProxy.UserProductList.Count; i < length; i++)
             {
                 UserProductModel item = loginProxy.UserProductList[i];
                 GameObject ui_main_item = NGUITools.AddChild(Grid.gameObject, ResourceUtils.LoadPrefabs("item/main_item", true));
@@ -227,11 +226,11 @@ public class LoginMediator : WindowMediator
         }
     }
 
-    private void UpteStatusForSecond()
+    private void UpdateStatusForSecond()
     {
-        if (Time.time > m_deltaTime + UPADATE_INTERVAL_SCREEN)
+        if (Time.time > m_lastUpdateTime + UPADATE_INTERVAL_SCREEN)
         {
-            m_deltaTime = Time.time;
+            m_lastUpdateTime = Time.time;
             viewFactory.UpdateFacViewPerSecond();
             Singleton<UserDataManager>.Instance.ReportUnit();
             CheckCountOff();
@@ -360,7 +359,7 @@ public class LoginMediator : WindowMediator
         {
             case "cmd_auto_fresh":
                 loginProxy.UpdateCostNum();
-                UpteStatusForSecond();
+                UpdateStatusForSecond();
                 UpdateDiamondAnim();
                 break;
             case "cmd_update_auto_run":

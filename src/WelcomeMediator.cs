@@ -14,7 +14,7 @@ public class WelcomeMediator : WindowMediator
     private BigNumber offlineMoney;
     private long timeInterval;
 
-    private float tt;
+    private float openTime;
 
     private bool isFirst = false;
 
@@ -38,7 +38,7 @@ public class WelcomeMediator : WindowMediator
         InitControl();
         #endregion
 
-        tt = Time.time;
+        openTime = Time.time;
         isFirst = true;
 
         Singleton<EventLogger>.Instance.LogEventTotal("show_offlinemoney_total", "action", "show");
@@ -63,10 +63,10 @@ public class WelcomeMediator : WindowMediator
 
     private void InitData()
     {
-        long currentTimeInMill = TimeUtils.GetCurrentUTSeconds();
+        long currentTime = TimeUtils.GetCurrentUTSeconds();
         long lastTime = Singleton<UserDataManager>.Instance.GetUserLastExitTime();
 
-        timeInterval = currentTimeInMill - lastTime;
+        timeInterval = currentTime - lastTime;
 
         offlineMoney = CalculateMoneyUtil.GetEarnedNumberBySeconds(timeInterval);
     }
@@ -115,7 +115,7 @@ public class WelcomeMediator : WindowMediator
                     CloseWindow(false);
                     ShowInterstitialAd();
                 }
-                if (Time.time - tt > 1f && isFirst) {
+                if (Time.time - openTime > 1f && isFirst) {
                     isFirst = false;
 
                     if (Singleton<RewardAdsManager>.Instance.IsCanShow()) {

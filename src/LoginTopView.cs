@@ -143,8 +143,7 @@ public class LoginTopView : MonoBehaviour
 	}
 	public void ShowBird ()
 	{
-		GameObject trans = allObjects ["avator_bird"].gameObject;
-		trans.SetActive (true);
+		allObjects ["avator_bird"].SetActive (true);
 	}
 	#endregion
 

@@ -15,9 +15,7 @@ public class NeedGoldCoinsMediator : WindowMediator
 
 	public override void OnRegister ()
 	{
-		var fg = ShowCommonWindow (WindowID.WindowID_NeedGoldCoins, "NeedGoldCoinsPanel");
-
-		_MonoView = fg.gameObject;
+		_MonoView = ShowCommonWindow (WindowID.WindowID_NeedGoldCoins, "NeedGoldCoinsPanel").gameObject;
 		ViewComponent = _MonoView;
 		allObjects = GameUIUtils.CollectAllGameObjects (_MonoView);
 		InitView ();

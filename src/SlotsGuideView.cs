@@ -27,8 +27,7 @@ public class SlotsGuideView : WindowMediator
 
 	private void InitControl ()
 	{
-		GameObject _Frame = allObjects ["DailyBonus_Button"];
-		UIEventListener.Get (_Frame).onClick = CloseGuide;
+		UIEventListener.Get (allObjects ["DailyBonus_Button"]).onClick = CloseGuide;
 	}
 
 	private void CloseGuide (GameObject obj)

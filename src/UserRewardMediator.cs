@@ -19,8 +19,7 @@ public class UserRewardMediator : WindowMediator
 
     public override void OnRegister()
     {
-        WindowBridgeView _MonoView = ShowCommonWindow(WindowID.WindowID_UserReward, "Event/UserRewardPanel");
-        GameObject monoview = _MonoView.gameObject;
+        GameObject monoview = ShowCommonWindow(WindowID.WindowID_UserReward, "Event/UserRewardPanel").gameObject;
         ViewComponent = monoview;
         allObjects = GameUIUtils.CollectAllGameObjects(monoview);
     }

@@ -156,7 +156,7 @@ public class LoginItem : MonoBehaviour
             return;
         }
 
-        if (currentPos == 1 && Singleton<UserDataManager>.Instance.GetUserMoney().isBiggerThan(userProductModel.CostMoney) && userProductModel.Locked)
+        if (currentPos == SECOND_PRODUCT_POS && Singleton<UserDataManager>.Instance.GetUserMoney().isBiggerThan(userProductModel.CostMoney) && userProductModel.Locked)
         {
             gameObject.transform.parent.parent.GetComponent<UIScrollView>().ResetPosition();
             Singleton<GuideManager>.Instance.ShowGuideView((int)GuideID.BuySecondProduct);
@@ -380,17 +380,17 @@ public class LoginItem : MonoBehaviour
         {
             return;
         }
-        GameObject go = allObjects["GoldIconBtn"];
+        GameObject goldIcon = allObjects["GoldIconBtn"];
         GameObject goButton = allObjects["GoldBoost"];
-        if (!go.activeInHierarchy && !loginProxy.UserProductList[currentPos].Locked && !Singleton<UserDataManager>.Instance.GetGoldItemList().Contains(currentPos))
+        if (!goldIcon.activeInHierarchy && !loginProxy.UserProductList[currentPos].Locked && !Singleton<UserDataManager>.Instance.GetGoldItemList().Contains(currentPos))
         {
-            go.SetActive(true);
+            goldIcon.SetActive(true);
             goButton.SetActive(true);
             UIEventListener.Get(goButton).onClick = OnClickBoost;
         }
         else
         {
-            go.SetActive(false);
+            goldIcon.SetActive(false);
             goButton.SetActive(false);
             UIEventListener.Get(goButton).onClick = null;
         }
@@ -705,7 +705,7 @@ public class LoginItem : MonoBehaviour
 
     public void UpdateUnlockItemCount()
     {
-        string text = "x";
+        string buyCountPrefix = "x";
         if (userProductModel.Locked)
         {
             return;
@@ -716,11 +716,11 @@ public class LoginItem : MonoBehaviour
         _DanweiLabel.text = costMoney.GetDanWei();
         if (loginProxy.IsMaxBuyRate())
         {
-            _BuyNumberLabel.text = text + costMoney.Tmp;
+            _BuyNumberLabel.text = buyCountPrefix + costMoney.Tmp;
         }
         else
         {
-            _BuyNumberLabel.text = text + loginProxy.BuyRate;
+            _BuyNumberLabel.text = buyCountPrefix + loginProxy.BuyRate;
         }
     }
 

@@ -105,7 +105,7 @@ public class LoginFreeBonusView
     {
         BigNumber userMoney = Singleton<UserDataManager>.Instance.GetUserMoney();
 
-        int time = 1;
+        int affordCount = 1;
         int inexpensiveProducNum = 0;
 
         foreach(UserProductModel productModel in productModelList)
@@ -113,7 +113,7 @@ public class LoginFreeBonusView
             BigNumber upgradePrice = productModel.CostMoney;
             if(userMoney.isBiggerThan(upgradePrice) && !productModel.Locked)
             {
-                time++;
+                affordCount++;
 
                 if (buyRate < 0 && upgradePrice.Tmp < 10)
                 {
@@ -122,7 +122,7 @@ public class LoginFreeBonusView
             }
         }
 
-        if (time <= 3)
+        if (affordCount <= 3)
         {
             ShowFreeBonusWithMoney();
             return true;

@@ -48,14 +48,14 @@ public class LoginSpeedUpView
     /// </summary>
     private void UpdateSpeedAdsTime()
     {
-        float Time = UserDataManager.Instance.SpeedUpModel.LeftTime;
-        if (Time == 0f)
+        float leftTime = UserDataManager.Instance.SpeedUpModel.LeftTime;
+        if (leftTime == 0f)
         {
             _AdsTimeLabel.gameObject.SetActive(false);
             return;
         }
 
         _AdsTimeLabel.gameObject.SetActive(true);
-        _AdsTimeLabel.text = TimeUtils.GetTimeFormat(Time);
+        _AdsTimeLabel.text = TimeUtils.GetTimeFormat(leftTime);
     }
 }

@@ -40,9 +40,9 @@ public class LoginWatchAdView
 
         if (!string.IsNullOrEmpty(ShowedGuide))
         {
-            List<int> temp = LitJson.JsonMapper.ToObject<List<int>>(ShowedGuide);
+            List<int> showedGuideIds = LitJson.JsonMapper.ToObject<List<int>>(ShowedGuide);
 
-            if (temp.Contains((int)GuideID.GoldGuide))
+            if (showedGuideIds.Contains((int)GuideID.GoldGuide))
             {
                 return true;
             }

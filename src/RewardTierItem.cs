@@ -20,8 +20,8 @@ public class RewardTierItem : MonoBehaviour
 
     private void InitView()
     {
-        var tempRewardConfigModel=Singleton<AdventureEventManager>.Instance.CurrentRewardList[position].RewardList;
-        var lastRewardModel=tempRewardConfigModel[tempRewardConfigModel.Count - 1];
+        var rewardList=Singleton<AdventureEventManager>.Instance.CurrentRewardList[position].RewardList;
+        var lastRewardModel=rewardList[rewardList.Count - 1];
 
         var rewardDetail=lastRewardModel.RewardDetail;
 

@@ -79,14 +79,14 @@ public class ShopBuySuccess : WindowMediator
 		if (time >= 24)
 		{
 			
-			var t = HourToDay(time);
-			if (t > 1)
+			var days = HourToDay(time);
+			if (days > 1)
 			{
-				timeText = t + " days";
+				timeText = days + " days";
 			}
 			else
 			{
-				timeText = t + " day";
+				timeText = days + " day";
 			}
 		}
 		else

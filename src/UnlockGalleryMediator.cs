@@ -122,8 +122,8 @@ public class UnlockGalleryMediator : WindowMediator
 	}
 
 	private void clickItem(GameObject obj){
-		int currenrnIndex = ConvertUtil.Str2Int (obj.name);
-		UnlocksGalleryViewModel unlocksModel = unlocksModelList [currenrnIndex];
+		int clickedIndex = ConvertUtil.Str2Int (obj.name);
+		UnlocksGalleryViewModel unlocksModel = unlocksModelList [clickedIndex];
 
 		titleLabel.text = string.Format ("{0} {1}", unlocksModel.target.ToString (), unlocksModel.name);
 		contentLabel.text = unlocksModel.description;

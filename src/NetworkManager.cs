@@ -413,9 +413,9 @@ public class NetworkManager : Singleton<NetworkManager>
         if (CommonNativaDataManager.Instance.NameNeedSync)
         {
             string id = UserDataManager.Instance.GetUserId();
-            string newName = CommonNativaDataManager.Instance.OldName;
-            string oldName = UserDataManager.Instance.UserName;
-            NetworkManager.Instance.UploadUserName(id, oldName, (string resp) =>
+            string oldName = CommonNativaDataManager.Instance.OldName;
+            string newName = UserDataManager.Instance.UserName;
+            NetworkManager.Instance.UploadUserName(id, newName, (string resp) =>
              {
                  CommonNativaDataManager.Instance.NameNeedSync = false;
              }, null);

@@ -49,10 +49,6 @@ public class FacebookManager : Singleton<FacebookManager>
         Singleton<CommonNativaDataManager>.Instance.HasFacebookLogin = false;
     }
      
-    private static NetworkManager.OnFail pendingFailCallback;
-
-    private static FacebookDelegate<IGraphResult> pendingGraphCallback;
-
     public bool HasFacebookId
     {
         get{return !string.IsNullOrEmpty(Singleton<CommonNativaDataManager>.Instance.FacebookId);}

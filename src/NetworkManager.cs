@@ -9,7 +9,6 @@ using LitJson;
 
 public class NetworkManager : Singleton<NetworkManager>
 {
-    private static OnSuccess ty;
     // Val
     #region privateVariable
     private readonly string mServerAddress = Environment.GetEnvironmentVariable("GAME_SERVER_URL") ?? "https://api.game-server.example";

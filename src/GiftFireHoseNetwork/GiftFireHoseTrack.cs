@@ -420,8 +420,6 @@ namespace GiftFireHoseNetwork
 				UpdateIncomeEventLocalRecords();
 			});
 		}
-		
-		static RequestSuccess<GiftFireHoseAdRecordOutput> ru;
 
 
     }

@@ -177,27 +177,27 @@ public class EventLogger : Singleton<EventLogger>, BaseEventLogger
         }
         if (Singleton<UserDataManager>.Instance.getFirstInstallTime() > 0)
         {
-            double temp = TimeUtils.GetCurrentUTSeconds() - Singleton<UserDataManager>.Instance.getFirstInstallTime();
-            int value = (int)Math.Ceiling(temp / 60 / 60 / 24);
+            double secondsSinceInstall = TimeUtils.GetCurrentUTSeconds() - Singleton<UserDataManager>.Instance.getFirstInstallTime();
+            int days = (int)Math.Ceiling(secondsSinceInstall / 60 / 60 / 24);
             if (isDay)
             {
-                LogEventTotal(eventName, string.Empty, value.ToString() + "d");
+                LogEventTotal(eventName, string.Empty, days.ToString() + "d");
             }
             else
             {
-                if (value > 2)
+                if (days > 2)
                 {
-                    LogEventTotal(eventName, string.Empty, value.ToString() + "d");
+                    LogEventTotal(eventName, string.Empty, days.ToString() + "d");
                 }
                 else
                 {
-                    int value1 = (int)Math.Ceiling(temp / 60 / 60);
-                    if (value1 %2 != 0)
+                    int hours = (int)Math.Ceiling(secondsSinceInstall / 60 / 60);
+                    if (hours %2 != 0)
                     {
-                        value1++;
+                        hours++;
 
                     }
-                    LogEventTotal(eventName, string.Empty, value1.ToString() + "h");
+                    LogEventTotal(eventName, string.Empty, hours.ToString() + "h");
 
                 }
             }

@@ -296,7 +296,7 @@ public class EventLogger : Singleton<EventLogger>, BaseEventLogger
     /// <param name="progressStatus">Progress status.</param>
     /// <param name="world">World.</param>
     /// <param name="level">Level.</param>
-    public void LogProgressEvent(string eventName, int progressStatus=1, string world = "", string level = "",int progressValue = 0)
+    public void LogProgressEvent(string eventName, int progressStatus=EventConst.Progress_Start, string world = "", string level = "",int progressValue = 0)
     {
         if (!mInit)
         {

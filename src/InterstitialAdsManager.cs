@@ -113,12 +113,12 @@ public class InterstitialAdsManager : Singleton<InterstitialAdsManager>
 	}
 
 
-	private AdResultReason HasShowChange(string placements)
+	private AdResultReason HasShowChange(string placementId)
 	{	
 		AdResultReason reason;
 		if (isInQueueResetTime())
 		{
-			if (mShowPlacements.Contains(placements))
+			if (mShowPlacements.Contains(placementId))
 			{
 				reason = AdResultReason.eNocap_inTime;
 			}
@@ -129,7 +129,7 @@ public class InterstitialAdsManager : Singleton<InterstitialAdsManager>
 		}
 		else
 		{
-			if (adConfig.GetPlaceMentCount(placements) > 0)
+			if (adConfig.GetPlaceMentCount(placementId) > 0)
 			{
 				reason = AdResultReason.eReady;
 			}
@@ -149,7 +149,7 @@ public class InterstitialAdsManager : Singleton<InterstitialAdsManager>
 
 	public delegate void SendResult(AdResult result, string name);
 
-	private void reportAdFailReason(int _index, string name1, bool force = false)
+	private void reportAdFailReason(int _index, string eventName, bool force = false)
 	{
 		if (_index >= mAdConfig.Count)
 		{
@@ -160,25 +160,25 @@ public class InterstitialAdsManager : Singleton<InterstitialAdsManager>
 		//3、当前失败的原因信息
 		// 往前推进 
 		StringBuilder res = new StringBuilder();
-		string temPlaceMents = mAdConfig[_index].PlacementId;
+		string placementId = mAdConfig[_index].PlacementId;
 		string inqueue = isInQueueResetTime() ? "y" : "n" ;
-		res.Append(string.Format("{0}/{1}/k/{2}", _index.ToString(), inqueue, adConfig.GetPlaceMentCount(temPlaceMents)));
+		res.Append(string.Format("{0}/{1}/k/{2}", _index.ToString(), inqueue, adConfig.GetPlaceMentCount(placementId)));
 		int index = _index;
 		index--;
 		for (;index >= 0; index--)
 		{
-			temPlaceMents = mAdConfig[index].PlacementId;
-			if (mFailedreason.ContainsKey(temPlaceMents))
+			placementId = mAdConfig[index].PlacementId;
+			if (mFailedreason.ContainsKey(placementId))
 			{
 				
-				res.Append(string.Format("-{0}/{1}/{2}", index.ToString(), mFailedreason[temPlaceMents], adConfig.GetPlaceMentCount(temPlaceMents)));
+				res.Append(string.Format("-{0}/{1}/{2}", index.ToString(), mFailedreason[placementId], adConfig.GetPlaceMentCount(placementId)));
 			}
 			else
 			{
-				res.Append(string.Format("-{0}/{1}/{2}", index.ToString(), "error", adConfig.GetPlaceMentCount(temPlaceMents)));
+				res.Append(string.Format("-{0}/{1}/{2}", index.ToString(), "error", adConfig.GetPlaceMentCount(placementId)));
 			}
 		}
-		Singleton<EventLogger>.Instance.LogEventTotal(name1, _index.ToString(), res.ToString());
+		Singleton<EventLogger>.Instance.LogEventTotal(eventName, _index.ToString(), res.ToString());
 	}
 
 	public void ShowAd(SendResult sender)
@@ -231,7 +231,6 @@ public class InterstitialAdsManager : Singleton<InterstitialAdsManager>
 
 	private void HandleAdResult(AdResult pResult, string name, string placementId)
 	{
-		int index = 0;
 		if (mSender != null)
 		{
 			mSender(pResult, name);

@@ -110,8 +110,8 @@ public class InterstitialAdConfig
 		{
 			if (config == null || config == string.Empty)
 			{
-				TextAsset path = Resources.Load("data/interstitial_android") as TextAsset;
-				config = path.text;
+				TextAsset configAsset = Resources.Load("data/interstitial_android") as TextAsset;
+				config = configAsset.text;
 			}
 
 			if (config != null && config != string.Empty)
@@ -128,10 +128,10 @@ public class InterstitialAdConfig
 
 				if (adsPlacementConfigs == null)
 				{
-					TextAsset path = Resources.Load("data/interstitial_android") as TextAsset;
+					TextAsset configAsset = Resources.Load("data/interstitial_android") as TextAsset;
 
 					
-					config = path.text;
+					config = configAsset.text;
 					data = JsonMapper.ToObject(config);
 					adsPlacementConfigs = JsonMapper.ToObject<placement_config>(data[PLACEMENT_CONFIG].ToJson());
 				}
@@ -193,18 +193,18 @@ public class InterstitialAdConfig
 					{
 						continue;
 					}
-					PlacementConfig temp = new PlacementConfig();
-					temp.Name = globals[0];
-					temp.PlacementId = globals[1];
-					temp.Count = Convert.ToInt32(Convert.ToDecimal(globals[2]));
+					PlacementConfig placement = new PlacementConfig();
+					placement.Name = globals[0];
+					placement.PlacementId = globals[1];
+					placement.Count = Convert.ToInt32(Convert.ToDecimal(globals[2]));
 
-					if (!mPlacementCount.ContainsKey(temp.PlacementId))
+					if (!mPlacementCount.ContainsKey(placement.PlacementId))
 					{
-						mPlacementCount[temp.PlacementId] = temp.Count;
+						mPlacementCount[placement.PlacementId] = placement.Count;
 					}
-					temp.PlayCount = mPlacementCount[temp.PlacementId];
-					temp.Order = DEFAULT_ORDER - i;
-					mAdConfig.Add(temp);
+					placement.PlayCount = mPlacementCount[placement.PlacementId];
+					placement.Order = DEFAULT_ORDER - i;
+					mAdConfig.Add(placement);
 				}
 				mAdConfig.Sort((PlacementConfig a, PlacementConfig b) =>
 				{
@@ -221,13 +221,13 @@ public class InterstitialAdConfig
 					adBase.NextWaitTime = queueOverInterval;
 					adBase.QueueWaitTime = queueLoadInterval;
 
-					foreach (PlacementConfig config2 in mAdConfig)
+					foreach (PlacementConfig placement in mAdConfig)
 					{
-						if (config2.Name == adBase.GetName())
+						if (placement.Name == adBase.GetName())
 						{
-							adBase.Order = config2.Order;
+							adBase.Order = placement.Order;
 							adBase.Enable = true;
-							adBase.mConfig.Add(config2);
+							adBase.mConfig.Add(placement);
 						}
 					}
 				}

@@ -87,12 +87,12 @@ public class AdmobInterstitialAd : AdBase
 
     public static string GetAndroidAdMobID()
     {
-        AndroidJavaClass up = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-        AndroidJavaObject currentActivity = up.GetStatic<AndroidJavaObject>("currentActivity");
-        AndroidJavaObject obj = currentActivity.Call<AndroidJavaObject>("getContentResolver");
+        AndroidJavaClass unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+        AndroidJavaObject currentActivity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
+        AndroidJavaObject contentResolver = currentActivity.Call<AndroidJavaObject>("getContentResolver");
 
         AndroidJavaObject secure = new AndroidJavaObject("android.provider.Settings$Secure");
-        string deviceId = secure.CallStatic<string>("getString", obj, "android_id");
+        string deviceId = secure.CallStatic<string>("getString", contentResolver, "android_id");
         return AdmobInterstitialAd.Md5Sum(deviceId).ToUpper();
     }
 

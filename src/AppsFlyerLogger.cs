@@ -4,11 +4,11 @@ using System;
 
 public class AppsFlyerLogger
 {
-    public static void TrackingInAppEvents(string eventName, double product,string af_currency,int number)
+    public static void TrackingInAppEvents(string eventName, double revenue,string af_currency,int number)
     {
         Dictionary<String, String> dict = new Dictionary<string, string>();
         dict.Add("af_currency", af_currency);
-        dict.Add("af_revenue", product.ToString());
+        dict.Add("af_revenue", revenue.ToString());
         dict.Add("af_quantity", number.ToString());
         AppsFlyer.trackRichEvent(eventName, dict);
     }

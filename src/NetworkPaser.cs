@@ -379,8 +379,7 @@ public class NetworkPaser
             var count = jsonData.Count;
             for (int i = 0; i < count; i++)
             {
-                var value = jsonData[i];
-                list.Add(ParseEventReward(value));
+                list.Add(ParseEventReward(jsonData[i]));
             }
         }
         return list;
@@ -426,8 +425,7 @@ public class NetworkPaser
                     var count = rewardList.Count;
                     for (int i = 0; i < count; i++)
                     {
-                        var value = rewardList[i];
-                        list.Add(ParseEventRewardConfig(value));
+                        list.Add(ParseEventRewardConfig(rewardList[i]));
                     }
                 }
                 item.RewardConfigs = list;

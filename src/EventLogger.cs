@@ -177,27 +177,27 @@ public class EventLogger : Singleton<EventLogger>, BaseEventLogger
         }
         if (Singleton<UserDataManager>.Instance.getFirstInstallTime() > 0)
         {
-            double temp = TimeUtils.GetCurrentUTSeconds() - Singleton<UserDataManager>.Instance.getFirstInstallTime();
-            int value = (int)Math.Ceiling(temp / 60 / 60 / 24);
+            double secondsSinceInstall = TimeUtils.GetCurrentUTSeconds() - Singleton<UserDataManager>.Instance.getFirstInstallTime();
+            int days = (int)Math.Ceiling(secondsSinceInstall / 60 / 60 / 24);
             if (isDay)
             {
-                LogEventTotal(eventName, string.Empty, value.ToString() + "d");
+                LogEventTotal(eventName, string.Empty, days.ToString() + "d");
             }
             else
             {
-                if (value > 2)
+                if (days > 2)
                 {
-                    LogEventTotal(eventName, string.Empty, value.ToString() + "d");
+                    LogEventTotal(eventName, string.Empty, days.ToString() + "d");
                 }
                 else
                 {
-                    int value1 = (int)Math.Ceiling(temp / 60 / 60);
-                    if (value1 %2 != 0)
+                    int hours = (int)Math.Ceiling(secondsSinceInstall / 60 / 60);
+                    if (hours %2 != 0)
                     {
-                        value1++;
+                        hours++;
 
                     }
-                    LogEventTotal(eventName, string.Empty, value1.ToString() + "h");
+                    LogEventTotal(eventName, string.Empty, hours.ToString() + "h");
 
                 }
             }
@@ -296,7 +296,7 @@ public class EventLogger : Singleton<EventLogger>, BaseEventLogger
     /// <param name="progressStatus">Progress status.</param>
     /// <param name="world">World.</param>
     /// <param name="level">Level.</param>
-    public void LogProgressEvent(string eventName, int progressStatus=1, string world = "", string level = "",int progressValue = 0)
+    public void LogProgressEvent(string eventName, int progressStatus=EventConst.Progress_Start, string world = "", string level = "",int progressValue = 0)
     {
         if (!mInit)
         {

@@ -29,9 +29,9 @@ public class AchieveContorller{
 		}
 
 		//处理全局Buff
-		List<AchieveModel> globalAchieveModelList = Singleton<ModelManager>.Instance.GetProductAchievement(99);//99拿到的是全局Buff
+		List<AchieveModel> globalAchieveModelList = Singleton<ModelManager>.Instance.GetProductAchievement(GameConsts.ALL_INDUSTRIES);//99拿到的是全局Buff
 		int unlockIndexForAll = GetUnlockIndex(minProductNum, globalAchieveModelList);
-		UnlocksViewModel viewModelForAll = GetUnlocksViewModel (unlockIndexForAll,globalAchieveModelList,99);
+		UnlocksViewModel viewModelForAll = GetUnlocksViewModel (unlockIndexForAll,globalAchieveModelList,GameConsts.ALL_INDUSTRIES);
 		unlocksViewModellist.Add (viewModelForAll);
 
 		//步骤3:按照前面两步得到的数据，组装ViewModel（UIGrid上下一个prod，会上次的解锁的目标值）
@@ -76,7 +76,7 @@ public class AchieveContorller{
 
 	private string GetUnlocksName(AchieveModel achieveModel){
 		string name;
-		if (achieveModel.effectBussinessId == 99) {
+		if (achieveModel.effectBussinessId == GameConsts.ALL_INDUSTRIES) {
 			name = "all";
 		} else {
 			name = productModelList [achieveModel.effectBussinessId-1].name;
@@ -120,10 +120,10 @@ public class AchieveContorller{
 
 
 		//处理全局Buff
-		List<AchieveModel> globalAchieveModelList = Singleton<ModelManager>.Instance.GetProductAchievement(99);//99拿到的是全局Buff
+		List<AchieveModel> globalAchieveModelList = Singleton<ModelManager>.Instance.GetProductAchievement(GameConsts.ALL_INDUSTRIES);//99拿到的是全局Buff
 		foreach (AchieveModel item in globalAchieveModelList) {
 			UnlocksGalleryViewModel unlocksGalleryViewModel = new UnlocksGalleryViewModel ();
-			unlocksGalleryViewModel.id = 99;
+			unlocksGalleryViewModel.id = GameConsts.ALL_INDUSTRIES;
 			unlocksGalleryViewModel.name = "Everything";
 			unlocksGalleryViewModel.profit = item.profit;
 			unlocksGalleryViewModel.target = item.need_number;

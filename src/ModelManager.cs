@@ -224,7 +224,7 @@ public class ModelManager : Singleton<ModelManager>
         }
         else
         {
-            if (id != 99)
+            if (id != GameConsts.ALL_INDUSTRIES)
             {
                 pathList = "data/" + GetDataPath() + "/archieve/" + id.ToString();
             }

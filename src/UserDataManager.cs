@@ -228,7 +228,7 @@ public class UserDataManager : Singleton<UserDataManager> {
     private void InitAchievementRecords() {
         string achieveRecords = LocalData.AchievementRecord;
         if (achieveRecords == string.Empty) {
-            achievementRecords = ModelManager.Instance.GetProductAchievement(99);
+            achievementRecords = ModelManager.Instance.GetProductAchievement(GameConsts.ALL_INDUSTRIES);
         } else {
             achievementRecords = LitJson.JsonMapper.ToObject<List<AchieveModel>>(achieveRecords);
         }

@@ -188,44 +188,43 @@ public class AdventureEventManager : Singleton<AdventureEventManager>
 		Debug.Log("TBCEvent : " + failMsg);
 	}
 
-	private void UpdateEventList(string testStr)
+	private void UpdateEventList(string callbackStr)
 	{
-		Debug.Log("TBCEvent : " + testStr);
-		List<EventInfoModel> list = NetworkPaser.ParseEventInfoList(testStr);
-		if (list == null || list.Count == 0)
+		Debug.Log("TBCEvent : " + callbackStr);
+		List<EventInfoModel> eventInfos = NetworkPaser.ParseEventInfoList(callbackStr);
+		if (eventInfos == null || eventInfos.Count == 0)
 		{
 			return;
 		}
-		foreach (EventInfoModel item in list)
+		foreach (EventInfoModel item in eventInfos)
 		{
-			bool flag = true;
+			bool isNewEvent = true;
 			foreach (AdventureEventModel adventureEventModel in adventureEventModelList)
 			{
 				if (adventureEventModel.ID == item.event_id)
 				{
 					adventureEventModel.RewardConfigs = item.RewardConfigs;
-					flag = false;
+					isNewEvent = false;
 					adventureEventModel.RewardConfigs = item.RewardConfigs;
 					break;
 				}
 				if (item.start_timestamp < adventureEventModel.GetStartEventTime())
 				{
-					flag = false;
+					isNewEvent = false;
 				}
 			}
-			if (flag)
+			if (isNewEvent)
 			{
-				AdventureEventModel item2 = new AdventureEventModel(item);
-				adventureEventModelList.Insert(0, item2);
+				adventureEventModelList.Insert(0, new AdventureEventModel(item));
 				HadNewEvent = true;
 				Singleton<CommonNativaDataManager>.Instance.HadShowNewEvent = false;
 			}
 		}
 		if (adventureEventModelList.Count > EVENT_MAX_LENGTH)
 		{
-			for (int num = adventureEventModelList.Count - 1; num >= EVENT_MAX_LENGTH; num--)
+			for (int index = adventureEventModelList.Count - 1; index >= EVENT_MAX_LENGTH; index--)
 			{
-				adventureEventModelList.RemoveAt(num);
+				adventureEventModelList.RemoveAt(index);
 			}
 		}
 		if (hadNewEvent)
@@ -295,7 +294,7 @@ public class AdventureEventManager : Singleton<AdventureEventManager>
 
 	public void PostMoneyToServer(bool postDrectly)
 	{
-		if (LevelManager.Instance.IsLevelEvent() && (postDrectly || Time.time - lastPostTime >= 30f || lastPostTime == 0f))
+		if (LevelManager.Instance.IsLevelEvent() && (postDrectly || Time.time - lastPostTime >= POST_INTERVAL || lastPostTime == 0f))
 		{
 			lastPostTime = Time.time;
 			BigNumber totalMoney = Singleton<UserDataManager>.Instance.GetTotalMoney();
@@ -324,9 +323,9 @@ public class AdventureEventManager : Singleton<AdventureEventManager>
 	private void QueryRewardSuccess(string callbackStr)
 	{
 		Debugger.LogError(callbackStr);
-		List<EventRewardModel> list = NetworkPaser.ParseEventReward(callbackStr);
+		List<EventRewardModel> rewards = NetworkPaser.ParseEventReward(callbackStr);
 		Singleton<NetworkManager>.Instance.Leaderboard(userID, activeEventID, UpdateLeaderboard, null);
-		foreach (EventRewardModel item in list)
+		foreach (EventRewardModel item in rewards)
 		{
 			switch (item.RewardType)
 			{
@@ -335,30 +334,30 @@ public class AdventureEventManager : Singleton<AdventureEventManager>
 				break;
 			case "badge":
 			{
-				List<string> list2 = new List<string>();
+				List<string> badges = new List<string>();
 				if (!string.IsNullOrEmpty(Singleton<CommonNativaDataManager>.Instance.UserBadgeList))
 				{
-					list2 = JsonMapper.ToObject<List<string>>(Singleton<CommonNativaDataManager>.Instance.UserBadgeList);
+					badges = JsonMapper.ToObject<List<string>>(Singleton<CommonNativaDataManager>.Instance.UserBadgeList);
 				}
-				list2.Add(item.RewardDetail);
-				Singleton<CommonNativaDataManager>.Instance.UserBadgeList = JsonMapper.ToJson(list2);
+				badges.Add(item.RewardDetail);
+				Singleton<CommonNativaDataManager>.Instance.UserBadgeList = JsonMapper.ToJson(badges);
 				break;
 			}
 			case "fashion_dress":
 			{
-				List<string> list3 = new List<string>();
+				List<string> clothes = new List<string>();
 				if (!string.IsNullOrEmpty(Singleton<CommonNativaDataManager>.Instance.UserClothList))
 				{
-					list3 = JsonMapper.ToObject<List<string>>(Singleton<CommonNativaDataManager>.Instance.UserClothList);
+					clothes = JsonMapper.ToObject<List<string>>(Singleton<CommonNativaDataManager>.Instance.UserClothList);
 				}
-				list3.Add(item.RewardDetail);
-				Singleton<CommonNativaDataManager>.Instance.UserClothList = JsonMapper.ToJson(list3);
+				clothes.Add(item.RewardDetail);
+				Singleton<CommonNativaDataManager>.Instance.UserClothList = JsonMapper.ToJson(clothes);
 				break;
 			}
 			}
 		}
 		GameUIUtils.OnShowWindow(WindowID.WindowID_UserReward);
-		Facade.Instance.SendNotification("user_reward_model", list);
+		Facade.Instance.SendNotification("user_reward_model", rewards);
 		Singleton<CommonNativaDataManager>.Instance.CurrentEventID = string.Empty;
 	}
 

@@ -18,7 +18,7 @@ public class AngelManager : Singleton<AngelManager>{
             totalClaimedAngel = new BigNumber();
             totalClaimedAngel.set(Singleton<UserDataManager>.Instance.GetTotalAngelNum());
             if (totalClaimedAngel.number != 0) {
-                totalClaimedAngel.Minus(new BigNumber(500, 0));
+                totalClaimedAngel.Minus(new BigNumber(GameConsts.firstClaimRewardsAngel, 0));
             }
         }
         BigNumber angelNum = new BigNumber();
@@ -43,7 +43,7 @@ public class AngelManager : Singleton<AngelManager>{
         if (!state.isAngelAddToUser) {
             state.isAngelAddToUser = true;
             Singleton<UserDataManager>.Instance.SetAngelGuideState(state);
-            currentAngleNum.Add(500);
+            currentAngleNum.Add(GameConsts.firstClaimRewardsAngel);
         }
 
         Singleton<UserDataManager>.Instance.AddClaimedAngel(currentAngleNum);

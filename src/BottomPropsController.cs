@@ -94,7 +94,7 @@ public class BottomPropsController {
 	{
 		return new PropViewModel () {
 			price = propsViewModel.price,
-			type = 2,
+			type = ShopConst.INSTANT_MONEY_TYPE,
 			id = propsViewModel.id,
 			time = (int)propsViewModel.time,
 			InstantCash = currentMoney

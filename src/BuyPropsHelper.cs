@@ -40,18 +40,18 @@ public class BuyPropsHelper
 		LogEvent(propViewModel.describe, propViewModel.price, where);
 		switch (propViewModel.type)
 		{
-		case 1:
+		case ShopConst.BOOST_TYPE:
 			Singleton<UserDataManager>.Instance.MinusUserDiamond(string.Format("buy_props_boost_{0}", propViewModel.id), (long)propViewModel.price);
 			Singleton<EventLogger>.Instance.buyProps("income_boost", propViewModel.time, (long)propViewModel.price);
 			ShopProxy shopProxy = Facade.Instance.RetrieveProxy(ShopProxy.NAME) as ShopProxy;
 			shopProxy.AddNewBoost(propViewModel.id.ToString(), propViewModel.rate);
 			break;
-		case 2:
+		case ShopConst.INSTANT_MONEY_TYPE:
 			Singleton<UserDataManager>.Instance.MinusUserDiamond(string.Format("buy_props_instantMoney_{0}", propViewModel.id), (long)propViewModel.price);
 			Singleton<EventLogger>.Instance.buyProps("instant_cash", 1, (long)propViewModel.price);
 			Singleton<AchieveWallUtil>.Instance.AddInstantCash(propViewModel.time, propViewModel.InstantCash);
 			break;
-		case 4:
+		case ShopConst.ANGEL_BONUS_TYPE:
 			Singleton<UserDataManager>.Instance.MinusUserDiamond(string.Format("buy_props_bird_{0}", propViewModel.id), (long)propViewModel.price);
 			BuyTwiBird((float)propViewModel.angelBonus);
 			break;

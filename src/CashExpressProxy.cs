@@ -81,7 +81,7 @@ public class CashExpressProxy : Proxy
 		if (!string.IsNullOrEmpty (showedGuideListStr)) {
 			showedGuideList = LitJson.JsonMapper.ToObject<List<int>> (showedGuideListStr);
 		}
-		if (showedGuideList.Contains (16)) {
+		if (showedGuideList.Contains ((int)GuideID.CashExpressGuide)) {
 			return true;
 		}
 		return false;

@@ -84,7 +84,7 @@ public class FreeBonusProxy : Proxy
 
 	public bool ShouldShowFreeBonus(List<UserProductModel> productModelList,int buyRate)
 	{
-		if (productModelList[7].Locked)
+		if (productModelList[GameConsts.SHOW_FREE_BONUS_POSITION].Locked)
 			return false;
 
 		if (null == freeBonusNewDic 
@@ -150,7 +150,7 @@ public class FreeBonusProxy : Proxy
 
             foreach (var bonus in tmpFreeBonusList)
             {
-                if (bonus.type == 2)
+                if (bonus.type == FreeBonusConst.InstantCashType)
                 {
                     tmpFreeBonus = bonus;
                 }

@@ -31,10 +31,10 @@ public class LoginHelper
     {      
         if (index == 0 && currentProductModel.Number >= CHANG_BUY_RATE_NUM)
         {
-            Singleton<GuideManager>.Instance.ShowGuideView(8);
+            Singleton<GuideManager>.Instance.ShowGuideView((int)GuideID.ChangeBuyRate);
         }
 
-        if (index == 5 && currentProductModel.Number > 5)
+        if (index == GameConsts.typeNumberForRateUsAppear && currentProductModel.Number > GameConsts.boughtNumberForRateUsAppear)
         {
             ShowRateUsWindow();
         }
@@ -47,7 +47,7 @@ public class LoginHelper
             return;
         }
 
-        if (index > 3 && Singleton<NativeDataManager>.Instance.AchievementUnlockIndex < index)
+        if (index > GameConsts.typeNumberForAchievementUnlock && Singleton<NativeDataManager>.Instance.AchievementUnlockIndex < index)
         {
             Singleton<NativeDataManager>.Instance.AchievementUnlockIndex = index;
             GameUIUtils.OnShowWindow(WindowID.WindowID_AchieveUnlocks);

@@ -29,11 +29,11 @@ public class MenuProxy:Proxy
             for (int i = 0; i < allMenuList.Count; i++)
             {
                 MenuModel itemModel = new MenuModel();
-                if (AngelIsActive() == false&&i==2)
+                if (AngelIsActive() == false&&i==(int)GameConsts.MenuItemId.Angel)
                 {
                     continue;
                 }
-                if (GoldIsActive() == false&&i==4)
+                if (GoldIsActive() == false&&i==(int)GameConsts.MenuItemId.GoldBoosts)
                 {
                     continue;
                 }
@@ -48,7 +48,7 @@ public class MenuProxy:Proxy
 
     bool AngelIsActive()
     {
-        if (Singleton<UserDataManager>.Instance.GetClaimTimes()==0&& Singleton<UserDataManager>.Instance.UserData.mainList[9].Locked &&LevelManager.Instance.IsLevel_1())
+        if (Singleton<UserDataManager>.Instance.GetClaimTimes()==0&& Singleton<UserDataManager>.Instance.UserData.mainList[GameConsts.SHOW_ANGEL_POSITION].Locked &&LevelManager.Instance.IsLevel_1())
         {
             return false;
         }

@@ -17,7 +17,7 @@ public class OfflineUtil {
 				}
 				double showHours;
 				if (timeInterval < One_Hours) {
-					showHours = timeInterval * 1.0f / 3600;
+					showHours = timeInterval * 1.0f / One_Hours;
 				} else {
 					showHours = timeInterval / One_Hours;
 				}

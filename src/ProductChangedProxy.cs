@@ -23,7 +23,7 @@ public class ProductChangedProxy : Proxy
 
 	public void ProductAddByMoney(int index, int buyRate, BigNumber tmpNumber){
 		int profit = 0;
-		if (buyRate == -1) {
+		if (buyRate == LoginProxy.BUY_RATE_MAX) {
 			profit = tmpNumber.Tmp;
 		} else {
 			profit = buyRate;

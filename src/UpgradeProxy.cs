@@ -268,7 +268,7 @@ public class UpgradeProxy : Proxy
         { 
             productModel.Locked = false;
         }
-        else if (bussinessID == 0)
+        else if (bussinessID == ANGEL_TYPE_ID)
         {
             productModel.Locked = false;
 

@@ -238,7 +238,7 @@ public class UserProductModel
         {
             tmpCostMoney.Times(0.5);
         }
-        if (buyRate == 1)
+        if (buyRate == LoginProxy.BUY_RATE_ONE)
         {
             return tmpCostMoney;
         }

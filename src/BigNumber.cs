@@ -103,22 +103,22 @@ public class BigNumber {
 	/// <param name="addNumber">相加的数</param>
 	/// <returns>返回相加后的数值</returns>
 	public BigNumber Add(BigNumber addNumber){
-		int num = Math.Abs (getRealUnit () - addNumber.getRealUnit ());
+		int unitGap = Math.Abs (getRealUnit () - addNumber.getRealUnit ());
 		if (this.per > addNumber.per) {
-			if (num > 4) {
-				num = 4;
+			if (unitGap > 4) {
+				unitGap = 4;
 			}
-			this.number += addNumber.number * Math.Pow (0.001, num);
+			this.number += addNumber.number * Math.Pow (0.001, unitGap);
 
 		} else {
 			double add = addNumber.number;
-			if (num > 4) {
-				num = 4;
+			if (unitGap > 4) {
+				unitGap = 4;
 			} 
-			if(num == 0){
+			if(unitGap == 0){
 				add += this.number;
 			} else {
-				add += this.number * Math.Pow (0.001, num);
+				add += this.number * Math.Pow (0.001, unitGap);
 			}
 			this.number = add;
 			this.per = addNumber.per;
@@ -143,10 +143,10 @@ public class BigNumber {
 	/// <param name="minusNumber">减去的数值</param>
 	public BigNumber Minus(BigNumber minusNumber){
 		if (this.per >= minusNumber.per) {
-			int num = this.getRealUnit() - minusNumber.getRealUnit();
-			if(num <= 4)
+			int unitGap = this.getRealUnit() - minusNumber.getRealUnit();
+			if(unitGap <= 4)
 			{
-				number -= minusNumber.number * Math.Pow(0.001, num);
+				number -= minusNumber.number * Math.Pow(0.001, unitGap);
 			}
 		}
 
@@ -473,8 +473,8 @@ public class BigNumber {
         {
             if (number > 1000)
             {
-                double num = number / 1000;
-                return string.Format("{0}K", num.ToString("0"));
+                double thousands = number / 1000;
+                return string.Format("{0}K", thousands.ToString("0"));
             }
             else
             {
@@ -487,47 +487,47 @@ public class BigNumber {
 
     public double ToRealNumber()  //返回真实数值,当per大于0时单位数值会越界
     {
-        double num = number;
+        double realNumber = number;
         if (per != 0)
         {
-            num *= Math.Pow(10, 6) * Math.Pow(1000, per - 1);
+            realNumber *= Math.Pow(10, 6) * Math.Pow(1000, per - 1);
         }
-        return num;
+        return realNumber;
     }
     /// <summary>
     /// 开根号
     /// </summary>
     public BigNumber Sqrt()
     {
-        int num = 0;
+        int exponent = 0;
         if (per == 0)
         {
             number = Math.Sqrt(number);
         }
         else
         {
-            num = 6 + (per - 1) * 3;
-            if (num % 2 == 1)
+            exponent = 6 + (per - 1) * 3;
+            if (exponent % 2 == 1)
             {
                 number = Math.Sqrt(number * 10);
-                num -= 1;
+                exponent -= 1;
             }
             else
             {
                 number = Math.Sqrt(number);
             }
-            num /= 2;
-            if (num < 6)
+            exponent /= 2;
+            if (exponent < 6)
             {
-                number = number * Math.Pow(10, num);
+                number = number * Math.Pow(10, exponent);
                 per = 0;
             }
             else
             {
-                num -= 6;
+                exponent -= 6;
                 per = 1;
-                number = number * Math.Pow(10, num % 3);
-                per += Mathf.FloorToInt(num / 3.0f);
+                number = number * Math.Pow(10, exponent % 3);
+                per += Mathf.FloorToInt(exponent / 3.0f);
             }
         }
         return this;
@@ -542,7 +542,7 @@ public class BigNumber {
     //返回large数值占small数值百分比1%-100%
     public static float Percent(BigNumber big1, BigNumber big2)
     {
-        double num = 0;
+        double ratio = 0;
         if (big1.isBiggerThan(big2))
         {
             BigNumber big3 = new BigNumber(big1.number, big1.per);
@@ -551,11 +551,11 @@ public class BigNumber {
             big3.balancePer();
             if (big3.per != 0)
             {
-                num = big3.number * Math.Pow(10, 6) * Math.Pow(1000, big3.per - 1);
+                ratio = big3.number * Math.Pow(10, 6) * Math.Pow(1000, big3.per - 1);
             }
             else
             {
-                num = big3.number;
+                ratio = big3.number;
             }
         }
         else
@@ -566,14 +566,14 @@ public class BigNumber {
             big3.balancePer();
             if (big3.per != 0)
             {
-                num = big3.number * Math.Pow(10, 6) * Math.Pow(1000, big3.per - 1);
+                ratio = big3.number * Math.Pow(10, 6) * Math.Pow(1000, big3.per - 1);
             }
             else
             {
-                num = big3.number;
+                ratio = big3.number;
             }
         }
-        return (float)num;
+        return (float)ratio;
     }
 
 }

@@ -6,8 +6,7 @@ public class AchievementViewModel{
 	public AchievementViewModel (List<MilestoneModel>  milestoneModels){
 		achieveViewModelList = new List<AchievementItemViewModel>();
 		foreach(MilestoneModel single in milestoneModels){
-			AchievementItemViewModel achieveobj = new AchievementItemViewModel (single);
-			achieveViewModelList.Add (achieveobj);
+			achieveViewModelList.Add (new AchievementItemViewModel (single));
 		}
 		AchievementComparer achievementComparer = new AchievementComparer ();
 		achieveViewModelList.Sort (achievementComparer);

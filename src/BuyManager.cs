@@ -51,8 +51,7 @@ public class BuyManager : WindowMediator {
 	}
 
 	private void PlayManagerAmin(){
-		GameObject peoplem = allObjects ["people"];
-		peoplem.SetActive (false);
+		allObjects ["people"].SetActive (false);
 		GameObject manager = allObjects ["manager"];
 		manager.SetActive (true);
 

@@ -76,8 +76,7 @@ public class FreeBonusProxy : Proxy
 		if (null != freeBonusNewDic) {
 			randomList = new List<RandomUtil.RandomObject> ();
 			foreach (FreeBonusNew item in freeBonusNewDic.Values) {
-				RandomUtil.RandomObject rObj = new RandomUtil.RandomObject(item.weight,item.id);
-				randomList.Add (rObj);
+				randomList.Add (new RandomUtil.RandomObject(item.weight,item.id));
 			}
 		}
 	}

@@ -26,21 +26,19 @@ public class RandomUtil
             totalWeight += randomObjectList[index].weight;
         }
 
-        List<int> numberDic = new List<int>();
+        List<int> weightedNumbers = new List<int>();
         foreach (var randomObject in randomObjectList)
         {
             int weight = randomObject.weight;
             int number = randomObject.number;
             for (int index = 0; index < weight; index++)
             {
-                numberDic.Add(number);
+                weightedNumbers.Add(number);
             }
         }
 
         int randomNumber = sRandom.Next(totalWeight);
-        int res = RandomSort(numberDic)[randomNumber];
-
-        return res;
+        return RandomSort(weightedNumbers)[randomNumber];
 
 
     }

@@ -16,12 +16,12 @@ public class GameStateCommand : SimpleCommand/*ReSharper disable once CheckNames
     public override void Execute(INotification notification)
     {
         string name = notification.Name;
-        object obj = notification.Body;
+        object body = notification.Body;
         switch (name)
         {
             case NotifyConst.CMD_SWITCH_GAME_STATE:
                 {
-                    var eGameState = (EGameState)obj;
+                    var eGameState = (EGameState)body;
                     GameManager.Instance.SwitchGameState(eGameState);
                 }
                 break;

@@ -190,8 +190,8 @@ public class LevelManager : MonoBehaviour {
 	{
 		U2.Debugger.Log("SwitchSences !!!") ;
 
-		int curState = GetCurrentLevel();
-		if (curState == level) {
+		int currentLevel = GetCurrentLevel();
+		if (currentLevel == level) {
 			return;
 		}
 

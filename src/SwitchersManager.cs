@@ -174,7 +174,7 @@ public class SwitchersManager : Singleton<SwitchersManager>
             return true;
 
         // Integer division floors to whole days: 259199 seconds gives 2 and 259200 gives 3.
-        long days = (long)(TimeUtils.GetCurrentUTSeconds() - Singleton<UserDataManager>.Instance.getFirstInstallTime())/60/60/24;//转化为天数
+        long days = (TimeUtils.GetCurrentUTSeconds() - Singleton<UserDataManager>.Instance.getFirstInstallTime())/60/60/24;//转化为天数
         bool shouldShow = !hasUserPayMoney && days >= option.start_pure_ad_model_time && option.start_pure_ad_model;
         // The switch is saved the first time it is computed true, so the early return above keeps
         // it on from then on.

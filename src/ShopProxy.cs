@@ -65,7 +65,7 @@ public class ShopProxy : Proxy {
 			propViewModel.describe = proModel.describe;
 			propViewModel.rate = proModel.rate;
 			propViewModel.price = proModel.price;
-			propViewModel.angelBonus =  (float)proModel.angelBonus / 100f;
+			propViewModel.angelBonus =  proModel.angelBonus / 100f;
 			propViewModel.dollar = proModel.dollar;
 			propViewList.Add(propViewModel);
 		}
@@ -73,9 +73,9 @@ public class ShopProxy : Proxy {
 	private void InitSunglass()
 	{
 		try{
-        RemoteConfig.ProductTemplate[] wproducts = Singleton<UserDataManager>.Instance.mRemoteConfig.mWearProducts;
-		sunglassId = wproducts[0].product_id;
-		sunglassPrice = wproducts[0].price;
+        RemoteConfig.ProductTemplate[] wearProducts = Singleton<UserDataManager>.Instance.mRemoteConfig.mWearProducts;
+		sunglassId = wearProducts[0].product_id;
+		sunglassPrice = wearProducts[0].price;
 		}
 		catch(Exception ex)
 		{

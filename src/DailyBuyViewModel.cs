@@ -33,9 +33,7 @@ public class DailyBuyViewModel
 
 		private string GetDesTimeStr(int day)
 		{
-			string result = string.Empty;
-			result = ((day != 1) ? $"Skip {day} days" : $"Skip {day} day");
-			return result;
+			return ((day != 1) ? $"Skip {day} days" : $"Skip {day} day");
 		}
 
 		public int Count
@@ -132,7 +130,7 @@ public class DailyBuyViewModel
 		dailyBuyViewModel.diamondCount = dailyOffer.diamond;
 		dailyBuyViewModel.discount = dailyOffer.discount;
 		dailyBuyViewModel.primePrice = dailyOffer.primePrice;
-		List<InnerItemModel> list = new List<InnerItemModel>();
+		List<InnerItemModel> items = new List<InnerItemModel>();
 		if (dailyOffer.sunglasses > 0)
 		{
 			if (Singleton<UserDataManager>.Instance.GetProSunglasses().isActive)
@@ -143,10 +141,10 @@ public class DailyBuyViewModel
 			}
 			else
 			{
-				InnerItemModel innerItemModel = new InnerItemModel();
-				innerItemModel.Count = 1;
-				innerItemModel.Type = 3;
-				list.Add(innerItemModel);
+				InnerItemModel sunglassesItem = new InnerItemModel();
+				sunglassesItem.Count = 1;
+				sunglassesItem.Type = 3;
+				items.Add(sunglassesItem);
 				dailyBuyViewModel.hasSunglasses = true;
 			}
 		}
@@ -160,30 +158,30 @@ public class DailyBuyViewModel
 			}
 			else
 			{
-				InnerItemModel innerItemModel2 = new InnerItemModel();
-				innerItemModel2.Count = 1;
-				innerItemModel2.Type = 4;
-				list.Add(innerItemModel2);
+				InnerItemModel twtBirdItem = new InnerItemModel();
+				twtBirdItem.Count = 1;
+				twtBirdItem.Type = 4;
+				items.Add(twtBirdItem);
 				dailyBuyViewModel.hasTwtBird = true;
 			}
 		}
 		if (dailyOffer.instantCashDay > 0 || dailyBuyViewModel.instantCashDayCount > 0)
 		{
-			InnerItemModel innerItemModel3 = new InnerItemModel();
-			innerItemModel3.Count = dailyOffer.instantCashDay + dailyBuyViewModel.instantCashDayCount;
-			innerItemModel3.Type = 1;
-			list.Add(innerItemModel3);
+			InnerItemModel skipItem = new InnerItemModel();
+			skipItem.Count = dailyOffer.instantCashDay + dailyBuyViewModel.instantCashDayCount;
+			skipItem.Type = 1;
+			items.Add(skipItem);
 			dailyBuyViewModel.instantCashDayCount += dailyOffer.instantCashDay;
 		}
 		if (dailyOffer.incomeBoostRate > 0)
 		{
-			InnerItemModel innerItemModel4 = new InnerItemModel();
-			innerItemModel4.Count = dailyOffer.incomeBoostRate;
-			innerItemModel4.Type = 2;
-			list.Add(innerItemModel4);
+			InnerItemModel boostItem = new InnerItemModel();
+			boostItem.Count = dailyOffer.incomeBoostRate;
+			boostItem.Type = 2;
+			items.Add(boostItem);
 			dailyBuyViewModel.incomeBoostRate = dailyOffer.incomeBoostRate;
 		}
-		dailyBuyViewModel.innerItems = list;
+		dailyBuyViewModel.innerItems = items;
 		return dailyBuyViewModel;
 	}
 }

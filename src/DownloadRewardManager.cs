@@ -40,16 +40,14 @@ public class DownloadRewardManager : Singleton<DownloadRewardManager>
 	public bool CheckPopup()
 	{
 		long currTime = TimeUtils.GetCurrentUTCMilliSeconds();
-		DateTime _currTime = DateTime.Now;
+		DateTime now = DateTime.Now;
 		if (mCurrentModel == null)
 		{
-			DownloadRewardModel model = Singleton<UserDataManager>.Instance.GetDownloadRewardModel();
-			mCurrentModel = model;
+			mCurrentModel = Singleton<UserDataManager>.Instance.GetDownloadRewardModel();
 			mNeedShowTime = RandomUtil.GetRandomNumber(mCurrentModel.minTime, mCurrentModel.maxTime);
 
-			DateTime dt = TimeUtils.ConvertUTCSecondToDateTime(mLastTime);
-			TimeSpan dts = _currTime.Date - dt.ToLocalTime().Date;
-			int days = dts.Days;
+			DateTime lastShowDate = TimeUtils.ConvertUTCSecondToDateTime(mLastTime);
+			int days = (now.Date - lastShowDate.ToLocalTime().Date).Days;
 
 			if (days != 0)
 			{

@@ -15,25 +15,24 @@ public class MilestoneController
 
 	public  AchievementItemViewModel NextViewModel (AchievementItemViewModel selectItemViewModel)
 	{
-		Dictionary<string, List<MilestoneModel>> mDic = Singleton<UserDataManager>.Instance.GetMilestoneDic();
+		Dictionary<string, List<MilestoneModel>> milestoneDic = Singleton<UserDataManager>.Instance.GetMilestoneDic();
 
 		string name = selectItemViewModel.Name;
-		if (mDic.ContainsKey (name)) {
-			List<MilestoneModel> list = mDic [name];
-			Dictionary<string, int> newPosition = Singleton<UserDataManager>.Instance.GetRewardedAchieveIndex();
+		if (milestoneDic.ContainsKey (name)) {
+			List<MilestoneModel> milestones = milestoneDic [name];
+			Dictionary<string, int> rewardedIndexes = Singleton<UserDataManager>.Instance.GetRewardedAchieveIndex();
 			int next = 0;
-			if (newPosition.ContainsKey (name)) {
-				next = newPosition [name] + 1;
+			if (rewardedIndexes.ContainsKey (name)) {
+				next = rewardedIndexes [name] + 1;
 			}
-			if (next < list.Count) {
+			if (next < milestones.Count) {
 				Singleton<UserDataManager>.Instance.UpdateRewardedAchieveIndex(name, next);
 				AchievementLogEvent (next, name);
 			}
 			next = next + 1;
-			if (next < list.Count)
+			if (next < milestones.Count)
 			{
-				AchievementItemViewModel vm = new AchievementItemViewModel (list [next]);
-				return vm;
+				return new AchievementItemViewModel (milestones [next]);
 			}
 		}
 
@@ -79,10 +78,10 @@ public class MilestoneController
 	}
 
 	private MilestoneModel CurrentMileStone(List<MilestoneModel> mileStones, string key){
-		Dictionary<string, int> sByRepay = Singleton<UserDataManager>.Instance.GetRewardedAchieveIndex();
+		Dictionary<string, int> rewardedIndexes = Singleton<UserDataManager>.Instance.GetRewardedAchieveIndex();
 		int next = 0;
-		if (sByRepay.ContainsKey (key)) {
-			next = sByRepay [key] + 1;
+		if (rewardedIndexes.ContainsKey (key)) {
+			next = rewardedIndexes [key] + 1;
 		}
 		if (next >= mileStones.Count) {
 			next = mileStones.Count - 1;

@@ -219,8 +219,7 @@ public class ModelManager : Singleton<ModelManager>
         CSVTable csvTable;
         if (LevelManager.Instance.IsLevelEvent())
         {
-            TextAsset ta = Singleton<AssetBundleManager>.Instance.EventBundleModel.ProductAchievementTextAsset(id);
-            csvTable = loader.LoadCSV(ta);
+            csvTable = loader.LoadCSV(Singleton<AssetBundleManager>.Instance.EventBundleModel.ProductAchievementTextAsset(id));
         }
         else
         {
@@ -600,7 +599,7 @@ public class ModelManager : Singleton<ModelManager>
     public List<SlotsModel> GetFreeSlotsList()
     {
 
-        var ssList = new List<SlotsModel>();
+        var slotsList = new List<SlotsModel>();
 
         CSVLoader loader = new CSVLoader();
         var pathList = "data/slots_free";
@@ -624,16 +623,16 @@ public class ModelManager : Singleton<ModelManager>
                 }
             }
 
-            ssList.Add(model);
+            slotsList.Add(model);
         }
 
-        return ssList;
+        return slotsList;
     }
 
 
     public List<SlotsModel> GetGoldSlotsList()
     {
-        var ssList = new List<SlotsModel>();
+        var slotsList = new List<SlotsModel>();
         CSVLoader loader = new CSVLoader();
         var pathList = "data/slots_money";
         CSVTable csvTable = loader.LoadCSV(pathList);
@@ -656,10 +655,10 @@ public class ModelManager : Singleton<ModelManager>
                 }
             }
 
-            ssList.Add(model);
+            slotsList.Add(model);
         }
 
-        return ssList;
+        return slotsList;
     }
     public List<BottomPropModel> GetBottomPropsList()
     {
@@ -720,8 +719,7 @@ public class ModelManager : Singleton<ModelManager>
         CSVTable csvTable;
         if (LevelManager.Instance.IsLevelEvent())
         {
-            TextAsset ta = Singleton<AssetBundleManager>.Instance.EventBundleModel.MilestoneTextAsset(name);
-            csvTable = loader.LoadCSV(ta);
+            csvTable = loader.LoadCSV(Singleton<AssetBundleManager>.Instance.EventBundleModel.MilestoneTextAsset(name));
         }
         else
         {
@@ -752,36 +750,36 @@ public class ModelManager : Singleton<ModelManager>
     }
     private MilestoneModel PhaseMileStoneData(CSVTable csvTable, CSVRecord record, string name)
     {
-        var securityValue = new MilestoneModel();
-        securityValue.Name = name;
+        var milestone = new MilestoneModel();
+        milestone.Name = name;
         foreach (string title in csvTable.Headers)
         {
             switch (title)
             {
                 case "number":
-                    securityValue.TargetNumber = ConvertUtil.Str2Int(record.GetField(title));
+                    milestone.TargetNumber = ConvertUtil.Str2Int(record.GetField(title));
                     break;
                 case "reward":
-                    securityValue.AwardNumber = ConvertUtil.Str2Int(record.GetField(title));
+                    milestone.AwardNumber = ConvertUtil.Str2Int(record.GetField(title));
                     break;
                 case "type":
-                    securityValue.AwardType = ConvertUtil.Str2Int(record.GetField(title));
+                    milestone.AwardType = ConvertUtil.Str2Int(record.GetField(title));
                     break;
                 case "title":
-                    securityValue.Title = record.GetField(title);
+                    milestone.Title = record.GetField(title);
                     break;
                 case "description":
-                    securityValue.Desc = record.GetField(title);
+                    milestone.Desc = record.GetField(title);
                     break;
                 case "unit":
-                    securityValue.TargetNumberUnit = ConvertUtil.Str2Int(record.GetField(title));
+                    milestone.TargetNumberUnit = ConvertUtil.Str2Int(record.GetField(title));
                     break;
                 default:
                     Debugger.LogError("Milestone phase error");
                     break;
             }
         }
-        return securityValue;
+        return milestone;
     }
 
     public List<UnitsModel> GetUnitsModelList()

@@ -153,7 +153,7 @@ public class UserDataManager : Singleton<UserDataManager> {
                 newModel.IsAuto = false;
                 newModel.lasttime = 0;
                 newModel.name = products[i].name;
-                tempUserData.mainList[i] = newModel as UserProductModel;
+                tempUserData.mainList[i] = newModel;
             }
 
             m_arenaData = tempUserData;
@@ -186,7 +186,7 @@ public class UserDataManager : Singleton<UserDataManager> {
                     newModel.run_time = now - real_run_time;
                 }
                 newModel.name = products[i].name;
-                tempUserData.mainList[i] = newModel as UserProductModel;
+                tempUserData.mainList[i] = newModel;
             }
             m_arenaData = tempUserData;
             if (Debugger.IsLog)
@@ -467,16 +467,16 @@ public class UserDataManager : Singleton<UserDataManager> {
         if (adsRewardReceipt.watchTime == 0) {
             return 0;
         } else {
-            long currentCha = adsRewardReceipt.rewardLength - (TimeUtils.GetCurrentUTSeconds() - adsRewardReceipt.watchTime);
+            long remainingLength = adsRewardReceipt.rewardLength - (TimeUtils.GetCurrentUTSeconds() - adsRewardReceipt.watchTime);
 
-            if (currentCha <= 0) {
-                currentCha = 0;
+            if (remainingLength <= 0) {
+                remainingLength = 0;
                 adsRewardReceipt.watchTime = 0;
                 adsRewardReceipt.rewardLength = 0;
                 LocalData.AdsRewardReceipt = LitJson.JsonMapper.ToJson(adsRewardReceipt);
                 Facade.Instance.SendNotification("cmd_rate_changed", false);
             }
-            return currentCha;
+            return remainingLength;
         }
     }
 
@@ -699,8 +699,7 @@ public class UserDataManager : Singleton<UserDataManager> {
         if (currentAngelMarkUp == 0f) {
             currentAngelMarkUp = NativeDataManager.Instance.CurrentAngelMarkUp;
         }
-        float temp = currentAngelMarkUp;
-        return temp;
+        return currentAngelMarkUp;
     }
     public void AddAngelMarkUp(float markUp) {
         float currentMarkUp = GetAngelMarkUp();
@@ -1188,25 +1187,25 @@ public class UserDataManager : Singleton<UserDataManager> {
 
     public long getLastShowTime() {
         string timeStr = CommonData.getLastDownloadReward();
-        long reward = 0;
+        long lastShowTime = 0;
         if (timeStr != string.Empty) {
-            reward = ConvertUtil.Str2Long(timeStr);
+            lastShowTime = ConvertUtil.Str2Long(timeStr);
         } else {
-            reward = TimeUtils.GetCurrentUTSeconds();
+            lastShowTime = TimeUtils.GetCurrentUTSeconds();
         }
-        return reward;
+        return lastShowTime;
     }
 
-    public void setLastShowTime(long reward) {
-        CommonData.setLastDownloadReward(reward.ToString());
+    public void setLastShowTime(long time) {
+        CommonData.setLastDownloadReward(time.ToString());
     }
 
     public int getDownloadRewardTimes() {
         return CommonData.getDownloadRewardTimes();
     }
 
-    public void setDownloadRewardTimes(int reward) {
-        CommonData.setDownloadRewardTimes(reward);
+    public void setDownloadRewardTimes(int times) {
+        CommonData.setDownloadRewardTimes(times);
     }
 
     public bool ChannelEventReported { get { return LocalData.ChannelEventReported; } set { LocalData.ChannelEventReported = value; } }
@@ -1290,11 +1289,11 @@ public class UserDataManager : Singleton<UserDataManager> {
     }
 
     public FreeGoldRecordModel GetFreeGoldRecord() {
-        string model = CommonData.LatestFreeGoldRecord;
-        if (string.IsNullOrEmpty(model)) {
+        string modelJson = CommonData.LatestFreeGoldRecord;
+        if (string.IsNullOrEmpty(modelJson)) {
             return new FreeGoldRecordModel();
         } else {
-            return LitJson.JsonMapper.ToObject<FreeGoldRecordModel>(model);
+            return LitJson.JsonMapper.ToObject<FreeGoldRecordModel>(modelJson);
         }
     }
 

@@ -248,24 +248,24 @@ public class UserProductModel
             BigNumber totalMoney = Singleton<UserDataManager>.Instance.GetUserMoney();
             if (!tmpCostMoney.isBiggerThan(totalMoney))
             {
-                BigNumber tmpaddMoney = new BigNumber(tmpCostMoney.number, tmpCostMoney.per);
-                BigNumber tmpMons = new BigNumber(tmpCostMoney.number, tmpCostMoney.per);
-                tmpaddMoney.Times(rateDouble);//总金额
-                tmpMons.Add(tmpaddMoney);//总金额
-                while (totalMoney.isBiggerThan(tmpMons))
+                BigNumber nextCost = new BigNumber(tmpCostMoney.number, tmpCostMoney.per);
+                BigNumber totalCost = new BigNumber(tmpCostMoney.number, tmpCostMoney.per);
+                nextCost.Times(rateDouble);//总金额
+                totalCost.Add(nextCost);//总金额
+                while (totalMoney.isBiggerThan(totalCost))
                 {
-                    tmpCostMoney.set(tmpMons);
-                    tmpaddMoney.Times(rateDouble);//总金额
+                    tmpCostMoney.set(totalCost);
+                    nextCost.Times(rateDouble);//总金额
                     number++;
-                    tmpMons.Add(tmpaddMoney);//总金额
+                    totalCost.Add(nextCost);//总金额
                 }
                 tmpCostMoney.Tmp = number;
             }
         }
         else
         {
-            double mbuyRange = (1 - Math.Pow(rateDouble, buyRate)) / (1 - rateDouble);
-            tmpCostMoney.Times(mbuyRange);
+            double costFactor = (1 - Math.Pow(rateDouble, buyRate)) / (1 - rateDouble);
+            tmpCostMoney.Times(costFactor);
         }
         return tmpCostMoney;
     }
@@ -277,10 +277,10 @@ public class UserProductModel
     {
         float result = 0;
         //userSave.unlock_index从-1 开始
-        List<AchieveModel> allAchiveM = Singleton<ModelManager>.Instance.GetProductAchievement(ID);
+        List<AchieveModel> achievements = Singleton<ModelManager>.Instance.GetProductAchievement(ID);
         if (mUserSaveData.unlock_index == -1)
         {
-            result = mUserSaveData.number * 1.0f / allAchiveM[mUserSaveData.unlock_index + 1].need_number;
+            result = mUserSaveData.number * 1.0f / achievements[mUserSaveData.unlock_index + 1].need_number;
             if (result == 1.0f)
             {
                 //在成就界面显示灰色而不是填满状态
@@ -291,15 +291,15 @@ public class UserProductModel
                 result--;
             }
         }
-        else if (mUserSaveData.unlock_index == allAchiveM.Count - 1)
+        else if (mUserSaveData.unlock_index == achievements.Count - 1)
         {
             result = 1;
         }
         else
         {
             result =
-                ((mUserSaveData.number - allAchiveM[mUserSaveData.unlock_index].need_number)
-                * 1.0f) / ((allAchiveM[mUserSaveData.unlock_index + 1].need_number - allAchiveM[mUserSaveData.unlock_index].need_number));
+                ((mUserSaveData.number - achievements[mUserSaveData.unlock_index].need_number)
+                * 1.0f) / ((achievements[mUserSaveData.unlock_index + 1].need_number - achievements[mUserSaveData.unlock_index].need_number));
             if (result == 1.0f)
             {
                 //在成就界面显示灰色而不是填满状态

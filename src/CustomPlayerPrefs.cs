@@ -5,58 +5,58 @@ public class CustomPlayerPrefs : Singleton<CustomPlayerPrefs>
 {
     public void Save<T>(string key, T value, bool isCommonData = true)
     {
-        object obj = value;
+        object boxedValue = value;
         
-        if (obj is int || obj is bool)
+        if (boxedValue is int || boxedValue is bool)
         {
-            Save(key, System.Convert.ToInt32(obj), isCommonData);
+            Save(key, System.Convert.ToInt32(boxedValue), isCommonData);
         }
-        else if (obj is float)
+        else if (boxedValue is float)
         {
-            Save(key, System.Convert.ToSingle(obj), isCommonData);
+            Save(key, System.Convert.ToSingle(boxedValue), isCommonData);
         }
-        else if (obj is string)
+        else if (boxedValue is string)
         {
-            Save(key, System.Convert.ToString(obj), isCommonData);
+            Save(key, System.Convert.ToString(boxedValue), isCommonData);
         }
-        else if (obj is double)
+        else if (boxedValue is double)
         {
-            Save(key, System.Convert.ToString(obj), isCommonData);
+            Save(key, System.Convert.ToString(boxedValue), isCommonData);
         }
-        else if (obj is long)
+        else if (boxedValue is long)
         {
-            Save(key, System.Convert.ToString(obj), isCommonData);
+            Save(key, System.Convert.ToString(boxedValue), isCommonData);
         }
     }
 
     public T GetValue<T>(string key, T defaultValue, bool isCommonData = true)
     {
-        object obj = defaultValue;
+        object boxedDefault = defaultValue;
 
-        if (obj is int)
+        if (boxedDefault is int)
         {
-            return (T)GetIntValue(key, Convert.ToInt32(obj), isCommonData);
+            return (T)GetIntValue(key, Convert.ToInt32(boxedDefault), isCommonData);
         }
-        else if (obj is bool)
+        else if (boxedDefault is bool)
         {
-            return (T)GetBooleanValue(key, Convert.ToInt32(obj), isCommonData);
+            return (T)GetBooleanValue(key, Convert.ToInt32(boxedDefault), isCommonData);
         }
-        else if (obj is float)
+        else if (boxedDefault is float)
         {
-            return (T)GetFloatValue(key, Convert.ToSingle(obj), isCommonData);
+            return (T)GetFloatValue(key, Convert.ToSingle(boxedDefault), isCommonData);
         }
-        else if (obj is string)
+        else if (boxedDefault is string)
         {
-            return (T)GetStringValue(key, Convert.ToString(obj), isCommonData);
+            return (T)GetStringValue(key, Convert.ToString(boxedDefault), isCommonData);
         }
-        else if (obj is double)
+        else if (boxedDefault is double)
         {
-            return (T)(object)Convert.ToDouble(GetStringValue(key, Convert.ToString(obj), isCommonData));
+            return (T)(object)Convert.ToDouble(GetStringValue(key, Convert.ToString(boxedDefault), isCommonData));
 
         }
-        else if (obj is long)
+        else if (boxedDefault is long)
         {
-            return (T)(object)Convert.ToInt64(GetStringValue(key, Convert.ToString(obj), isCommonData));
+            return (T)(object)Convert.ToInt64(GetStringValue(key, Convert.ToString(boxedDefault), isCommonData));
         }
 
 

@@ -80,44 +80,44 @@ public class JsonObject
 	}
     void writeToAry<T>(JsonWriter writer, T obj)
     {
-        object aa = obj;
+        object boxed = obj;
         switch (obj.GetType().FullName)
         {
             case "System.Int16":
-                writer.Write((int)((short)aa));
+                writer.Write((int)((short)boxed));
                 break;
             case "System.Int32":
-                writer.Write((int)aa);
+                writer.Write((int)boxed);
                 break;
             case "System.Int64":
-                writer.Write((long)aa);
+                writer.Write((long)boxed);
                 break;
             case "System.UInt16":
-                writer.Write((int)((ushort)aa));
+                writer.Write((int)((ushort)boxed));
                 break;
             case "System.UInt32":
-                writer.Write((long)((uint)aa));
+                writer.Write((long)((uint)boxed));
                 break;
             case "System.UInt64":
-                writer.Write((ulong)aa);
+                writer.Write((ulong)boxed);
                 break;
             case "System.Single":
-                writer.Write((double)((float)aa));
+                writer.Write((double)((float)boxed));
                 break;
             case "System.Double":
-                writer.Write((double)aa);
+                writer.Write((double)boxed);
                 break;
             case "System.Boolean":
-                writer.Write((bool)aa);
+                writer.Write((bool)boxed);
                 break;
             case "System.String":
-                writer.Write((string)aa);
+                writer.Write((string)boxed);
                 break;
             case "System.Char":
-                writer.Write((int)((char)aa));
+                writer.Write((int)((char)boxed));
                 break;
             case "System.Decimal":
-                writer.Write((decimal)aa);
+                writer.Write((decimal)boxed);
                 break;
             default:
                 break;

@@ -59,8 +59,7 @@ public class TimeUtils
 	{
 		DateTime t1 = ConvertUTCSecondToDateTime ((long)day1).ToLocalTime ().Date;
 		DateTime t2 = ConvertUTCSecondToDateTime ((long)day2).ToLocalTime ().Date;
-		TimeSpan t3 = t2 - t1;
-		int dayDiff = t3.Days;
+		int dayDiff = (t2 - t1).Days;
 
 		if (dayDiff == 0) {
 			return true;
@@ -73,8 +72,7 @@ public class TimeUtils
 	{
 		TimeSpan t1 = TimeSpan.FromSeconds(day1);
 		TimeSpan t2 = TimeSpan.FromSeconds(day2);
-		TimeSpan t3 = t2 - t1;
-		int dayDiff = t3.Days;
+		int dayDiff = (t2 - t1).Days;
 		return dayDiff;
 	}
 

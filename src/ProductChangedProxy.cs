@@ -10,9 +10,9 @@ public class ProductChangedProxy : Proxy
 
 	private void ProductAdd(int index, int addNum)
 	{
-		UserProductModel[] tmpList = Singleton<UserDataManager>.Instance.UserData.mainList;
-		tmpList [index].AddProductNumber (addNum);
-		Singleton<UserDataManager>.Instance.UpdateMainData (tmpList);
+		UserProductModel[] products = Singleton<UserDataManager>.Instance.UserData.mainList;
+		products [index].AddProductNumber (addNum);
+		Singleton<UserDataManager>.Instance.UpdateMainData (products);
 		SendNotification ("cmd_product_changed", index);
 	}
 

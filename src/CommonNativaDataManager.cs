@@ -1158,8 +1158,8 @@ public class CommonNativaDataManager : Singleton<CommonNativaDataManager>
 
     public void SaveEventMaxPer(string eventId, int per)
     {
-        int value = this.GetValue<int>(KEY_EVENT_MAX_PER + eventId, 0);
-        if (per > value)
+        int savedPer = this.GetValue<int>(KEY_EVENT_MAX_PER + eventId, 0);
+        if (per > savedPer)
         {
             this.SaveValue<int>(KEY_EVENT_MAX_PER + eventId, per);
             EventMaxPerLoggerd = false;

@@ -11,8 +11,8 @@ public class AchievementProxy : Proxy
 
 	public void CheckUnlockProfits(int position)
 	{
-		LoginProxy lp = Facade.Instance.RetrieveProxy("LoginProxy") as LoginProxy;
-		List<UserProductModel> models = lp.UserProductList;
+		LoginProxy loginProxy = Facade.Instance.RetrieveProxy("LoginProxy") as LoginProxy;
+		List<UserProductModel> models = loginProxy.UserProductList;
 
 		UserProductModel selectModel = models [position];
 

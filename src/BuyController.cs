@@ -22,25 +22,25 @@ public class BuyController : Singleton<BuyController>
     public AdBonusViewModel getAdBonusViewModel()
     {
         AdBonusViewModel viewModel = new AdBonusViewModel();
-        List<AdBonusModel> list = Singleton<ModelManager>.Instance.GetBuyAdBounsList();
-        Dictionary<int, AdBonusModel> dictionary = Singleton<UserDataManager>.Instance.GetUserAdBonusList();
-        if (dictionary.Count != 0)
+        List<AdBonusModel> adBonusList = Singleton<ModelManager>.Instance.GetBuyAdBounsList();
+        Dictionary<int, AdBonusModel> userAdBonuses = Singleton<UserDataManager>.Instance.GetUserAdBonusList();
+        if (userAdBonuses.Count != 0)
         {
             int totalRate = BASE_AD_RATE;
             int currentId = int.MaxValue;
             int diamond = 0;
             int currentRate = 0;
-            for (int i = 0; i < list.Count; i++)
+            for (int i = 0; i < adBonusList.Count; i++)
             {
-                if (dictionary.ContainsKey(list[i].id))
+                if (userAdBonuses.ContainsKey(adBonusList[i].id))
                 {
-                    totalRate += list[i].rate;
+                    totalRate += adBonusList[i].rate;
                 }
-                else if (currentId >= list[i].id)
+                else if (currentId >= adBonusList[i].id)
                 {
-                    currentId = list[i].id;
-                    diamond = list[i].diamond;
-                    currentRate = list[i].rate;
+                    currentId = adBonusList[i].id;
+                    diamond = adBonusList[i].diamond;
+                    currentRate = adBonusList[i].rate;
                 }
             }
             viewModel.totalRate = totalRate;
@@ -51,9 +51,9 @@ public class BuyController : Singleton<BuyController>
         else
         {
             viewModel.totalRate = BASE_AD_RATE;
-            viewModel.currentId = list[0].id;
-            viewModel.diamond = list[0].diamond;
-            viewModel.currentRate = list[0].rate;
+            viewModel.currentId = adBonusList[0].id;
+            viewModel.diamond = adBonusList[0].diamond;
+            viewModel.currentRate = adBonusList[0].rate;
         }
         return viewModel;
     }

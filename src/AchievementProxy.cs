@@ -26,14 +26,14 @@ public class AchievementProxy : Proxy
 			index = index + 1;
 			AchieveModel achievement = currentAchieveList [index];
 			int business_position = achievement.effectBussinessId - 1;
-			UserProductModel upm = models [business_position];
+			UserProductModel effectProduct = models [business_position];
 
 			if (achievement.profit > 1) {
-				upm.Profit = upm.Profit * achievement.profit;
-				upm.mUserSaveData.ProductNumber.Times(achievement.profit);
+				effectProduct.Profit = effectProduct.Profit * achievement.profit;
+				effectProduct.mUserSaveData.ProductNumber.Times(achievement.profit);
 			}
 			if (achievement.speed > 1) {
-				upm.Speed = upm.Speed * achievement.speed;
+				effectProduct.Speed = effectProduct.Speed * achievement.speed;
 			}
 
 			if (business_position != position) {

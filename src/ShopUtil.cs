@@ -64,14 +64,14 @@ public class ShopUtil {
 		if(hour >= 24)
 		{
 			
-			var t = HourToDay(hour);
-			if (t == 1)
+			var days = HourToDay(hour);
+			if (days == 1)
 			{
 				strTime = "1 day";
 			}
 			else
 			{
-				strTime = t + " days";
+				strTime = days + " days";
 			}
 		}
 		else

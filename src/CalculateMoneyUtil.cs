@@ -77,14 +77,14 @@ public class CalculateMoneyUtil
         if (AdsRewardLength == 0) {
             realMoney.set(profitPerSecond).Times(timeInterval).Times(extraRatio);
         } else if (timeInterval > AdsRewardLength) {
-            BigNumber ratioOne = new BigNumber(extraRatio.number, extraRatio.per);
-            ratioOne.Times((float)Singleton<NativeDataManager>.Instance.UserAdRate);
-            realMoney.Add(CalculateMoney(AdsRewardLength, profitPerSecond, ratioOne));
+            BigNumber adRatio = new BigNumber(extraRatio.number, extraRatio.per);
+            adRatio.Times((float)Singleton<NativeDataManager>.Instance.UserAdRate);
+            realMoney.Add(CalculateMoney(AdsRewardLength, profitPerSecond, adRatio));
             realMoney.Add(CalculateMoney(timeInterval - AdsRewardLength, profitPerSecond, extraRatio));
         } else {
-            BigNumber ratioTwo = new BigNumber(extraRatio.number, extraRatio.per);
-            ratioTwo = ratioTwo.Times((float)Singleton<NativeDataManager>.Instance.UserAdRate);
-            realMoney.Add(CalculateMoney(timeInterval, profitPerSecond, ratioTwo));
+            BigNumber adRatio = new BigNumber(extraRatio.number, extraRatio.per);
+            adRatio = adRatio.Times((float)Singleton<NativeDataManager>.Instance.UserAdRate);
+            realMoney.Add(CalculateMoney(timeInterval, profitPerSecond, adRatio));
         }
         return realMoney;
     }

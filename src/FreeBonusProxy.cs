@@ -76,15 +76,14 @@ public class FreeBonusProxy : Proxy
 		if (null != freeBonusNewDic) {
 			randomList = new List<RandomUtil.RandomObject> ();
 			foreach (FreeBonusNew item in freeBonusNewDic.Values) {
-				RandomUtil.RandomObject rObj = new RandomUtil.RandomObject(item.weight,item.id);
-				randomList.Add (rObj);
+				randomList.Add (new RandomUtil.RandomObject(item.weight,item.id));
 			}
 		}
 	}
 
 	public bool ShouldShowFreeBonus(List<UserProductModel> productModelList,int buyRate)
 	{
-		if (productModelList[7].Locked)
+		if (productModelList[GameConsts.SHOW_FREE_BONUS_POSITION].Locked)
 			return false;
 
 		if (null == freeBonusNewDic 
@@ -150,7 +149,7 @@ public class FreeBonusProxy : Proxy
 
             foreach (var bonus in tmpFreeBonusList)
             {
-                if (bonus.type == 2)
+                if (bonus.type == FreeBonusConst.InstantCashType)
                 {
                     tmpFreeBonus = bonus;
                 }

@@ -10,9 +10,9 @@ public class ProductChangedProxy : Proxy
 
 	private void ProductAdd(int index, int addNum)
 	{
-		UserProductModel[] tmpList = Singleton<UserDataManager>.Instance.UserData.mainList;
-		tmpList [index].AddProductNumber (addNum);
-		Singleton<UserDataManager>.Instance.UpdateMainData (tmpList);
+		UserProductModel[] products = Singleton<UserDataManager>.Instance.UserData.mainList;
+		products [index].AddProductNumber (addNum);
+		Singleton<UserDataManager>.Instance.UpdateMainData (products);
 		SendNotification ("cmd_product_changed", index);
 	}
 
@@ -23,7 +23,7 @@ public class ProductChangedProxy : Proxy
 
 	public void ProductAddByMoney(int index, int buyRate, BigNumber tmpNumber){
 		int profit = 0;
-		if (buyRate == -1) {
+		if (buyRate == LoginProxy.BUY_RATE_MAX) {
 			profit = tmpNumber.Tmp;
 		} else {
 			profit = buyRate;

@@ -77,16 +77,16 @@ public class AppsFlyerTrackerCallbacks : MonoBehaviour
             }
             AdReportUtil.InitGiftFireTrack();
 
-            if (Singleton<CommonNativaDataManager>.Instance.GetAppsFlyerChanged == 0)
+            if (Singleton<CommonNativaDataManager>.Instance.AppsFlyerChanged == 0)
             {
                 Singleton<EventLogger>.Instance.LogEventTotal("show_appsflyers", "action", Singleton<CommonNativaDataManager>.Instance.GetAppFly());
             }
 
             if (channelChanged)
             {
-                Singleton<CommonNativaDataManager>.Instance.GetAppsFlyerChanged = Singleton<CommonNativaDataManager>.Instance.GetAppsFlyerChanged + 1;
-                Singleton<EventLogger>.Instance.LogEventTotal("appsflyer_changes", "action", Singleton<CommonNativaDataManager>.Instance.GetAppsFlyerChanged.ToString());
-                Debug.Log("dorvivan channelChanged  : " + Singleton<CommonNativaDataManager>.Instance.GetAppsFlyerChanged);
+                Singleton<CommonNativaDataManager>.Instance.AppsFlyerChanged = Singleton<CommonNativaDataManager>.Instance.AppsFlyerChanged + 1;
+                Singleton<EventLogger>.Instance.LogEventTotal("appsflyer_changes", "action", Singleton<CommonNativaDataManager>.Instance.AppsFlyerChanged.ToString());
+                Debug.Log("dorvivan channelChanged  : " + Singleton<CommonNativaDataManager>.Instance.AppsFlyerChanged);
                 ReportConversionData(conversionData);
                 Singleton<NetworkManager>.Instance.UpdateUserInfo(Singleton<CommonNativaDataManager>.Instance.UserID, Singleton<CommonNativaDataManager>.Instance.GetAppFly()
                     , (resp) =>

@@ -1139,7 +1139,7 @@ public class CommonNativaDataManager : Singleton<CommonNativaDataManager>
         }
     }
 
-    public int GetAppsFlyerChanged
+    public int AppsFlyerChanged
     {
         get
         {

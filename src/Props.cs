@@ -5,10 +5,10 @@
 /// </summary>
 public static class Props
 {
-    public const int MONEYBOOST = 1;
-    public const int INSTANTCASH = 2;
-    public const int SUNGLASSES = 3;
-    public const int TWTBIRD = 4;
+    public const int MONEYBOOST = ShopConst.BOOST_TYPE;
+    public const int INSTANTCASH = ShopConst.INSTANT_MONEY_TYPE;
+    public const int SUNGLASSES = ShopConst.PERMANENT_RATE_BONUS_TYPE;
+    public const int TWTBIRD = ShopConst.ANGEL_BONUS_TYPE;
 
     public const string PERMANENT_STRING = "permanent";
     public const string HOUR = "hour";
